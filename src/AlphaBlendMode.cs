@@ -27,6 +27,11 @@ namespace Infragistics.Win
 		Standard = 1,
 
 		/// <summary>
+		/// Alpha blending is enabled: the same value as <b>Standard</b>.
+		/// </summary>
+		Enabled = Standard,
+
+		/// <summary>
 		/// Attempt to determine whether it is necessary to use a double buffer for performing the alpha-blending. For
 		/// example, if a non-zero transparency level is provided for a disabled element
 		/// and none of the disabled state appearances define disabled colors, there is no need to blend so that the element

@@ -12,6 +12,14 @@ namespace Infragistics.Win
     public enum AppearancePropFlags : long
     {
         /// <summary>
+        /// No Appearance property flag.
+        /// </summary>
+        None                    = 0x00000000,
+        /// <summary>
+        /// No Appearance property has been set (the same value as None).
+        /// </summary>
+        NoPropertiesSet         = None,
+        /// <summary>
         /// BackColor Appearance property flag.
         /// </summary>
         BackColor               = 0x00000001,
@@ -161,5 +169,10 @@ namespace Infragistics.Win
         /// All flags that affect rendering, plus the Cursor flag.
         /// </summary>
         AllRenderAndCursor      = 0x13FFFFFFFF,
+
+        /// <summary>
+        /// Flag requesting the font to use when the element is disabled. It is not part of AllRender.
+        /// </summary>
+        FontDataDisabled        = 0x400000000,
     }
 }

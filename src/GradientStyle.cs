@@ -59,5 +59,10 @@ namespace Infragistics.Win
 		/// Specifies a path gradient that follows an elliptical path.
 		/// </summary>
 		Elliptical, 
+
+		/// <summary>
+		/// Specifies a solid fill with no gradient (the same value as None).
+		/// </summary>
+		Solid = None,
 	}
 }
