@@ -29,6 +29,29 @@ namespace Infragistics.Win.UltraWinScrollBar
 		private bool isDisposed;
 
 		/// <summary>
+		/// Creates the context menu of the scroll bar, with its items wired to the handlers below.
+		/// </summary>
+		/// <param name="scrollBar">The scroll bar the menu scrolls.</param>
+		public ScrollContextMenu( UltraScrollBar scrollBar ) : base()
+		{
+			this.scrollBar = scrollBar;
+
+			this.scrollHereMenuItem = new IGMenuItem( Infragistics.Shared.SR.GetString( "ScrollContextMenuScrollHere" ), new EventHandler( this.OnScrollHere ) );
+			this.topLeftEdgeMenuItem = new IGMenuItem( string.Empty, new EventHandler( this.OnTopLeftEdge ) );
+			this.bottomRightEdgeMenuItem = new IGMenuItem( string.Empty, new EventHandler( this.OnBottomRightEdge ) );
+			this.pageUpLeftMenuItem = new IGMenuItem( string.Empty, new EventHandler( this.OnPageUpLeft ) );
+			this.pageDownRightMenuItem = new IGMenuItem( string.Empty, new EventHandler( this.OnPageDownRight ) );
+			this.scrollUpLeftMenuItem = new IGMenuItem( string.Empty, new EventHandler( this.OnScrollUpLeft ) );
+			this.scrollDownRightMenuItem = new IGMenuItem( string.Empty, new EventHandler( this.OnScrollDownRight ) );
+
+			this.MenuItems.AddRange( new MenuItem[] {
+				this.scrollHereMenuItem, new IGMenuItem( "-" ),
+				this.topLeftEdgeMenuItem, this.bottomRightEdgeMenuItem, new IGMenuItem( "-" ),
+				this.pageUpLeftMenuItem, this.pageDownRightMenuItem, new IGMenuItem( "-" ),
+				this.scrollUpLeftMenuItem, this.scrollDownRightMenuItem } );
+		}
+
+		/// <summary>
 		/// Returns or sets the right to left setting
 		/// </summary>
 		public override RightToLeft RightToLeft 

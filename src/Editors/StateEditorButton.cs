@@ -156,7 +156,7 @@ namespace Infragistics.Win.UltraWinEditors
                 state  = this.CheckState;
             }
 
-            state = Infragistics.Win.UltraWinEditors.CheckEditor.CalculateNextState(state, this.IsThreeState);
+            state = Infragistics.Win.CheckEditor.CalculateNextState(state, this.IsThreeState);
 
             switch (state)
             {
@@ -314,7 +314,7 @@ namespace Infragistics.Win.UltraWinEditors
             {
                 case StateButtonDisplayStyle.StateButtonTriState:
                 case StateButtonDisplayStyle.CheckBoxTriState:
-                    this.CheckState = Infragistics.Win.UltraWinEditors.CheckEditor.CalculateNextState(this.CheckState, true);
+                    this.CheckState = Infragistics.Win.CheckEditor.CalculateNextState(this.CheckState, true);
                     break;
 
                 case StateButtonDisplayStyle.StateButton:

@@ -109,6 +109,63 @@ namespace Infragistics.Win.UltraWinProgressBar
 				progressInfo );
 		}
 
+		/// <summary>
+		/// Returns the progress areas that lie in the specified rectangle: the rectangle itself for the
+		/// continuous style, or its segments, first segment first, for the segmented style.
+		/// </summary>
+		/// <param name="orientation">The orientation of the progress bar; a vertical bar fills from the bottom.</param>
+		/// <param name="rect">The rectangle to divide, which starts where the progress area starts.</param>
+		/// <param name="style">The style of the progress bar.</param>
+		/// <param name="progressInfo">The progress bar info that may give the segment width, or null.</param>
+		/// <returns>The progress areas; an empty array when the rectangle is empty.</returns>
+		private Rectangle[] GetProgressAreaRects( Orientation orientation, Rectangle rect, ProgressBarStyle style,
+			IProgressBarInfo progressInfo )
+		{
+			if ( rect.Width <= 0 || rect.Height <= 0 )
+				return new Rectangle[0];
+
+			if ( ProgressBarStyle.Segmented != style )
+				return new Rectangle[] { rect };
+
+			// Measure the segments on the whole progress area, as ClipRectChildren does, so that
+			// the segments of the filled part line up with those of the whole area.
+			//
+			Rectangle areaRect = this.RectInsideBorders;
+			bool vertical = Orientation.Vertical == orientation;
+
+			int segmentExtent;
+			if ( vertical )
+				segmentExtent = Math.Min( Math.Max( areaRect.Height / 5, 1 ), areaRect.Width * 2 / 3 );
+			else
+				segmentExtent = Math.Min( Math.Max( areaRect.Width / 5, 1 ), areaRect.Height * 2 / 3 );
+
+			if ( null != progressInfo && -1 != progressInfo.SegmentWidth )
+				segmentExtent = progressInfo.SegmentWidth;
+
+			segmentExtent = Math.Max( segmentExtent, 1 );
+
+			// Leave a gap between adjacent segments where a segment is wide enough.
+			//
+			int gap = Math.Min( 2, ( segmentExtent - 1 ) / 2 );
+
+			int length = vertical ? rect.Height : rect.Width;
+			int count = ( length + segmentExtent - 1 ) / segmentExtent;
+			Rectangle[] rects = new Rectangle[ count ];
+
+			for ( int i = 0; i < count; i++ )
+			{
+				int offset = i * segmentExtent;
+				int extent = Math.Min( segmentExtent - gap, length - offset );
+
+				if ( vertical )
+					rects[i] = new Rectangle( rect.X, rect.Bottom - offset - extent, rect.Width, extent );
+				else
+					rects[i] = new Rectangle( rect.X + offset, rect.Y, extent, rect.Height );
+			}
+
+			return rects;
+		}
+
 		internal Rectangle[] GetUnfilledAreaRects( )
 		{
 			Rectangle rect = this.RectInsideBorders;

@@ -461,6 +461,46 @@ namespace Infragistics.Win
         }
         #endregion InvertBar
 
+        #region OnMouseDown
+        /// <summary>
+        /// Overridden. A press of the left button in the adjustable area starts a sizing
+        /// operation: the start point and the adjustment range are kept, the adjustment
+        /// bars are drawn and the mouse is captured for this element.
+        /// </summary>
+        /// <param name="e">MouseEventArgs structure.</param>
+        /// <param name="adjustableArea">True if the press is in the adjustable area of the element.</param>
+        /// <param name="captureMouseForElement">Set to this element to capture the mouse.</param>
+        /// <returns>True if a sizing operation was started.</returns>
+        protected internal override bool OnMouseDown( MouseEventArgs e, bool adjustableArea, ref UIElement captureMouseForElement )
+        {
+            Point point = new Point( e.X, e.Y );
+
+            if( !adjustableArea )
+                return base.OnMouseDown( e, adjustableArea, ref captureMouseForElement );
+
+            // other presses in the adjustable area reach the element under the mouse the usual way
+            //
+            if( e.Button != MouseButtons.Left || !this.CanStartAdjustment( e ) )
+                return false;
+
+            bool isUpDownAdjustment = this.SupportsUpDownAdjustmentsFromPoint( point );
+            bool isLeftRightAdjustment = this.SupportsLeftRightAdjustmentsFromPoint( point );
+
+            this.mouseData = new MouseCaptureData();
+            this.mouseData.originalCapturePoint = point;
+            this.GetAdjustmentRange( point, out this.mouseData.range );
+
+            this.OnElementAdjustmentStart( isUpDownAdjustment, this.initialUpDownAdjustmentPointInBottomBorder,
+                isLeftRightAdjustment, this.initialLeftRightAdjustmentPointInRightBorder );
+
+            this.InvertHorizontalBar();
+            this.InvertVerticalBar();
+
+            captureMouseForElement = this;
+            return true;
+        }
+        #endregion OnMouseDown
+
         #region OnMouseMove
         /// <summary>
         /// Overridden. If there is sizing data in memory,

@@ -94,6 +94,91 @@ namespace Infragistics.Win
 			/// System control dark dark color pen. Used for control buttons
 			/// </summary>
 			ControlDarkDark,
+
+			/// <summary>
+			/// The color darkened by 10 percent.
+			/// </summary>
+			Border10,
+
+			/// <summary>
+			/// The color's dark dark shade lightened by 10 percent toward the color.
+			/// </summary>
+			Border10DarkColor,
+
+			/// <summary>
+			/// The color darkened by 25 percent.
+			/// </summary>
+			Border25,
+
+			/// <summary>
+			/// The color's dark dark shade lightened by 25 percent toward the color.
+			/// </summary>
+			Border25DarkColor,
+
+			/// <summary>
+			/// The color darkened by 50 percent.
+			/// </summary>
+			Border50,
+
+			/// <summary>
+			/// The color's dark dark shade lightened by 50 percent toward the color.
+			/// </summary>
+			Border50DarkColor,
+
+			/// <summary>
+			/// Half way between the color and its dark shade.
+			/// </summary>
+			Mid,
+
+			/// <summary>
+			/// The face of a 3D border of the base color.
+			/// </summary>
+			Border3DBaseButtonFace,
+
+			/// <summary>
+			/// The system button face, for a 3D border whose base is the control color.
+			/// </summary>
+			Border3DBaseButtonFaceNoDash,
+
+			/// <summary>
+			/// The shadow of a 3D border of the base color.
+			/// </summary>
+			Border3DBaseButtonShadow,
+
+			/// <summary>
+			/// The system button shadow, for a 3D border whose base is the control color.
+			/// </summary>
+			Border3DBaseButtonShadowNoDash,
+
+			/// <summary>
+			/// The highlight of a 3D border of the base color.
+			/// </summary>
+			Border3DBaseControl,
+
+			/// <summary>
+			/// The system highlight, for a 3D border whose base is the control color.
+			/// </summary>
+			Border3DBaseControlNoDash,
+
+			/// <summary>
+			/// The frame (darkest line) of a 3D border of the base color.
+			/// </summary>
+			Border3DBaseWindowFrame,
+
+			/// <summary>
+			/// The system window frame, for a 3D border whose base is the control color.
+			/// </summary>
+			Border3DBaseWindowFrameNoDash,
+
+			/// <summary>
+			/// The system control color, for a flat border of the control color.
+			/// </summary>
+			BorderControlNoDash,
+
+			/// <summary>
+			/// A flat border of the color.
+			/// </summary>
+			BorderWithPattern,
 		}
 
 		#endregion Pen types
@@ -149,7 +234,7 @@ namespace Infragistics.Win
 		/// <summary>Stores the cached pens, one per pen type</summary>
 		Pen[] pen;
 
-		readonly int MaxPenTypes = 12;
+		readonly int MaxPenTypes = Enum.GetValues( typeof( PenType ) ).Length;
 
 		/// <summary>Stores the colors of the cached pens</summary>
 		Color[] penColor;
@@ -1218,6 +1303,48 @@ namespace Infragistics.Win
 						else
 							return SystemPens.ControlDarkDark;
 						break;
+					case PenType.Border10:
+						newColor = DrawCache.BlendColors( color, Color.Black, 0.1f );
+						break;
+					case PenType.Border25:
+						newColor = DrawCache.BlendColors( color, Color.Black, 0.25f );
+						break;
+					case PenType.Border50:
+						newColor = DrawCache.BlendColors( color, Color.Black, 0.5f );
+						break;
+					case PenType.Border10DarkColor:
+						newColor = DrawCache.BlendColors( DrawUtility.DarkDark( color ), color, 0.1f );
+						break;
+					case PenType.Border25DarkColor:
+						newColor = DrawCache.BlendColors( DrawUtility.DarkDark( color ), color, 0.25f );
+						break;
+					case PenType.Border50DarkColor:
+						newColor = DrawCache.BlendColors( DrawUtility.DarkDark( color ), color, 0.5f );
+						break;
+					case PenType.Mid:
+						newColor = DrawCache.BlendColors( color, DrawUtility.Dark( color ), 0.5f );
+						break;
+					case PenType.Border3DBaseButtonFace:
+					case PenType.BorderWithPattern:
+						break;
+					case PenType.Border3DBaseButtonShadow:
+						newColor = DrawUtility.Dark( color );
+						break;
+					case PenType.Border3DBaseControl:
+						newColor = DrawUtility.LightLight( color );
+						break;
+					case PenType.Border3DBaseWindowFrame:
+						newColor = DrawUtility.DarkDark( color );
+						break;
+					case PenType.Border3DBaseButtonFaceNoDash:
+					case PenType.BorderControlNoDash:
+						return SystemPens.Control;
+					case PenType.Border3DBaseButtonShadowNoDash:
+						return SystemPens.ControlDark;
+					case PenType.Border3DBaseControlNoDash:
+						return SystemPens.ControlLightLight;
+					case PenType.Border3DBaseWindowFrameNoDash:
+						return SystemPens.WindowFrame;
 				}
 			}
 
@@ -1244,6 +1371,17 @@ namespace Infragistics.Win
 			}
 
 			return this.pen[ (int)penType ];
+		}
+
+		/// <summary>
+		/// Returns the color moved toward the other color by the part (0 to 1).
+		/// </summary>
+		private static Color BlendColors( Color color, Color toward, float part )
+		{
+			return Color.FromArgb( color.A,
+				(int)( color.R + ( toward.R - color.R ) * part ),
+				(int)( color.G + ( toward.G - color.G ) * part ),
+				(int)( color.B + ( toward.B - color.B ) * part ) );
 		}
 
 		#endregion GetPen

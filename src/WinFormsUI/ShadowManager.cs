@@ -499,8 +499,9 @@ namespace Infragistics.Win
 
 			protected static bool IsLayeredWindowSupported
 			{
-				get { return OSFeature.Feature.IsPresent( OSFeature.LayeredWindows ); }
+				get { return !layeredWindowUpdateFailed && OSFeature.Feature.IsPresent( OSFeature.LayeredWindows ); }
 			}
+			protected static bool layeredWindowUpdateFailed = false; // set where UpdateLayeredWindow fails (it does nothing off Windows)
 
 			// Constant.
 			internal int SHADOW_DEPTH { get { return this.IsFullTrust && IsLayeredWindowSupported ? 4 : 2; } }
@@ -638,7 +639,7 @@ namespace Infragistics.Win
 
 					// Update the layered window.
 					//
-					NativeWindowMethods.UpdateLayeredWindow ( 
+					if ( !NativeWindowMethods.UpdateLayeredWindow ( 
 						hWnd, 
 						winDC, 
 						ref windowPositonInScreen,
@@ -647,7 +648,8 @@ namespace Infragistics.Win
 						ref dibCoordinatesOfOriginOfImage,
 						0, 
 						ref blendFunction, 
-						NativeWindowMethods.ULW_ALPHA );
+						NativeWindowMethods.ULW_ALPHA ) )
+						layeredWindowUpdateFailed = true;
 				}
 				finally
 				{

@@ -13,7 +13,7 @@ namespace Infragistics.Shared
 		#region Private Members
 
 		private object source;
-		private object propId;
+		private Enum propId;
 		private PropChangeInfo trigger;
 
 		#endregion // Private Members
@@ -26,7 +26,7 @@ namespace Infragistics.Shared
 		/// <param name="source">The object whose property changed.</param>
 		/// <param name="propId">The id of the property that changed.</param>
 		/// <param name="trigger">The change that caused this one, or null.</param>
-		public PropChangeInfo( object source, object propId, PropChangeInfo trigger )
+		public PropChangeInfo( object source, Enum propId, PropChangeInfo trigger )
 		{
 			this.source = source;
 			this.propId = propId;
@@ -48,7 +48,7 @@ namespace Infragistics.Shared
 		/// <summary>
 		/// The id of the property that changed (usually an enum value).
 		/// </summary>
-		public object PropId
+		public Enum PropId
 		{
 			get { return this.propId; }
 		}

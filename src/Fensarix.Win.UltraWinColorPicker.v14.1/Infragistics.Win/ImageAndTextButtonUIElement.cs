@@ -29,6 +29,19 @@ namespace Infragistics.Win
 	
 		#endregion Private Variables
 
+		#region Constructor
+
+		/// <summary>
+		/// Initializes a new <see cref="ImageAndTextButtonUIElement"/>.
+		/// </summary>
+		/// <param name="parent">The parent element.</param>
+		/// <param name="buttonType">The type of the button.</param>
+		public ImageAndTextButtonUIElement( UIElement parent, UIElementButtonType buttonType ) : base( parent, buttonType )
+		{
+		}
+
+		#endregion Constructor
+
 		#region Public Properties
 
 		/// <summary>

@@ -882,7 +882,7 @@ namespace Infragistics.Win.UltraWinEditors
 				case (AccessibleEvents.StateChange):
 					this.AccessibilityNotifyClients(eventId, -1);
 					break;
-				case (AccessibleEvents.TextSelectionChanged): // Send to text selected object
+				case ((AccessibleEvents)0x8014): // TextSelectionChanged: send to text selected object
 					this.AccessibilityNotifyClients(eventId, isMaskedEditor ? 1 : 0); // Adjust object index for embedded
 																					  // editor.
 					break;

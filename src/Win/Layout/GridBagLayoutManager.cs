@@ -579,6 +579,465 @@ namespace Infragistics.Win.Layout
 			return new Rectangle(x, y, itemX, itemY);
 		}
         
+		/// <summary>
+		/// Calculates the grid from the layout items and their constraints: places every
+		/// visible item in the grid, resolving relative origins and remainder and relative
+		/// spans, and works out the weights, preferred and minimum widths of the columns and
+		/// the weights, preferred and minimum heights of the rows.
+		/// </summary>
+		/// <returns>The gridbag layout cache holding the calculated grid.</returns>
+		private GridBagLayoutCache CalculateGridBagLayout()
+		{
+			LayoutItemsCollection items = this.LayoutItems;
+			ArrayList list = new ArrayList( items.Count );
+
+			// Items that are not visible take no space and get no cell.
+			for( int i = 0; i < items.Count; i++ ) {
+				ILayoutItem item = items[i];
+
+				if( null == item || !item.IsVisible )
+					continue;
+
+				IGridBagConstraint gc = items.GetConstraint( item ) as IGridBagConstraint;
+
+				if( null == gc )
+					gc = new GridBagConstraint();
+
+				list.Add( new GridBagConstraintCache( item, gc ) );
+			}
+
+			GridBagConstraintCache[] gccArr = (GridBagConstraintCache[]) list.ToArray( typeof( GridBagConstraintCache ) );
+
+			// First pass: place the items, counting remainder and relative spans as one cell,
+			// to find out the extent of the grid.
+			int columnCount, rowCount;
+			this.PlaceItems( gccArr, 0, 0, out columnCount, out rowCount );
+
+			// Second pass: with the extent known, remainder and relative spans reach to the end
+			// of the row or column (relative ones leave its last cell) and the items that follow
+			// them are placed after them.
+			int usedColumns, usedRows;
+			this.PlaceItems( gccArr, columnCount, rowCount, out usedColumns, out usedRows );
+
+			columnCount		= Math.Max( columnCount, usedColumns );
+			rowCount		= Math.Max( rowCount, usedRows );
+
+			float[] colWeights		= new float[columnCount];
+			float[] rowWeights		= new float[rowCount];
+			int[] colWidthsPref		= new int[columnCount];
+			int[] rowHeightsPref	= new int[rowCount];
+			int[] colWidthsMin		= new int[columnCount];
+			int[] rowHeightsMin		= new int[rowCount];
+
+			// The items are taken in the order of the layout mode: in the standard mode the
+			// items with smaller spans come first so that spanning items only add what the
+			// cells they span lack.
+			GridBagConstraintCache[] sorted = (GridBagConstraintCache[]) gccArr.Clone();
+
+			// Columns.
+			Array.Sort( sorted, new LayoutItemComparer( this, false ) );
+
+			for( int i = 0; i < sorted.Length; i++ )
+				this.SpreadWeight( colWeights, sorted[i].originX, sorted[i].spanX, sorted[i].weightX );
+
+			for( int i = 0; i < sorted.Length; i++ ) {
+				GridBagConstraintCache gcc = sorted[i];
+				Size prefSize = gcc.item.PreferredSize;
+				Size minSize = gcc.item.MinimumSize;
+				int insetsWidth = null != gcc.insets ? gcc.insets.Left + gcc.insets.Right : 0;
+
+				gcc.width = Math.Max( 0, Math.Max( prefSize.Width, minSize.Width ) );
+
+				this.SpreadSize( colWidthsMin, colWeights, gcc.originX, gcc.spanX, Math.Max( 0, minSize.Width ) + insetsWidth );
+				this.SpreadSize( colWidthsPref, colWeights, gcc.originX, gcc.spanX, gcc.width + insetsWidth );
+			}
+
+			// Rows.
+			Array.Sort( sorted, new LayoutItemComparer( this, true ) );
+
+			for( int i = 0; i < sorted.Length; i++ )
+				this.SpreadWeight( rowWeights, sorted[i].originY, sorted[i].spanY, sorted[i].weightY );
+
+			for( int i = 0; i < sorted.Length; i++ ) {
+				GridBagConstraintCache gcc = sorted[i];
+				Size prefSize = gcc.item.PreferredSize;
+				Size minSize = gcc.item.MinimumSize;
+				int insetsHeight = null != gcc.insets ? gcc.insets.Top + gcc.insets.Bottom : 0;
+
+				gcc.height = Math.Max( 0, Math.Max( prefSize.Height, minSize.Height ) );
+
+				this.SpreadSize( rowHeightsMin, rowWeights, gcc.originY, gcc.spanY, Math.Max( 0, minSize.Height ) + insetsHeight );
+				this.SpreadSize( rowHeightsPref, rowWeights, gcc.originY, gcc.spanY, gcc.height + insetsHeight );
+			}
+
+			// A column or row is never preferred smaller than its minimum.
+			for( int i = 0; i < columnCount; i++ )
+				colWidthsPref[i] = Math.Max( colWidthsPref[i], colWidthsMin[i] );
+
+			for( int i = 0; i < rowCount; i++ )
+				rowHeightsPref[i] = Math.Max( rowHeightsPref[i], rowHeightsMin[i] );
+
+			return new GridBagLayoutCache( gccArr, colWeights, rowWeights, colWidthsPref, rowHeightsPref, colWidthsMin, rowHeightsMin );
+		}
+
+		/// <summary>
+		/// Places the items in the grid. An explicit origin is kept. A relative origin places
+		/// the item after the previous item of its row (or below the previous item of its column):
+		/// both origins relative continue the row of the previous item, the row below a row ended
+		/// by a remainder width, or the column after a column ended by a remainder height.
+		/// </summary>
+		/// <param name="gccArr">Cached constraints of the items, in the order of the layout items.</param>
+		/// <param name="columnCount">Number of columns that remainder and relative widths reach to; 0 to count them as one column.</param>
+		/// <param name="rowCount">Number of rows that remainder and relative heights reach to; 0 to count them as one row.</param>
+		/// <param name="usedColumns">Returns the number of columns the items take.</param>
+		/// <param name="usedRows">Returns the number of rows the items take.</param>
+		private void PlaceItems( GridBagConstraintCache[] gccArr, int columnCount, int rowCount, out int usedColumns, out int usedRows )
+		{
+			// For each row the column after the last item placed in it and for each column
+			// the row below the last item placed in it.
+			IntExpandableArray nextColumn	= new IntExpandableArray( gccArr.Length );
+			IntExpandableArray nextRow		= new IntExpandableArray( gccArr.Length );
+
+			// Row (or column) in which items with both origins relative are placed.
+			int curRow = -1;
+			int curCol = -1;
+
+			usedColumns		= 0;
+			usedRows		= 0;
+
+			for( int i = 0; i < gccArr.Length; i++ ) {
+				GridBagConstraintCache gcc = gccArr[i];
+
+				int x = gcc.gcOriginX < 0 ? GridBagConstraintConstants.Relative : gcc.gcOriginX;
+				int y = gcc.gcOriginY < 0 ? GridBagConstraintConstants.Relative : gcc.gcOriginY;
+				int spanX, spanY;
+
+				if( x < 0 && y < 0 ) {
+					if( curRow >= 0 )
+						y = curRow;
+					else if( curCol >= 0 )
+						x = curCol;
+					else
+						y = 0;
+				}
+
+				if( x < 0 ) {
+					spanY	= this.ResolveSpan( gcc.gcSpanY, y, rowCount );
+					x		= this.ArrMax( nextColumn, y, spanY );
+					spanX	= this.ResolveSpan( gcc.gcSpanX, x, columnCount );
+				}
+				else if( y < 0 ) {
+					spanX	= this.ResolveSpan( gcc.gcSpanX, x, columnCount );
+					y		= this.ArrMax( nextRow, x, spanX );
+					spanY	= this.ResolveSpan( gcc.gcSpanY, y, rowCount );
+				}
+				else {
+					spanX	= this.ResolveSpan( gcc.gcSpanX, x, columnCount );
+					spanY	= this.ResolveSpan( gcc.gcSpanY, y, rowCount );
+				}
+
+				gcc.originX		= x;
+				gcc.originY		= y;
+				gcc.spanX		= spanX;
+				gcc.spanY		= spanY;
+
+				this.ArrInit( nextColumn, x + spanX, y, spanY );
+				this.ArrInit( nextRow, y + spanY, x, spanX );
+
+				// A relative span leaves the last cell of the row or column to another item.
+				usedColumns		= Math.Max( usedColumns, x + spanX + ( GridBagConstraintConstants.Relative == gcc.gcSpanX ? 1 : 0 ) );
+				usedRows		= Math.Max( usedRows, y + spanY + ( GridBagConstraintConstants.Relative == gcc.gcSpanY ? 1 : 0 ) );
+
+				if( GridBagConstraintConstants.Remainder == gcc.gcSpanX ) {
+					// Last item of its row: continue in the row below it.
+					curRow = y + spanY;
+					curCol = -1;
+				}
+				else if( GridBagConstraintConstants.Remainder == gcc.gcSpanY ) {
+					// Last item of its column: continue in the column after it.
+					curCol = x + spanX;
+					curRow = -1;
+				}
+				else if( curCol >= 0 )
+					curCol = x;
+				else
+					curRow = y;
+			}
+		}
+
+		/// <summary>
+		/// Returns the number of cells an item spans.
+		/// </summary>
+		/// <param name="span">Span of the constraint: a positive number, Remainder or Relative.</param>
+		/// <param name="origin">Origin of the item in the same direction.</param>
+		/// <param name="count">Number of cells in that direction, 0 if not known yet.</param>
+		/// <returns>Number of cells, at least one.</returns>
+		private int ResolveSpan( int span, int origin, int count )
+		{
+			if( span > 0 )
+				return span;
+
+			if( count <= 0 )
+				return 1;
+
+			// Remainder reaches to the last cell, Relative to the one before it.
+			if( GridBagConstraintConstants.Remainder == span )
+				return Math.Max( 1, count - origin );
+
+			return Math.Max( 1, count - 1 - origin );
+		}
+
+		/// <summary>
+		/// Raises the weights of the columns (or rows) an item spans so that they add up to at
+		/// least the item's weight. The difference is spread in proportion to the weights the
+		/// cells already have, or given to the last cell if they have none.
+		/// </summary>
+		/// <param name="weights">Column or row weights.</param>
+		/// <param name="startIndex">First cell of the item.</param>
+		/// <param name="len">Number of cells the item spans.</param>
+		/// <param name="weight">Weight of the item.</param>
+		private void SpreadWeight( float[] weights, int startIndex, int len, float weight )
+		{
+			if( weight <= 0F )
+				return;
+
+			float current = this.ArrSum( weights, startIndex, len );
+
+			if( weight <= current )
+				return;
+
+			float extra = weight - current;
+
+			if( current > 0F ) {
+				for( int i = 0; i < len; i++ )
+					weights[startIndex + i] += extra * weights[startIndex + i] / current;
+			}
+			else
+				weights[startIndex + len - 1] += extra;
+		}
+
+		/// <summary>
+		/// Widens the columns (or heightens the rows) an item spans so that they add up to at
+		/// least the size the item needs; what they lack is spread by weight.
+		/// </summary>
+		/// <param name="sizes">Column widths or row heights.</param>
+		/// <param name="weights">Column or row weights.</param>
+		/// <param name="startIndex">First cell of the item.</param>
+		/// <param name="len">Number of cells the item spans.</param>
+		/// <param name="size">Size the item needs, insets included.</param>
+		private void SpreadSize( int[] sizes, float[] weights, int startIndex, int len, int size )
+		{
+			int current = this.ArrSum( sizes, startIndex, len );
+
+			if( size > current )
+				this.DistributeByWeight( sizes, weights, startIndex, len, size - current );
+		}
+
+		/// <summary>
+		/// Adds an amount of pixels to a range of columns (or rows) in proportion to their
+		/// weights; if none of them has a weight the last one gets all of it.
+		/// </summary>
+		/// <param name="sizes">Column widths or row heights.</param>
+		/// <param name="weights">Column or row weights.</param>
+		/// <param name="startIndex">First cell of the range.</param>
+		/// <param name="len">Number of cells in the range.</param>
+		/// <param name="amount">Pixels to add.</param>
+		private void DistributeByWeight( int[] sizes, float[] weights, int startIndex, int len, int amount )
+		{
+			float totalWeight = this.ArrSum( weights, startIndex, len );
+
+			if( totalWeight <= 0F ) {
+				sizes[startIndex + len - 1] += amount;
+				return;
+			}
+
+			// Round the running total so that the parts add up to the amount exactly.
+			float weightSoFar = 0F;
+			int given = 0;
+
+			for( int i = 0; i < len; i++ ) {
+				weightSoFar += weights[startIndex + i];
+
+				int upTo = ( i == len - 1 ) ? amount : (int) Math.Round( amount * weightSoFar / totalWeight );
+
+				upTo = Math.Min( amount, Math.Max( given, upTo ) );
+
+				sizes[startIndex + i] += upTo - given;
+				given = upTo;
+			}
+		}
+
+		/// <summary>
+		/// Takes pixels from a range of columns (or rows) in proportion to the given factors,
+		/// never making a cell smaller than its minimum.
+		/// </summary>
+		/// <param name="sizes">Column widths or row heights.</param>
+		/// <param name="minSizes">Minimum column widths or row heights.</param>
+		/// <param name="factors">Share of each cell; cells with no share give nothing.</param>
+		/// <param name="amount">Pixels to take.</param>
+		/// <returns>Pixels that could not be taken.</returns>
+		private int ShrinkByFactor( int[] sizes, int[] minSizes, float[] factors, int amount )
+		{
+			while( amount > 0 ) {
+				float totalFactor = 0F;
+
+				for( int i = 0; i < sizes.Length; i++ ) {
+					if( factors[i] > 0F && sizes[i] > minSizes[i] )
+						totalFactor += factors[i];
+				}
+
+				if( totalFactor <= 0F )
+					break;
+
+				int taken = 0;
+
+				for( int i = 0; i < sizes.Length && taken < amount; i++ ) {
+					if( factors[i] <= 0F || sizes[i] <= minSizes[i] )
+						continue;
+
+					int take = (int) ( amount * factors[i] / totalFactor );
+
+					// Always make progress: the rounding must not leave pixels for ever.
+					if( 0 == take )
+						take = 1;
+
+					take = Math.Min( take, Math.Min( amount - taken, sizes[i] - minSizes[i] ) );
+
+					sizes[i] -= take;
+					taken += take;
+				}
+
+				amount -= taken;
+			}
+
+			return amount;
+		}
+
+		/// <summary>
+		/// Sizes the columns (or rows) to the space the container gives. With more space
+		/// than preferred and ExpandToFitWidth (ExpandToFitHeight) set, the extra goes to the
+		/// weighted columns by weight; otherwise the columns keep their preferred sizes. With
+		/// less space than preferred, the weighted columns give up the missing space first, by
+		/// weight, then the others in proportion to what they can give; no column gets smaller
+		/// than its minimum.
+		/// </summary>
+		/// <param name="prefSizes">Preferred column widths or row heights.</param>
+		/// <param name="minSizes">Minimum column widths or row heights.</param>
+		/// <param name="weights">Column or row weights.</param>
+		/// <param name="available">Space the container gives.</param>
+		/// <param name="expandToFit">Whether the weighted columns or rows take all the extra space.</param>
+		/// <returns>The column widths or row heights.</returns>
+		private int[] DistributeSpace( int[] prefSizes, int[] minSizes, float[] weights, int available, bool expandToFit )
+		{
+			int[] sizes = (int[]) prefSizes.Clone();
+			int difference = available - this.ArrSum( prefSizes );
+
+			if( difference > 0 ) {
+				if( expandToFit && this.ArrSum( weights ) > 0F )
+					this.DistributeByWeight( sizes, weights, 0, sizes.Length, difference );
+			}
+			else if( difference < 0 ) {
+				int missing = this.ShrinkByFactor( sizes, minSizes, weights, -difference );
+
+				if( missing > 0 ) {
+					float[] slack = new float[sizes.Length];
+
+					for( int i = 0; i < sizes.Length; i++ )
+						slack[i] = sizes[i] - minSizes[i];
+
+					this.ShrinkByFactor( sizes, minSizes, slack, missing );
+				}
+			}
+
+			return sizes;
+		}
+
+		/// <summary>
+		/// Returns the offsets of the grid lines for the given column widths (or row heights):
+		/// one more than there are columns, the first one 0.
+		/// </summary>
+		/// <param name="sizes">Column widths or row heights.</param>
+		/// <returns>Offsets of the grid lines.</returns>
+		private int[] GetCoordinates( int[] sizes )
+		{
+			int[] coordinates = new int[sizes.Length + 1];
+
+			for( int i = 0; i < sizes.Length; i++ )
+				coordinates[i + 1] = coordinates[i] + sizes[i];
+
+			return coordinates;
+		}
+
+		/// <summary>
+		/// Lays the grid out in the container's layout area: sizes the columns and rows to it,
+		/// computes the cell of each item and, through its anchor, fill and insets, the item's
+		/// own rectangle. Then either positions the items in the container or returns their
+		/// dimensions.
+		/// </summary>
+		/// <param name="container">The container being laid out.</param>
+		/// <param name="containerContext">Extra information about the layout, passed back to the container.</param>
+		/// <param name="layout">Whether the items are positioned in the container.</param>
+		/// <param name="calculateDimensionsOnly">Whether only the item dimensions are calculated and returned, without positioning the items.</param>
+		/// <returns>The item dimensions if calculateDimensionsOnly is true, otherwise null.</returns>
+		private GridBagLayoutItemDimensionsCollection GridBagHelper( ILayoutContainer container, object containerContext, bool layout, bool calculateDimensionsOnly )
+		{
+			if( null == container )
+				throw new ArgumentNullException( "container" );
+
+			GridBagLayoutCache cache = this.GetGridBagLayoutCache();
+			Rectangle bounds = container.GetBounds( containerContext );
+
+			// Gridize for the size of the container.
+			int[] colWidths		= this.DistributeSpace( cache.colWidthsPref, cache.colWidthsMin, cache.colWeights, bounds.Width, this.expandToFitWidth );
+			int[] rowHeights	= this.DistributeSpace( cache.rowHeightsPref, cache.rowHeightsMin, cache.rowWeights, bounds.Height, this.expandToFitHeight );
+
+			cache.colCoordinates		= this.GetCoordinates( colWidths );
+			cache.rowCoordinates		= this.GetCoordinates( rowHeights );
+			cache.lastContainerWidth	= bounds.Width;
+			cache.lastContainerHeight	= bounds.Height;
+
+			GridBagLayoutItemDimensionsCollection dimensions = null;
+
+			if( calculateDimensionsOnly )
+				dimensions = new GridBagLayoutItemDimensionsCollection( colWidths, rowHeights );
+
+			for( int i = 0; i < cache.gccArr.Length; i++ ) {
+				GridBagConstraintCache gcc = cache.gccArr[i];
+
+				// The cell of the item.
+				int x		= bounds.X + cache.colCoordinates[gcc.originX];
+				int y		= bounds.Y + cache.rowCoordinates[gcc.originY];
+				int width	= cache.colCoordinates[gcc.originX + gcc.spanX] - cache.colCoordinates[gcc.originX];
+				int height	= cache.rowCoordinates[gcc.originY + gcc.spanY] - cache.rowCoordinates[gcc.originY];
+
+				// The item gets its preferred size, as far as the cell less the insets allows.
+				Size prefSize	= gcc.item.PreferredSize;
+				Size minSize	= gcc.item.MinimumSize;
+				int innerWidth	= width;
+				int innerHeight	= height;
+
+				if( null != gcc.insets ) {
+					innerWidth	-= gcc.insets.Left + gcc.insets.Right;
+					innerHeight	-= gcc.insets.Top + gcc.insets.Bottom;
+				}
+
+				gcc.width	= Math.Max( 0, Math.Min( Math.Max( prefSize.Width, minSize.Width ), innerWidth ) );
+				gcc.height	= Math.Max( 0, Math.Min( Math.Max( prefSize.Height, minSize.Height ), innerHeight ) );
+
+				Rectangle rect = this.ApplyAnchorFill( x, y, width, height, gcc );
+
+				rect.Width	= Math.Max( 0, rect.Width );
+				rect.Height	= Math.Max( 0, rect.Height );
+
+				if( calculateDimensionsOnly )
+					dimensions.Add( gcc.item, new GridBagLayoutItemDimensions( gcc.originX, gcc.originY, gcc.spanX, gcc.spanY, rect ) );
+				else if( layout )
+					container.PositionItem( gcc.item, rect, containerContext );
+			}
+
+			return dimensions;
+		}
+
 		#region Array Utility methods
 
 		/// <summary>

@@ -51,6 +51,28 @@ namespace Infragistics.Win.UltraWinEditors
 		/// </summary>
 		public object OwnerContext { get { return this.ownerContext; } }
 
+		/// <summary>
+		/// Returns the size of the buttons' images: the owner's size of images if it specifies one, else the image size of the owner's image list, else 16 by 16.
+		/// </summary>
+		public Size ImageSize
+		{
+			get
+			{
+				if ( !this.resolvedImageSize )
+				{
+					if ( !this.owner.GetSizeOfImages( this.ownerContext, out this.imageSize ) || this.imageSize.Width <= 0 || this.imageSize.Height <= 0 )
+					{
+						ImageList imageList = this.owner.GetImageList( this.ownerContext );
+						this.imageSize = null != imageList ? imageList.ImageSize : new Size( 16, 16 );
+					}
+
+					this.resolvedImageSize = true;
+				}
+
+				return this.imageSize;
+			}
+		}
+
 		#endregion Properties
 
 		#region Methods

@@ -859,6 +859,17 @@ namespace Infragistics.Win
         }
 		#endregion // OnMouseUp
 
+		#region OnMouseWheel
+		/// <summary>
+		/// Called when the mouse wheel spins over this element; the default hands it to the parent element.
+		/// </summary>
+		/// <returns>True if the wheel was handled.</returns>
+		protected internal virtual bool OnMouseWheel( System.Windows.Forms.MouseEventArgs e, int scrollLines, int scrollChars )
+		{
+			return this.parentElement != null && this.parentElement.OnMouseWheel( e, scrollLines, scrollChars );
+		}
+		#endregion // OnMouseWheel
+
 		#region OnMouseHover
         /// <summary>
         /// Called when the mouse hovers over the element

@@ -40,7 +40,7 @@ namespace Infragistics.Win
 				UIElementButtonStyle buttonStyleAdj =
 					DrawUtility.AdjustedButtonStyle( ButtonStyle, this );
                 
-				System.Drawing.Size textOffset = this.DrawCache.GetButtonTextOffset( this.ButtonState, buttonStyleAdj, ButtonType );
+				System.Drawing.Size textOffset = DrawCache.GetButtonTextOffset( this.ButtonState, buttonStyleAdj, ButtonType );
 				//offset adjusts it up if the button is pushed in, etc.
                 
 				Rectangle rect = this.RectInsideButtonBorders;

@@ -628,7 +628,17 @@ namespace Infragistics.Win
             /// <summary>
             /// Draws the right edge of the header
             /// </summary>
-			HeaderItemRight
+			HeaderItemRight,
+
+            /// <summary>
+            /// Draws a whole header item with its separator (same as HeaderItem)
+            /// </summary>
+			Normal = HeaderItem,
+
+            /// <summary>
+            /// Draws a header item without a separator on its right (drawn with the right edge part, as HeaderItemRight)
+            /// </summary>
+			NormalNoSeparator = HeaderItemRight
 		}
 
         #endregion // HeaderItemType Enum

@@ -188,25 +188,25 @@ namespace Infragistics.Win.UltraWinEditors
 				// button and the button emulator but the state editor button needs to be able to go
 				// mouseup / pushed state which wouldn't be possible with a bool depth button.
 				//
-				ButtonState state = ButtonState.Normal;
+				ButtonState state = System.Windows.Forms.ButtonState.Normal;
                     
 				if ( IsMouseDownAndOver )
-					state |= ButtonState.Pushed;
+					state |= System.Windows.Forms.ButtonState.Pushed;
 
 				switch ( this.CheckState )
 				{
 					case CheckState.Checked:
 					case CheckState.Indeterminate:
-						state |= ButtonState.Checked;
+						state |= System.Windows.Forms.ButtonState.Checked;
 						break;
 				}
 
 				if ( false == Enabled )
-					state |= ButtonState.Inactive; 
+					state |= System.Windows.Forms.ButtonState.Inactive; 
 
 				ControlUIElementBase drawParams = this.ControlElement;
 				if ( drawParams != null && drawParams.UltraControl.IsFlatMode )
-					state |= ButtonState.Flat;
+					state |= System.Windows.Forms.ButtonState.Flat;
 
 				return state;
 			}

@@ -2,6 +2,7 @@ using System;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using System.Drawing;
+using System.Security;
 using System.Security.Permissions;
 using Infragistics.Shared;
 using System.Text;

@@ -16,6 +16,46 @@ namespace Infragistics.Win.UltraWinMaskedEdit
 			this.formatProvider = formatProvider;
 		}
 
+		#region State
+
+		/// <summary>
+		/// The states of the parser while it analyzes an input mask.
+		/// </summary>
+		private enum State
+		{
+			/// <summary>
+			/// Not inside any section: the next token starts a new one.
+			/// </summary>
+			Initial,
+
+			/// <summary>
+			/// A backslash was read: the next character is a literal.
+			/// </summary>
+			LiteralEscape,
+
+			/// <summary>
+			/// Inside a date (month, day and year sections and their separators).
+			/// </summary>
+			Date,
+
+			/// <summary>
+			/// Inside a time (hour, minute, second and AM/PM sections and their separators).
+			/// </summary>
+			Time,
+
+			/// <summary>
+			/// Inside the integer part of a number.
+			/// </summary>
+			Number,
+
+			/// <summary>
+			/// Inside the fraction part of a number, after the decimal separator.
+			/// </summary>
+			FractionPart
+		}
+
+		#endregion State
+
 		private State state = State.Initial;
 
 		private SectionsCollection sections = null;

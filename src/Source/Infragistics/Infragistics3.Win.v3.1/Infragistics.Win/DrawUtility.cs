@@ -2639,5 +2639,32 @@ namespace Infragistics.Win
 		#endregion // GetAlphaLevel
 
 		#endregion // Private Members
+
+		#region ScrollControl
+
+		/// <summary>
+		/// Scrolls the contents of the control's rectangle by the amounts. The exposed area
+		/// (here the whole rectangle within the clip rectangle, which is redrawn) is returned
+		/// in updateRect and invalidated where asked.
+		/// </summary>
+		/// <returns>1 when nothing is to be redrawn, else 2 (a simple region).</returns>
+		internal static int ScrollControl( UltraControlBase control, int xAmount, int yAmount,
+			Rectangle scrollRect, Rectangle clipRect, ref Rectangle updateRect,
+			bool eraseBackground, bool invalidate, bool scrollChildren, short smoothScrollAmount )
+		{
+			Rectangle area = clipRect.IsEmpty ? scrollRect : Rectangle.Intersect( scrollRect, clipRect );
+
+			updateRect = area;
+
+			if ( area.IsEmpty || ( 0 == xAmount && 0 == yAmount ) )
+				return 1;
+
+			if ( invalidate )
+				control.Invalidate( area, scrollChildren );
+
+			return 2;
+		}
+
+		#endregion // ScrollControl
 	}
 }

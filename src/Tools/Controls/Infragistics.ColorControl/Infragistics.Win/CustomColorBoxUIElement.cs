@@ -13,6 +13,14 @@ namespace Infragistics.Win
 		private CustomColor customColor;
 		private bool isCustomizable;
         private System.Drawing.Point lastMouseOverPt;
+
+		/// <summary>
+		/// Initializes the element with its parent, the color it represents and whether the user may customize that color.
+		/// </summary>
+		protected CustomColorBoxChildElement( UIElement parent, CustomColor color, bool customizable ) : base( parent )
+		{
+			this.Initialize( color, customizable );
+		}
 	
 		internal abstract string ToolTipText { get; }
 
@@ -146,7 +154,7 @@ namespace Infragistics.Win
 		{
 			get
 			{
-				return this.ParentElement as Infragistics.Win.CustomColorBoxUIElement;
+				return this.Parent as Infragistics.Win.CustomColorBoxUIElement;
 			}
 		}
 		#endregion // CustomColorBoxUIElement

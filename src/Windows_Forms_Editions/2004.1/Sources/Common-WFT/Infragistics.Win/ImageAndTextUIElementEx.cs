@@ -41,6 +41,15 @@ namespace Infragistics.Win
 		GraphicsContainer graphicsContainer;
 
 		/// <summary>
+		/// Creates a new ImageAndTextUIElementEx that supplies its own image and text.
+		/// </summary>
+		/// <param name="parent">The <see cref="UIElement"/> that contains this element.</param>
+		public ImageAndTextUIElementEx( UIElement parent ) : base( null, parent )
+		{
+			this.InitProvider( this );
+		}
+
+		/// <summary>
 		/// Indicates whether to rotate the element clockwise.
 		/// </summary>
 		public bool RotateText
