@@ -23,6 +23,15 @@ namespace Infragistics.Win
 		Size GetInkEditorPopupButtonSize(Size maximumSize);
 
 		/// <summary>
+		/// Returns the size of the pen button UI for the specified owner of an editor.
+		/// </summary>
+		/// <param name="maximumSize">The preferred size of the pen button.</param>
+		/// <param name="owner">The owner of the editor that displays the button.</param>
+		/// <param name="ownerContext">The owner context.</param>
+		/// <returns>The actual size of the pen button.</returns>
+		Size GetInkEditorPopupButtonSize(Size maximumSize, EmbeddableEditorOwnerBase owner, object ownerContext);
+
+		/// <summary>
 		/// Displays the user interface for inking.
 		/// </summary>
 		/// <param name="inkEditorPopupButtonElement">The element that the user clicked on in order to raise the request for ink.</param>

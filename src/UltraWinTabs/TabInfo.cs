@@ -36,32 +36,32 @@ namespace Infragistics.Win.UltraWinTabs
 
         bool ITabProvider.AutoSelect
         {
-            get { return settings.AutoSelectResolved; }
+            get { return Settings.AutoSelectResolved; }
         }
 
         int ITabProvider.AutoSelectDelay
         {
-            get { return settings.AutoSelectDelay; }
+            get { return Settings.AutoSelectDelay; }
         }
 
         System.Drawing.Text.HotkeyPrefix ITabProvider.HotkeyPrefix
         {
-            get { return settings.HotkeyPrefix; }
+            get { return Settings.HotkeyPrefix; }
         }
 
         bool ITabProvider.HotTrack
         {
-            get { return settings.HotTracking; }
+            get { return Settings.HotTracking; }
         }
 
         System.Windows.Forms.ImageList ITabProvider.ImageList
         {
-            get { return settings.ImageList; }
+            get { return Settings.ImageList; }
         }
 
         Size ITabProvider.ImageSize
         {
-            get { return settings.ImageSize; }
+            get { return Settings.ImageSize; }
         }
 
         Color ITabProvider.ImageTransparentColor
@@ -76,7 +76,7 @@ namespace Infragistics.Win.UltraWinTabs
 
         DefaultableInteger ITabProvider.InterTabSpacing
         {
-            get { return settings.InterTabSpacing; }
+            get { return Settings.InterTabSpacing; }
         }
 
         Size ITabProvider.MaxAvailableTabAreaSize
@@ -86,7 +86,7 @@ namespace Infragistics.Win.UltraWinTabs
 
         int ITabProvider.MaxTabWidth
         {
-            get { return settings.MaxTabWidth; }
+            get { return Settings.MaxTabWidth; }
         }
 
         int ITabProvider.MaxVisibleTabRows
@@ -106,12 +106,12 @@ namespace Infragistics.Win.UltraWinTabs
 
         ScaleImage ITabProvider.ScaleImages
         {
-            get { return settings.ScaleImages; }
+            get { return Settings.ScaleImages; }
         }
 
         TabScrollButtons ITabProvider.ScrollButtons
         {
-            get { return settings.ScrollButtons; }
+            get { return Settings.ScrollButtons; }
         }
 
         ScrollButtonTypes ITabProvider.ScrollButtonTypes
@@ -121,12 +121,12 @@ namespace Infragistics.Win.UltraWinTabs
 
         ScrollArrowStyle ITabProvider.ScrollArrowStyle
         {
-            get { return settings.ScrollArrowStyle; }
+            get { return Settings.ScrollArrowStyle; }
         }
 
         UIElementButtonStyle ITabProvider.ScrollButtonStyle
         {
-            get { return settings.ButtonStyle; }
+            get { return Settings.ButtonStyle; }
         }
 
         int ITabProvider.ScrollTrackExtent
@@ -136,12 +136,12 @@ namespace Infragistics.Win.UltraWinTabs
 
         bool ITabProvider.ShowButtonSeparators
         {
-            get { return settings.ShowButtonSeparators; }
+            get { return Settings.ShowButtonSeparators; }
         }
 
         bool ITabProvider.ShowCloseButton
         {
-            get { return settings.ShowCloseButton; }
+            get { return Settings.ShowCloseButton; }
         }
 
         bool ITabProvider.ShowFocus
@@ -151,24 +151,24 @@ namespace Infragistics.Win.UltraWinTabs
 
         bool ITabProvider.ShowToolTips
         {
-            get { return settings.ShowToolTips; }
+            get { return Settings.ShowToolTips; }
         }
 
         TabStyle ITabProvider.Style
         {
-            get { return settings.TabStyleResolved; }
+            get { return Settings.TabStyleResolved; }
         }
 
         UIElementButtonStyle ITabProvider.TabButtonStyle
         {
-            get { return settings.TabButtonStyle; }
+            get { return Settings.TabButtonStyle; }
         }
 
         TabLayoutStyle ITabProvider.TabLayoutStyle
         {
             get
             {
-                switch (settings.TabSizingResolved)
+                switch (Settings.TabSizingResolved)
                 {
                     case TabSizing.Fixed:
                         return TabLayoutStyle.SingleRowFixed;
@@ -192,7 +192,7 @@ namespace Infragistics.Win.UltraWinTabs
             get
             {
                 TabOrientation orientation;
-                switch (settings.TabLocation)
+                switch (Settings.TabLocation)
                 {
                     case TabLocation.Bottom:
                         orientation = TabOrientation.BottomLeft;
@@ -214,7 +214,7 @@ namespace Infragistics.Win.UltraWinTabs
 
         Size ITabProvider.TabPadding
         {
-            get { return settings.Padding; }
+            get { return Settings.Padding; }
         }
 
         IList ITabProvider.Tabs
@@ -224,17 +224,17 @@ namespace Infragistics.Win.UltraWinTabs
 
         Size ITabProvider.TabSize
         {
-            get { return new Size(settings.TabWidth, settings.TabHeight); }
+            get { return new Size(Settings.TabWidth, Settings.TabHeight); }
         }
 
         int ITabProvider.TabsPerRow
         {
-            get { return settings.TabsPerRow; }
+            get { return Settings.TabsPerRow; }
         }
 
         TextOrientation ITabProvider.TextOrientation
         {
-            get { return (TextOrientation)settings.CaptionOrientation; }
+            get { return (TextOrientation)Settings.CaptionOrientation; }
         }
 
         int ITabProvider.VisibleTabsCount

@@ -466,6 +466,8 @@ namespace Infragistics.Win
 							break;
 
 						case PlatformID.Win32S:
+						case PlatformID.Unix:
+						case PlatformID.MacOSX:
 							isAlphaBlendingPossible = false;
 							break;
 					}
@@ -2740,12 +2742,12 @@ namespace Infragistics.Win
 			//
 			if ( 255 != color.A )
 			{
-				Color clr = this.graphics.GetNearestColor( color );
+				Color clr = DrawUtility.GetNearestColor( this.graphics, color );
 				
 				return Color.FromArgb( color.A, clr );
 			}
 
-			return this.graphics.GetNearestColor( color );
+			return DrawUtility.GetNearestColor( this.graphics, color );
 		}
 
 		#endregion // GetNearestColor

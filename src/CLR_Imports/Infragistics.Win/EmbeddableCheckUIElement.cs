@@ -189,7 +189,7 @@ namespace Infragistics.Win
 			AppearancePropFlags requestedProp = AppearancePropFlags.AllRender;
 			Owner.ResolveAppearance( this.OwnerContext, ref appData, ref requestedProp );
 
-			checkElement.Image = appData.Image;
+			checkElement.Image = appData.GetImage( Owner.GetImageList( this.OwnerContext ) );
 			checkElement.ImageAlign = ResolveImageAlignment( appData );
 
 			this.ChildElements.Add( this.checkElement );
@@ -315,7 +315,7 @@ namespace Infragistics.Win
 			//Set the properties of the state button
 			this.stateButtonElement.ThreeState = this.CheckEditor.ThreeState;
 			this.stateButtonElement.CheckState = this.GetOwnerCheckState();
-			this.stateButtonElement.Image = appData.Image;
+			this.stateButtonElement.Image = appData.GetImage( Owner.GetImageList( this.OwnerContext ) );
 			this.stateButtonElement.Rect = this.RectInsideBorders;
 			this.stateButtonElement.Text = this.CheckEditor.Text;
 			this.stateButtonElement.Vertical = vertical;

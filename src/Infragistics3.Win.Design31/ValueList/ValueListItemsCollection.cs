@@ -185,8 +185,8 @@ namespace Infragistics.Win
 		#region Add
 
 		/// <summary>
-		/// Adds an item with the specified data value and returns it. If the value is a
-		/// <see cref="ValueListItem"/>, that item itself is added.
+		/// Adds an item with the specified data value, whose display text is the value as text,
+		/// and returns it. If the value is a <see cref="ValueListItem"/>, that item itself is added.
 		/// </summary>
 		/// <param name="dataValue">The data value of the new item, or the item to add.</param>
 		/// <returns>The item added.</returns>
@@ -198,6 +198,9 @@ namespace Infragistics.Win
 			{
 				item = new ValueListItem( this.valueList );
 				item.DataValue = dataValue;
+
+				if ( null != dataValue && !( dataValue is DBNull ) )
+					item.DisplayText = dataValue.ToString();
 			}
 			else if ( null != this.valueList )
 			{
@@ -273,6 +276,21 @@ namespace Infragistics.Win
 		}
 
 		#endregion Remove
+
+		#region IndexOf
+
+		/// <summary>
+		/// Returns the index of the specified item, or -1 if the collection doesn't hold it.
+		/// </summary>
+		/// <param name="item">The item to look for.</param>
+		public int IndexOf( ValueListItem item )
+		{
+			this.SortItems();
+
+			return base.IndexOf( item );
+		}
+
+		#endregion IndexOf
 
 		#region Clear
 

@@ -361,7 +361,7 @@ namespace Infragistics.Win
 
 						if ( backColor.A > 0 )
 						{
-							Color color = e.Graphics.GetNearestColor( Utilities.GetNonSystemColor( backColor ) );
+							Color color = DrawUtility.GetNearestColor( e.Graphics, Utilities.GetNonSystemColor( backColor ) );
 
 							if ( backColor.A < 255 )
 								color = Color.FromArgb( backColor.A, color );

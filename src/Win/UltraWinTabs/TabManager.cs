@@ -2434,6 +2434,10 @@ namespace Infragistics.Win.UltraWinTabs
             //
             if ( !this.IsMultiRowTabStyle )
                 return 1;
+
+            // no tab (e.g. no selected tab or no next tab) is on no row
+            if ( tab == null )
+                return 0;
             
             this.VerifyMetrics();
 
@@ -3368,7 +3372,7 @@ namespace Infragistics.Win.UltraWinTabs
                                 break;
                         }
 
-                        drawParams.DrawBorders( UIElementBorderStyle.Solid, sides, element.AppearanceData.BorderColor, rect, drawParams.InvalidRect );
+                        drawParams.DrawBorders( UIElementBorderStyle.Solid, sides, drawParams.AppearanceData.BorderColor, rect, drawParams.InvalidRect );
 
                         return true;
                     }
@@ -4274,6 +4278,58 @@ namespace Infragistics.Win.UltraWinTabs
         }
         #endregion MouseDownTab
 
+        #region AfterMouseDownTab
+
+        /// <summary>
+        /// Called after a tab has processed a mouse down. Starts a pending drag of the tab when the tab
+        /// and the tab provider allow tabs to be moved.
+        /// </summary>
+        /// <param name="element">The element of the tab that was pressed.</param>
+        /// <param name="tab">The tab that was pressed.</param>
+        /// <param name="e">The mouse event data, in client coordinates of the control.</param>
+        /// <returns>True if the mouse down has been handled and the element has captured the mouse.</returns>
+        /// <remarks>
+        /// <p class="body">The drag itself starts in <see cref="MouseMoveTab"/> once the mouse leaves the 
+        /// system drag rectangle around the point where it was pressed.</p>
+        /// </remarks>
+        protected internal virtual bool AfterMouseDownTab( UIElement element, ITabItem tab, MouseEventArgs e )
+        {
+            this.isDragPending = false;
+
+            if ( element == null || tab == null || e == null || e.Button != MouseButtons.Left )
+                return false;
+
+            if ( !tab.AllowMoving || !this.tabProvider.AllowTabMoving || this.IsDragging )
+                return false;
+
+            ControlUIElementBase controlElement = element.ControlElement;
+
+            if ( element.Disposed || controlElement == null )
+                return false;
+
+            // the drag starts once the mouse leaves this rectangle
+            Size dragSize = SystemInformation.DragSize;
+
+            this.dragBounds = new Rectangle( e.X - dragSize.Width / 2, e.Y - dragSize.Height / 2, 
+                                             dragSize.Width, dragSize.Height );
+
+            // the drag indicator is placed at the mouse position plus this offset so the 
+            // image of the tab keeps the point where it was pressed under the mouse
+            Rectangle rect = element.Rect;
+            this.dragTabOffset = new Point( rect.X - e.X, rect.Y - e.Y );
+
+            this.isDragPending = true;
+
+            // state buttons take the capture themselves when they are pressed
+            if ( this.StyleResolved == TabStyle.StateButtons )
+                return false;
+
+            controlElement.CaptureMouseForElement( element );
+
+            return true;
+        }
+        #endregion AfterMouseDownTab
+
         #region MouseHoverTab
 
         protected internal virtual void MouseHoverTab( UIElement element, ITabItem tab, bool isAllTextRendered )
@@ -4861,6 +4917,765 @@ namespace Infragistics.Win.UltraWinTabs
             }
         }
         #endregion BaseBorderStyle
+
+        #region CalculateAllMetrics
+
+        /// <summary>
+        /// Lays out the tabs and caches the results: the size of each tab from its image and text,
+        /// the tab rows and the first visible tab of each row, whether scroll buttons are needed,
+        /// and the required, available and tab area sizes.
+        /// </summary>
+        private void CalculateAllMetrics()
+        {
+            // the properties and helpers used while calculating call VerifyMetrics, 
+            // which must not start another calculation in the middle of this one
+            bool wasInVerifyMetrics = this.inVerifyMetrics;
+
+            this.inVerifyMetrics = true;
+
+            try
+            {
+                this.CalculateAllMetricsHelper();
+            }
+            finally
+            {
+                this.inVerifyMetrics = wasInVerifyMetrics;
+            }
+        }
+
+        private void CalculateAllMetricsHelper()
+        {
+            IList tabs = this.tabProvider.Tabs;
+            int tabCount = tabs.Count;
+            bool vertical = this.IsVerticalTab;
+            bool isMultiRow = this.IsMultiRowTabStyle;
+            Size maxAvailableSize = this.tabProvider.MaxAvailableTabAreaSize;
+            ArrayList visibleTabs = new ArrayList();
+
+            for ( int i = 0; i < tabCount; i++ )
+            {
+                ITabItem tab = tabs[i] as ITabItem;
+
+                if ( tab != null && tab.Visible )
+                    visibleTabs.Add( tab );
+            }
+
+            // measure the image and text of each tab; the tab rows are at least as thick
+            // as a tab with one line of text
+            this.cachedBorderWidths = this.CalculateTabBorderWidths();
+
+            int rowHeight = this.MeasureTabItems( visibleTabs, vertical );
+
+            this.CalculateNaturalTabSizes( visibleTabs );
+
+            foreach ( ITabItem tab in visibleTabs )
+                rowHeight = Math.Max( rowHeight, vertical ? this.GetTabItemMetrics( tab ).TotalSize.Width : this.GetTabItemMetrics( tab ).TotalSize.Height );
+
+            // an explicit tab height sets the thickness of the rows
+            if ( this.tabProvider.TabSize.Height > 0 )
+                rowHeight = this.tabProvider.TabSize.Height;
+
+            this.cachedTabRowHeight = Math.Max( rowHeight, MinTabExtent );
+
+            // the borders of some styles depend on the row height
+            UIElementBorderWidths borders = this.CalculateTabBorderWidths();
+
+            if ( borders.Left != this.cachedBorderWidths.Left || borders.Right != this.cachedBorderWidths.Right ||
+                borders.Top != this.cachedBorderWidths.Top || borders.Bottom != this.cachedBorderWidths.Bottom )
+            {
+                this.cachedBorderWidths = borders;
+                this.CalculateNaturalTabSizes( visibleTabs );
+            }
+
+            // the extent of each tab along the row before the row is fitted
+            int spacing = this.InterTabSpacingResolved;
+            int minExtent = this.MinTabWidthResolved;
+            int maxExtent = this.tabProvider.MaxTabWidth;
+
+            foreach ( ITabItem tab in visibleTabs )
+            {
+                TabItemMetrics metrics = this.GetTabItemMetrics( tab );
+                int extent = vertical ? metrics.TotalSize.Height : metrics.TotalSize.Width;
+
+                if ( maxExtent > 0 && extent > maxExtent )
+                    extent = maxExtent;
+
+                extent = Math.Max( extent, minExtent );
+
+                metrics.OriginalDisplaySize = this.GetOrientedSize( extent, this.cachedTabRowHeight, vertical );
+                metrics.DisplaySize = metrics.OriginalDisplaySize;
+            }
+
+            // the extent along the rows left for the tabs: the close button, the scroll buttons
+            // and the space before and after the tabs come off the available extent. An empty
+            // available size leaves the tabs unconstrained.
+            Size buttonSize = this.ButtonSize;
+            int buttonExtent = vertical ? buttonSize.Height : buttonSize.Width;
+            int rowAreaExtent = vertical ? maxAvailableSize.Height : maxAvailableSize.Width;
+            bool unconstrained = rowAreaExtent <= 0;
+            int spaceAroundTabs = this.SpaceBeforeTabs + this.SpaceAfterTabs;
+
+            if ( this.tabProvider.ShowCloseButton )
+                rowAreaExtent -= buttonExtent;
+
+            this.cachedScrollTrackExtent = this.tabProvider.ScrollTrackExtent > 0 ? this.tabProvider.ScrollTrackExtent : DefaultSingleRowScrollTrackExtent;
+            this.cachedScrollButtonsRequired = true;
+            this.CalculateScrollButtonAreaSize( false, this.cachedScrollTrackExtent );
+
+            // single row scroll buttons sit in a row at the end of the tab row; multi-row 
+            // scroll buttons are stacked across the rows and take one button's extent
+            int scrollButtonsExtent = isMultiRow ? buttonExtent : this.cachedScrollButtonAreaSize.Width;
+
+            DefaultableBoolean showScrollButtons = this.AreScrollButtonsRequired;
+            bool scrollButtonsRequired = showScrollButtons == DefaultableBoolean.True;
+            int maxVisibleRows = isMultiRow ? Math.Max( 1, this.tabProvider.MaxVisibleTabRows ) : 1;
+
+            int available = -1;
+
+            if ( !unconstrained )
+                available = Math.Max( 0, rowAreaExtent - spaceAroundTabs - ( scrollButtonsRequired ? scrollButtonsExtent : 0 ) );
+
+            int requiredExtent = this.LayoutTabItems( tabs, visibleTabs, available, vertical, spacing, minExtent, maxExtent );
+
+            // with automatic scroll buttons they are needed when the tabs don't fit or when 
+            // the tabs have been scrolled
+            if ( showScrollButtons == DefaultableBoolean.Default && visibleTabs.Count > 0 )
+            {
+                ITabItem firstDisplayed = this.firstDisplayedTabItem;
+                bool isScrolled = false;
+
+                if ( firstDisplayed != null && firstDisplayed.Visible && tabs.Contains( firstDisplayed ) )
+                {
+                    if ( isMultiRow )
+                        isScrolled = this.GetTabItemMetrics( firstDisplayed ).TabRowNumber > 1;
+                    else
+                        isScrolled = firstDisplayed != visibleTabs[0];
+                }
+
+                if ( isMultiRow )
+                    scrollButtonsRequired = this.cachedTabRowsTotal > maxVisibleRows || isScrolled;
+                else
+                    scrollButtonsRequired = ( available >= 0 && requiredExtent > available ) || isScrolled;
+
+                if ( scrollButtonsRequired && available >= 0 )
+                {
+                    available = Math.Max( 0, available - scrollButtonsExtent );
+                    requiredExtent = this.LayoutTabItems( tabs, visibleTabs, available, vertical, spacing, minExtent, maxExtent );
+                }
+            }
+
+            // the thickness of the tab area: the visible rows, the line under the tabs and 
+            // the extra thickness of the selected tab
+            int rowsVisible = Math.Min( this.cachedTabRowsTotal, maxVisibleRows );
+            int rows = Math.Max( 1, rowsVisible );
+            int tabLineHeight = this.DisplayTabClientEdge ? this.TabLineHeight : 0;
+            int thickness = rows * this.cachedTabRowHeight + ( rows - 1 ) * this.InterRowSpacingResolved + 
+                            tabLineHeight + this.SelectTabHeightIncrease;
+
+            this.cachedTabRowsVisible = rowsVisible;
+            this.cachedScrollButtonsRequired = scrollButtonsRequired;
+
+            // multi-row scroll buttons are stacked across the rows; the track fills the rest
+            if ( isMultiRow && this.tabProvider.ScrollTrackExtent <= 0 )
+                this.cachedScrollTrackExtent = Math.Max( 0, thickness - tabLineHeight - buttonSize.Height * this.ScrollButtonCount );
+
+            this.CalculateScrollButtonAreaSize( false, this.cachedScrollTrackExtent );
+
+            int availableExtent = available >= 0 ? available : requiredExtent;
+            int tabAreaExtent = unconstrained ? requiredExtent + spaceAroundTabs : 
+                Math.Max( 0, rowAreaExtent - ( scrollButtonsRequired ? scrollButtonsExtent : 0 ) );
+
+            this.cachedRequiredTabAreaSize = this.GetOrientedSize( requiredExtent, thickness, vertical );
+            this.cachedAvailableTabAreaSize = this.GetOrientedSize( availableExtent, thickness, vertical );
+            this.cachedTabAreaSize = this.GetOrientedSize( tabAreaExtent, thickness, vertical );
+
+            this.cachedTabCount = tabCount;
+            this.cachedMaxAvailableSize = maxAvailableSize;
+
+            // the cached values are valid until the metrics or the tab list are dirtied
+            this.tabAreaSizeVersion = this.metricsVersion;
+            this.tabListDirty = false;
+        }
+
+        #endregion // CalculateAllMetrics
+
+        #region MeasureTabItems
+
+        /// <summary>
+        /// Measures the text and the image of each visible tab whose cached sizes are not valid and
+        /// returns the thickness of a tab with one line of text and no image.
+        /// </summary>
+        private int MeasureTabItems( ArrayList visibleTabs, bool vertical )
+        {
+            Font font = this.MetricsFont;
+            bool verticalText = this.IsVerticalText;
+            bool rotatedText = this.IsRotatedText;
+            Control control = null;
+
+            if ( this.tabGroupUIElement != null && !this.tabGroupUIElement.Disposed )
+                control = this.tabGroupUIElement.Control;
+
+            Graphics g = DrawUtility.GetCachedGraphics( control );
+            Bitmap bitmap = null;
+
+            try
+            {
+                // measure on a bitmap if no reference graphics could be had
+                if ( g == null )
+                {
+                    bitmap = new Bitmap( 1, 1 );
+                    g = Graphics.FromImage( bitmap );
+                }
+
+                int textThickness = 0;
+
+                foreach ( ITabItem tab in visibleTabs )
+                {
+                    TabItemMetrics metrics = this.GetTabItemMetrics( tab );
+
+                    // all the cached sizes are dirty when the metrics version has changed
+                    if ( metrics.metricsVersion != this.metricsVersion )
+                    {
+                        metrics.HasText = DefaultableBoolean.Default;
+                        metrics.HasImage = DefaultableBoolean.Default;
+                        metrics.metricsVersion = this.metricsVersion;
+                    }
+
+                    if ( metrics.HasText == DefaultableBoolean.Default )
+                    {
+                        string text = tab.Text;
+
+                        if ( text != null && text.Length > 0 )
+                        {
+                            metrics.TextSize = this.GetTextSize( text, font, g );
+                            metrics.HasText = DefaultableBoolean.True;
+                        }
+                        else
+                        {
+                            metrics.TextSize = Size.Empty;
+                            metrics.HasText = DefaultableBoolean.False;
+                        }
+                    }
+
+                    if ( metrics.HasImage == DefaultableBoolean.Default )
+                    {
+                        AppearanceData appearance = new AppearanceData();
+                        AppearancePropFlags flags = AppearancePropFlags.Image | 
+                            AppearancePropFlags.ImageHAlign | AppearancePropFlags.ImageVAlign |
+                            AppearancePropFlags.TextHAlign | AppearancePropFlags.TextVAlign;
+
+                        tab.ResolveAppearance( TabState.Normal, ref appearance, ref flags );
+
+                        // the alignments as the tab element translates them for the text orientation
+                        HAlign imageHAlign = appearance.ImageHAlign;
+                        VAlign imageVAlign = appearance.ImageVAlign;
+                        HAlign textHAlign = appearance.TextHAlign;
+                        VAlign textVAlign = appearance.TextVAlign;
+
+                        TabManager.TranslateAlignment( ref imageHAlign, ref imageVAlign, verticalText, rotatedText );
+                        TabManager.TranslateAlignment( ref textHAlign, ref textVAlign, verticalText, rotatedText );
+
+                        metrics.ImageHAlign = imageHAlign;
+                        metrics.ImageVAlign = imageVAlign;
+                        metrics.TextHAlign = textHAlign;
+                        metrics.TextVAlign = textVAlign;
+
+                        Image image = appearance.GetImage( this.GetImageList( tab ) );
+
+                        metrics.ImageSize = image != null ? this.GetScaledImageSize( image ) : Size.Empty;
+                        metrics.HasImage = metrics.ImageSize.Width > 0 && metrics.ImageSize.Height > 0 ? 
+                            DefaultableBoolean.True : DefaultableBoolean.False;
+                    }
+
+                    if ( metrics.HasText == DefaultableBoolean.True )
+                        textThickness = Math.Max( textThickness, vertical ? metrics.TextSize.Width : metrics.TextSize.Height );
+                }
+
+                // a tab with one line of text and no image
+                Size lineSize = this.GetTextSize( "Wg", font, g );
+                Size lineTabSize;
+
+                if ( this.StyleResolved == TabStyle.StateButtons )
+                    lineTabSize = this.GetTabButtonSize( null, Size.Empty, lineSize, ContentAlignment.MiddleLeft );
+                else
+                    lineTabSize = this.GetTabItemSize( null, Size.Empty, lineSize, ContentAlignment.MiddleLeft );
+
+                this.cachedTextHeight = Math.Max( textThickness, vertical ? lineSize.Width : lineSize.Height );
+
+                return vertical ? lineTabSize.Width : lineTabSize.Height;
+            }
+            finally
+            {
+                if ( bitmap != null )
+                {
+                    g.Dispose();
+                    bitmap.Dispose();
+                }
+                else if ( g != null )
+                    DrawUtility.ReleaseCachedGraphics( g );
+            }
+        }
+
+        #endregion // MeasureTabItems
+
+        #region GetScaledImageSize
+
+        // Returns the size a tab image is drawn at: its own size, or that size scaled 
+        // (keeping its proportions) to the provider's image size as ScaleImages says.
+        private Size GetScaledImageSize( Image image )
+        {
+            Size size;
+
+            try
+            {
+                size = image.Size;
+            }
+            catch ( Exception )
+            {
+                return Size.Empty;
+            }
+
+            ScaleImage scaleImage = this.tabProvider.ScaleImages;
+            Size target = this.tabProvider.ImageSize;
+
+            if ( scaleImage == ScaleImage.Never || target.Width <= 0 || target.Height <= 0 ||
+                size.Width <= 0 || size.Height <= 0 )
+                return size;
+
+            if ( scaleImage == ScaleImage.Always || size.Width > target.Width || size.Height > target.Height )
+            {
+                double ratio = Math.Min( (double)target.Width / size.Width, (double)target.Height / size.Height );
+
+                size = new Size( Math.Max( 1, (int)( size.Width * ratio ) ), Math.Max( 1, (int)( size.Height * ratio ) ) );
+            }
+
+            return size;
+        }
+
+        #endregion // GetScaledImageSize
+
+        #region CalculateNaturalTabSizes
+
+        // Sets the TotalSize of each visible tab: the size it needs for its image and text, 
+        // padding and borders.
+        private void CalculateNaturalTabSizes( ArrayList visibleTabs )
+        {
+            foreach ( ITabItem tab in visibleTabs )
+            {
+                TabItemMetrics metrics = this.GetTabItemMetrics( tab );
+
+                metrics.TotalSize = this.GetTabItemNaturalSize( tab, metrics, true );
+            }
+        }
+
+        #endregion // CalculateNaturalTabSizes
+
+        #region GetTabItemNaturalSize
+
+        // Returns the size a tab needs for its image and (if includeText is true) its text.
+        private Size GetTabItemNaturalSize( ITabItem tab, TabItemMetrics metrics, bool includeText )
+        {
+            Size imageSize = metrics.HasImage == DefaultableBoolean.True ? metrics.ImageSize : Size.Empty;
+            Size textSize = includeText && metrics.HasText == DefaultableBoolean.True ? metrics.TextSize : Size.Empty;
+            ContentAlignment alignment = AppearanceData.ContentAlignmentFromHVAlign( metrics.ImageHAlign, metrics.ImageVAlign );
+
+            if ( this.StyleResolved == TabStyle.StateButtons )
+                return this.GetTabButtonSize( tab, imageSize, textSize, alignment );
+
+            return this.GetTabItemSize( tab, imageSize, textSize, alignment );
+        }
+
+        #endregion // GetTabItemNaturalSize
+
+        #region GetOrientedSize
+
+        // Returns a size from an extent along the tab rows and a thickness across them.
+        private Size GetOrientedSize( int extent, int thickness, bool vertical )
+        {
+            return vertical ? new Size( thickness, extent ) : new Size( extent, thickness );
+        }
+
+        #endregion // GetOrientedSize
+
+        #region LayoutTabItems
+
+        /// <summary>
+        /// Sets the display size and the row of each tab for the tab layout style and returns the 
+        /// extent of the longest row.
+        /// </summary>
+        /// <param name="tabs">The tabs of the provider.</param>
+        /// <param name="visibleTabs">The visible tabs.</param>
+        /// <param name="available">The extent along a row available for the tabs, or -1 if it is not limited.</param>
+        /// <param name="vertical">Whether the tabs are vertical.</param>
+        /// <param name="spacing">The space between two tabs.</param>
+        /// <param name="minExtent">The minimum extent of a tab.</param>
+        /// <param name="maxExtent">The maximum extent of a tab, 0 for none.</param>
+        private int LayoutTabItems( IList tabs, ArrayList visibleTabs, int available, bool vertical, 
+                                    int spacing, int minExtent, int maxExtent )
+        {
+            TabLayoutStyle layoutStyle = this.tabProvider.TabLayoutStyle;
+            bool isMultiRow = this.IsMultiRowTabStyle;
+            int maxNaturalExtent = 0;
+            int fixedExtent = 0;
+            int tabsPerRow = 0;
+
+            // start from the extent each tab needs
+            foreach ( ITabItem tab in visibleTabs )
+            {
+                TabItemMetrics metrics = this.GetTabItemMetrics( tab );
+
+                metrics.DisplaySize = metrics.OriginalDisplaySize;
+                metrics.FixedWidth = 0;
+
+                maxNaturalExtent = Math.Max( maxNaturalExtent, vertical ? metrics.DisplaySize.Height : metrics.DisplaySize.Width );
+            }
+
+            switch ( layoutStyle )
+            {
+                case TabLayoutStyle.SingleRowFixed:
+                case TabLayoutStyle.MultiRowFixed:
+
+                    // all tabs as wide as the tab size or as the widest tab
+                    fixedExtent = this.tabProvider.TabSize.Width > 0 ? this.tabProvider.TabSize.Width : maxNaturalExtent;
+                    fixedExtent = Math.Max( fixedExtent, minExtent );
+                    break;
+
+                case TabLayoutStyle.SingleRowTabsPerRow:
+                case TabLayoutStyle.MultiRowTabsPerRow:
+
+                    // a row holds TabsPerRow tabs of equal width
+                    tabsPerRow = Math.Max( 1, this.tabProvider.TabsPerRow );
+
+                    if ( available >= 0 )
+                        fixedExtent = ( available - ( tabsPerRow - 1 ) * spacing ) / tabsPerRow;
+                    else
+                        fixedExtent = maxNaturalExtent;
+
+                    fixedExtent = Math.Max( fixedExtent, minExtent );
+                    break;
+
+                case TabLayoutStyle.SingleRowCompressed:
+
+                    this.CalculateCompressedExtents( visibleTabs, available, vertical, spacing, minExtent, maxExtent );
+                    break;
+            }
+
+            this.cachedIsFixedSize = fixedExtent > 0;
+            this.cachedFixedSize = fixedExtent > 0 ? this.GetOrientedSize( fixedExtent, this.cachedTabRowHeight, vertical ) : Size.Empty;
+
+            if ( fixedExtent > 0 )
+            {
+                foreach ( ITabItem tab in visibleTabs )
+                {
+                    TabItemMetrics metrics = this.GetTabItemMetrics( tab );
+
+                    metrics.DisplaySize = this.cachedFixedSize;
+                    metrics.FixedWidth = fixedExtent;
+                }
+            }
+
+            // break the tabs into rows
+            ArrayList firstTabsOnRows = this.FirstVisibleTabsOnRowArray;
+            ArrayList rowTabCounts = new ArrayList();
+            ArrayList rowExtents = new ArrayList();
+            int row = 0;
+            int rowExtent = 0;
+            int tabsInRow = 0;
+
+            firstTabsOnRows.Clear();
+
+            for ( int i = 0; i < tabs.Count; i++ )
+            {
+                ITabItem tab = tabs[i] as ITabItem;
+
+                if ( tab == null )
+                    continue;
+
+                TabItemMetrics metrics = this.GetTabItemMetrics( tab );
+
+                if ( !tab.Visible )
+                {
+                    metrics.TabRowNumber = Math.Max( 1, row );
+                    metrics.DisplaySize = Size.Empty;
+                    continue;
+                }
+
+                int extent = vertical ? metrics.DisplaySize.Height : metrics.DisplaySize.Width;
+                bool startRow = row == 0;
+
+                if ( !startRow && isMultiRow )
+                {
+                    if ( tabsPerRow > 0 )
+                        startRow = tabsInRow >= tabsPerRow;
+                    else if ( available >= 0 )
+                        startRow = rowExtent + spacing + extent > available;
+                }
+
+                if ( startRow )
+                {
+                    if ( row > 0 )
+                    {
+                        rowTabCounts.Add( tabsInRow );
+                        rowExtents.Add( rowExtent );
+                    }
+
+                    row++;
+                    rowExtent = 0;
+                    tabsInRow = 0;
+                    firstTabsOnRows.Add( tab );
+                }
+                else
+                    rowExtent += spacing;
+
+                rowExtent += extent;
+                tabsInRow++;
+                metrics.TabRowNumber = row;
+            }
+
+            if ( row > 0 )
+            {
+                rowTabCounts.Add( tabsInRow );
+                rowExtents.Add( rowExtent );
+            }
+
+            // fit the rows to the available extent
+            if ( available >= 0 && row > 0 )
+            {
+                switch ( layoutStyle )
+                {
+                    case TabLayoutStyle.SingleRowJustified:
+
+                        // widen or narrow the tabs to fill the row
+                        this.FitTabRow( tabs, tabs.IndexOf( firstTabsOnRows[0] ), (int)rowTabCounts[0], 
+                                        available - (int)rowExtents[0], vertical, maxExtent );
+                        break;
+
+                    case TabLayoutStyle.SingleRowSizeToFit:
+
+                        // narrow the widest tabs until the row fits
+                        this.CompressWidestTabs( visibleTabs, available, vertical, spacing, minExtent );
+                        break;
+
+                    case TabLayoutStyle.MultiRowSizeToFit:
+
+                        // widen the tabs of each row to fill it when the tabs take several rows
+                        if ( row > 1 )
+                        {
+                            for ( int i = 0; i < row; i++ )
+                            {
+                                int adjustment = available - (int)rowExtents[i];
+
+                                if ( adjustment > 0 )
+                                    this.FitTabRow( tabs, tabs.IndexOf( firstTabsOnRows[i] ), (int)rowTabCounts[i], 
+                                                    adjustment, vertical, maxExtent );
+                            }
+                        }
+                        break;
+                }
+            }
+
+            // the extent of the longest row and the most tabs in a row
+            int longestRow = 0;
+            int mostTabsInRow = 0;
+            int currentRow = 0;
+
+            rowExtent = 0;
+            tabsInRow = 0;
+
+            foreach ( ITabItem tab in visibleTabs )
+            {
+                TabItemMetrics metrics = this.GetTabItemMetrics( tab );
+
+                if ( metrics.TabRowNumber != currentRow )
+                {
+                    currentRow = metrics.TabRowNumber;
+                    rowExtent = 0;
+                    tabsInRow = 0;
+                }
+                else
+                    rowExtent += spacing;
+
+                rowExtent += vertical ? metrics.DisplaySize.Height : metrics.DisplaySize.Width;
+                tabsInRow++;
+
+                longestRow = Math.Max( longestRow, rowExtent );
+                mostTabsInRow = Math.Max( mostTabsInRow, tabsInRow );
+            }
+
+            this.cachedTabRowsTotal = row;
+            this.cachedTabsPerRow = tabsPerRow > 0 ? tabsPerRow : mostTabsInRow;
+            this.cachedLastMetricsRowFirstTab = row > 0 ? firstTabsOnRows[row - 1] as ITabItem : null;
+            this.cachedLastMetricsRowLastTab = visibleTabs.Count > 0 ? visibleTabs[visibleTabs.Count - 1] as ITabItem : null;
+
+            return Math.Max( 0, longestRow );
+        }
+
+        #endregion // LayoutTabItems
+
+        #region CalculateCompressedExtents
+
+        // In the compressed layout the tabs that are not selected show only their image and all
+        // get the extent of the widest image tab; the selected tab shows its text as well and 
+        // gets the extent of the widest tab with text, as far as the row has room for it.
+        private void CalculateCompressedExtents( ArrayList visibleTabs, int available, bool vertical, 
+                                                 int spacing, int minExtent, int maxExtent )
+        {
+            int imageExtent = minExtent;
+            int textExtent = 0;
+
+            foreach ( ITabItem tab in visibleTabs )
+            {
+                TabItemMetrics metrics = this.GetTabItemMetrics( tab );
+                Size imageTabSize = this.GetTabItemNaturalSize( tab, metrics, false );
+
+                imageExtent = Math.Max( imageExtent, vertical ? imageTabSize.Height : imageTabSize.Width );
+                textExtent = Math.Max( textExtent, vertical ? metrics.OriginalDisplaySize.Height : metrics.OriginalDisplaySize.Width );
+            }
+
+            if ( maxExtent > 0 && imageExtent > maxExtent )
+                imageExtent = Math.Max( maxExtent, minExtent );
+
+            int selectedExtent = textExtent;
+
+            if ( available >= 0 )
+                selectedExtent = Math.Min( selectedExtent, available - ( visibleTabs.Count - 1 ) * ( imageExtent + spacing ) );
+
+            selectedExtent = Math.Max( selectedExtent, imageExtent );
+
+            this.cachedCompressedImageExtent = imageExtent;
+            this.cachedCompressedSelectedExtent = selectedExtent;
+
+            foreach ( ITabItem tab in visibleTabs )
+            {
+                TabItemMetrics metrics = this.GetTabItemMetrics( tab );
+                int extent = tab == this.selectedTabItem ? selectedExtent : imageExtent;
+
+                metrics.DisplaySize = this.GetOrientedSize( extent, this.cachedTabRowHeight, vertical );
+            }
+        }
+
+        #endregion // CalculateCompressedExtents
+
+        #region FitTabRow
+
+        // Widens (positive adjustment) or narrows (negative adjustment) the tabs of a row 
+        // proportionally so that the row's extent changes by the adjustment.
+        private void FitTabRow( IList tabs, int startIndex, int tabsInRow, int adjustment, bool vertical, int maxExtent )
+        {
+            if ( startIndex < 0 || tabsInRow < 1 )
+                return;
+
+            bool expanding = adjustment > 0;
+
+            // tabs that reach the minimum extent leave the rest of their share, so repeat
+            for ( int pass = 0; adjustment != 0 && pass <= tabsInRow; pass++ )
+            {
+                int adjusted = this.AdjustTabsProportionally( tabs, startIndex, tabsInRow, vertical, adjustment, expanding );
+
+                if ( adjusted == 0 )
+                    break;
+
+                adjustment -= adjusted;
+            }
+
+            if ( !expanding || maxExtent <= 0 )
+                return;
+
+            // no wider than the maximum tab width
+            for ( int i = startIndex, count = 0; i < tabs.Count && count < tabsInRow; i++ )
+            {
+                ITabItem tab = tabs[i] as ITabItem;
+
+                if ( tab == null || !tab.Visible )
+                    continue;
+
+                TabItemMetrics metrics = this.GetTabItemMetrics( tab );
+
+                if ( vertical && metrics.DisplaySize.Height > maxExtent )
+                    metrics.DisplaySize.Height = maxExtent;
+                else if ( !vertical && metrics.DisplaySize.Width > maxExtent )
+                    metrics.DisplaySize.Width = maxExtent;
+
+                count++;
+            }
+        }
+
+        #endregion // FitTabRow
+
+        #region CompressWidestTabs
+
+        // Narrows the widest tabs of a single row, down to the minimum tab extent, until the 
+        // row fits in the available extent.
+        private void CompressWidestTabs( ArrayList visibleTabs, int available, bool vertical, int spacing, int minExtent )
+        {
+            int count = visibleTabs.Count;
+            int[] extents = new int[count];
+            int widest = minExtent;
+
+            for ( int i = 0; i < count; i++ )
+            {
+                TabItemMetrics metrics = this.GetTabItemMetrics( visibleTabs[i] as ITabItem );
+
+                extents[i] = vertical ? metrics.DisplaySize.Height : metrics.DisplaySize.Width;
+                widest = Math.Max( widest, extents[i] );
+            }
+
+            if ( TabManager.GetCappedRowExtent( extents, widest, spacing, minExtent ) <= available )
+                return;
+
+            // the largest extent the wider tabs can be cut to with the row still fitting
+            int low = minExtent;
+            int high = widest;
+
+            while ( low < high )
+            {
+                int middle = ( low + high + 1 ) / 2;
+
+                if ( TabManager.GetCappedRowExtent( extents, middle, spacing, minExtent ) <= available )
+                    low = middle;
+                else
+                    high = middle - 1;
+            }
+
+            int cap = low;
+            int leftOver = Math.Max( 0, available - TabManager.GetCappedRowExtent( extents, cap, spacing, minExtent ) );
+
+            // cut the tabs; the pixels left over go to the widest tabs first
+            ArrayList sortedTabs = new ArrayList( visibleTabs );
+            sortedTabs.Sort( new SortBySizeComparer( vertical ) );
+
+            foreach ( ITabItem tab in sortedTabs )
+            {
+                TabItemMetrics metrics = this.GetTabItemMetrics( tab );
+                int extent = vertical ? metrics.DisplaySize.Height : metrics.DisplaySize.Width;
+
+                if ( extent <= cap )
+                    continue;
+
+                extent = cap;
+
+                if ( leftOver > 0 )
+                {
+                    extent++;
+                    leftOver--;
+                }
+
+                metrics.DisplaySize = this.GetOrientedSize( Math.Max( extent, minExtent ), this.cachedTabRowHeight, vertical );
+            }
+        }
+
+        // Returns the extent of a row whose tabs are cut to the given extent.
+        private static int GetCappedRowExtent( int[] extents, int cap, int spacing, int minExtent )
+        {
+            int total = extents.Length > 0 ? ( extents.Length - 1 ) * spacing : 0;
+
+            for ( int i = 0; i < extents.Length; i++ )
+                total += Math.Max( Math.Min( extents[i], cap ), minExtent );
+
+            return total;
+        }
+
+        #endregion // CompressWidestTabs
 
         #region CalculateScrollButtonAreaSize
 

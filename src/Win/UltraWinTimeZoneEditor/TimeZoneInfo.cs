@@ -32,6 +32,14 @@ namespace Infragistics.Win
 
         #endregion Private Variables
 
+        /// <summary>
+        /// Initializes a new TimeZoneInfo from time zone info values (the offsets in minutes), as Dump writes it.
+        /// </summary>
+        public TimeZoneInfo(int utcOffset, int standardUtcOffset, int daylightUtcOffset, string displayName, string standardName, string daylightName, DateTime standardDate, DateTime daylightDate, int index)
+        {
+            this.InitFrom(utcOffset, standardUtcOffset, daylightUtcOffset, displayName, standardName, daylightName, standardDate, daylightDate, index);
+        }
+
         #region TimeZoneInfo Information
 
         /// <summary>

@@ -1,6 +1,7 @@
 namespace Infragistics.Win
 {
 	using System;
+	using System.Collections;
 	using System.ComponentModel;
 	using System.Drawing;
 	using System.Drawing.Imaging;
@@ -256,5 +257,122 @@ namespace Infragistics.Win
 		}
 
 		#endregion // Text
+
+		#region Time zones
+
+		/// <summary>
+		/// Returns the time zones of the system as <see cref="TimeZoneInfo"/> objects, ordered by
+		/// their standard offset from UTC and then by name; the <see cref="TimeZoneInfo.Index"/>
+		/// of each is its position in the list.
+		/// </summary>
+		/// <remarks>
+		/// <p class="body">The zones come from <see cref="System.TimeZoneInfo.GetSystemTimeZones"/>. A
+		/// display name that does not begin with its offset, as the zone names of Mono's zone data
+		/// don't, is given one in the form "(UTC+01:00) Europe/Berlin". The standard and daylight
+		/// dates are the dates of the current year on which daylight saving time ends and begins;
+		/// they are DateTime.MinValue for a zone that has none in the current year.</p>
+		/// </remarks>
+		public static ArrayList GetTimeZones()
+		{
+			ArrayList sortedZones = new ArrayList();
+
+			foreach ( System.TimeZoneInfo zone in System.TimeZoneInfo.GetSystemTimeZones() )
+			{
+				string displayName = zone.DisplayName;
+
+				if ( null == displayName || !displayName.StartsWith( "(" ) )
+					displayName = string.Format( "(UTC{0}{1:00}:{2:00}) {3}", zone.BaseUtcOffset < TimeSpan.Zero ? "-" : "+",
+						Math.Abs( zone.BaseUtcOffset.Hours ), Math.Abs( zone.BaseUtcOffset.Minutes ), zone.Id );
+
+				sortedZones.Add( new object[] { zone, displayName } );
+			}
+
+			sortedZones.Sort( new TimeZoneComparer() );
+
+			ArrayList timeZones = new ArrayList( sortedZones.Count );
+			DateTime today = DateTime.Today;
+
+			foreach ( object[] entry in sortedZones )
+			{
+				System.TimeZoneInfo zone = (System.TimeZoneInfo)entry[0];
+
+				// The transition dates are worked out by the zone's own helper, so the zone is
+				// created first and given its values once they are known.
+				//
+				TimeZoneInfo timeZone = new TimeZoneInfo( 0, 0, 0, null, null, null, DateTime.MinValue, DateTime.MinValue, timeZones.Count );
+
+				// The rule of daylight saving time that applies in the current year.
+				//
+				System.TimeZoneInfo.AdjustmentRule daylightRule = null;
+
+				foreach ( System.TimeZoneInfo.AdjustmentRule rule in zone.GetAdjustmentRules() )
+				{
+					if ( rule.DaylightDelta != TimeSpan.Zero && rule.DateStart.Year <= today.Year && rule.DateEnd.Year >= today.Year )
+					{
+						daylightRule = rule;
+						break;
+					}
+				}
+
+				DateTime standardDate = DateTime.MinValue;
+				DateTime daylightDate = DateTime.MinValue;
+				TimeSpan daylightDelta = TimeSpan.Zero;
+
+				if ( null != daylightRule )
+				{
+					daylightDelta = daylightRule.DaylightDelta;
+					daylightDate = Utilities.GetTransitionDate( timeZone, daylightRule.DaylightTransitionStart, today.Year );
+					standardDate = Utilities.GetTransitionDate( timeZone, daylightRule.DaylightTransitionEnd, today.Year );
+				}
+
+				timeZone.InitFrom( (int)zone.GetUtcOffset( DateTime.UtcNow ).TotalMinutes,
+					(int)zone.BaseUtcOffset.TotalMinutes,
+					(int)( zone.BaseUtcOffset + daylightDelta ).TotalMinutes,
+					(string)entry[1],
+					zone.StandardName,
+					zone.DaylightName,
+					standardDate,
+					daylightDate,
+					timeZones.Count );
+
+				timeZones.Add( timeZone );
+			}
+
+			return timeZones;
+		}
+
+		// Returns the date of the year on which the transition takes place.
+		//
+		private static DateTime GetTransitionDate( TimeZoneInfo timeZone, System.TimeZoneInfo.TransitionTime transition, int year )
+		{
+			DateTime timeOfDay = transition.TimeOfDay;
+
+			if ( transition.IsFixedDateRule )
+			{
+				int day = Math.Min( transition.Day, DateTime.DaysInMonth( year, transition.Month ) );
+
+				return new DateTime( year, transition.Month, day, timeOfDay.Hour, timeOfDay.Minute, timeOfDay.Second, timeOfDay.Millisecond );
+			}
+
+			return timeZone.GetDateFromDayInMonthFormatInfo( (short)transition.Month, (short)transition.DayOfWeek, (short)transition.Week,
+				(short)timeOfDay.Hour, (short)timeOfDay.Minute, (short)timeOfDay.Second, (short)timeOfDay.Millisecond );
+		}
+
+		// Orders the zones (with their display names) by standard offset, then by display name.
+		//
+		private class TimeZoneComparer : IComparer
+		{
+			public int Compare( object x, object y )
+			{
+				object[] entry1 = (object[])x;
+				object[] entry2 = (object[])y;
+
+				int result = ( (System.TimeZoneInfo)entry1[0] ).BaseUtcOffset.CompareTo( ( (System.TimeZoneInfo)entry2[0] ).BaseUtcOffset );
+
+				return 0 != result ? result : ( (string)entry1[1] ).CompareTo( (string)entry2[1] );
+			}
+		}
+
+		#endregion // Time zones
 	}
 }

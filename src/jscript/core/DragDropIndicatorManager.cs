@@ -227,6 +227,12 @@ namespace Infragistics.Win
 
 		private Form CreateForm()
 		{
+			// Off Windows (Mono) a form that is shown takes the focus, which ends the mouse
+			// capture of the control the drag started in; the indicators are then child
+			// controls of that control's form instead (see VerifyParent).
+			if ( !NativeWindowMethods.IsWindows )
+				return null;
+
 			try
 			{
 				System.Security.Permissions.SecurityPermission sp;

@@ -4,7 +4,6 @@ namespace Infragistics.Win
 
 	using System;
 	using System.Drawing;
-	using System.Windows.Forms;
 
 	#endregion // Using directives
 
@@ -42,16 +41,13 @@ namespace Infragistics.Win
 
 			int maxTextWidth = Math.Max( 1, maxWidth - extraWidth );
 
-			Font font = this.Font;
-			SizeF textSize = SizeF.Empty;
-
-			if ( line != null && line.Length > 0 )
-				textSize = g.MeasureString( line, font, maxTextWidth, this.StringFormat );
-
 			// an empty line still takes the height of one line of text
 			//
-			int textHeight = Math.Max( (int)Math.Ceiling( textSize.Height ), font.Height );
-			int width = Math.Min( (int)Math.Ceiling( textSize.Width ), maxTextWidth ) + extraWidth;
+			bool isEmpty = line == null || line.Length == 0;
+			SizeF textSize = g.MeasureString( isEmpty ? " " : line, this.Font, maxTextWidth, this.StringFormat );
+
+			int textHeight = (int)Math.Ceiling( textSize.Height );
+			int width = ( isEmpty ? 0 : Math.Min( (int)Math.Ceiling( textSize.Width ), maxTextWidth ) ) + extraWidth;
 
 			if ( lineRect.Width > width )
 				width = lineRect.Width;

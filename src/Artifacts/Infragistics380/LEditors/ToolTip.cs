@@ -664,11 +664,11 @@ namespace Infragistics.Win
 
 			Rectangle backRect = rect;
 			backRect.Inflate( -Border, -Border );
-			SolidBrush backBrush = new SolidBrush( BackColor == Color.Transparent ? BackColor : g.GetNearestColor( Utilities.GetNonSystemColor(BackColor) ) ) ;
+			SolidBrush backBrush = new SolidBrush( BackColor == Color.Transparent ? BackColor : DrawUtility.GetNearestColor( g, Utilities.GetNonSystemColor(BackColor) ) ) ;
 
 			try
 			{
-				SolidBrush foreBrush = new SolidBrush( ForeColor == Color.Transparent ? ForeColor : g.GetNearestColor( Utilities.GetNonSystemColor( ForeColor) ) );
+				SolidBrush foreBrush = new SolidBrush( ForeColor == Color.Transparent ? ForeColor : DrawUtility.GetNearestColor( g, Utilities.GetNonSystemColor( ForeColor) ) );
 
 				try
 				{

@@ -1021,7 +1021,7 @@ namespace Infragistics.Win
                 if ((this.GetDescendant(typeof(EditorWithMaskEmbeddableUIElement)) as EditorWithMaskEmbeddableUIElement) == null)
 				    return false;
 
-				return this.GetDescendant( typeof( EditorWithMaskEmbeddableUIElement ) ).IsDataFullyVisible;
+				return ( (EmbeddableUIElementBase)this.GetDescendant( typeof( EditorWithMaskEmbeddableUIElement ) ) ).IsDataFullyVisible;
 			}
 		}
 

@@ -254,7 +254,7 @@ namespace Infragistics.Win
 		{
 			get
 			{
-				UIElement textElement = this.GetDescendant( typeof( EditorWithTextUIElement ) );
+				EditorWithTextUIElement textElement = this.GetDescendant( typeof( EditorWithTextUIElement ) ) as EditorWithTextUIElement;
 
 				return null != textElement && textElement.IsDataFullyVisible;
 			}

@@ -765,7 +765,7 @@ namespace Infragistics.Win
 					else if (drawCache != null)
                         brush = new SolidBrush(drawCache.GetNearestColor(backColor));
                     else
-						brush = new SolidBrush( graphics.GetNearestColor( Utilities.GetNonSystemColor( backColor ) ) );
+						brush = new SolidBrush( DrawUtility.GetNearestColor( graphics, Utilities.GetNonSystemColor( backColor ) ) );
 
 					if ( null != brush )
 					{
@@ -788,13 +788,13 @@ namespace Infragistics.Win
 					
 					if		(backColor == Color.Transparent) lcolor = Color.Transparent;
                     else if (drawCache != null) lcolor = drawCache.GetNearestColor(backColor);
-                    else                        lcolor = graphics.GetNearestColor(Utilities.GetNonSystemColor(backColor));
+                    else                        lcolor = DrawUtility.GetNearestColor( graphics, Utilities.GetNonSystemColor(backColor));
 
 					Color rgolor;
 				
 					if		(backColor2 == Color.Transparent) rgolor = Color.Transparent;
                     else if (drawCache != null) rgolor = drawCache.GetNearestColor(backColor2);
-                    else                        rgolor = graphics.GetNearestColor(Utilities.GetNonSystemColor(backColor2));	
+                    else                        rgolor = DrawUtility.GetNearestColor( graphics, Utilities.GetNonSystemColor(backColor2));	
 
 					if (drawCache != null)
 					{
@@ -854,9 +854,9 @@ namespace Infragistics.Win
 				else
 				{
 					if (backColor != Color.Transparent)
-						backColor = graphics.GetNearestColor( Utilities.GetNonSystemColor( backColor ) );
+						backColor = DrawUtility.GetNearestColor( graphics, Utilities.GetNonSystemColor( backColor ) );
 					if (backColor2 != Color.Transparent)
-						backColor2 = graphics.GetNearestColor( Utilities.GetNonSystemColor( backColor2 ) );
+						backColor2 = DrawUtility.GetNearestColor( graphics, Utilities.GetNonSystemColor( backColor2 ) );
 				}
 
                 Rectangle adjRect = rect;
@@ -2639,6 +2639,22 @@ namespace Infragistics.Win
 		#endregion // GetAlphaLevel
 
 		#endregion // Private Members
+
+		#region GetNearestColor
+
+		/// <summary>
+		/// Returns the nearest colour the graphics can show. Off Windows the colour is shown
+		/// as it is (Mono's Graphics.GetNearestColor returns transparent black there).
+		/// </summary>
+		internal static Color GetNearestColor( Graphics graphics, Color color )
+		{
+			if ( Environment.OSVersion.Platform != PlatformID.Win32NT )
+				return color;
+
+			return graphics.GetNearestColor( color );
+		}
+
+		#endregion // GetNearestColor
 
 		#region ScrollControl
 

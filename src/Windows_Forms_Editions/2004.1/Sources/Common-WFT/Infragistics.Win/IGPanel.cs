@@ -231,7 +231,7 @@ namespace Infragistics.Win
 
                         if (backColor.A > 0)
                         {
-                            Color paintColor = e.Graphics.GetNearestColor(Utilities.GetNonSystemColor(backColor));
+                            Color paintColor = DrawUtility.GetNearestColor( e.Graphics, Utilities.GetNonSystemColor(backColor));
 
                             if (backColor.A < 255)
                                 paintColor = Color.FromArgb(backColor.A, paintColor);

@@ -1,0 +1,43 @@
+using System;
+using System.Globalization;
+
+namespace Infragistics.Win.UltraWinMaskedEdit
+{
+	/// <summary>
+	/// The hour section of a time mask ("hh" or "h"), 0 through 23, or 1 through 12 when the mask has an AM/PM section.
+	/// </summary>
+	public class HourSection : NumberSection
+	{
+		#region Constructor
+
+		/// <summary>
+		/// Initializes a new <see cref="HourSection"/>.
+		/// </summary>
+		internal HourSection() : base( 2, null, SignDisplayType.None )
+		{
+			this.MinValue = 0;
+			this.MaxValue = 23;
+		}
+
+		#endregion // Constructor
+
+		#region Base Class Overrides
+
+		internal override bool FillsFromLeft
+		{
+			get { return true; }
+		}
+
+		internal override bool AlwaysOverwrites
+		{
+			get { return true; }
+		}
+
+		internal override bool IsDateTimeSection
+		{
+			get { return true; }
+		}
+
+		#endregion // Base Class Overrides
+	}
+}

@@ -1,0 +1,43 @@
+using System;
+using System.Globalization;
+
+namespace Infragistics.Win.UltraWinMaskedEdit
+{
+	/// <summary>
+	/// The second section of a time mask ("ss"), 0 through 59.
+	/// </summary>
+	public class SecondSection : NumberSection
+	{
+		#region Constructor
+
+		/// <summary>
+		/// Initializes a new <see cref="SecondSection"/>.
+		/// </summary>
+		internal SecondSection() : base( 2, null, SignDisplayType.None )
+		{
+			this.MinValue = 0;
+			this.MaxValue = 59;
+		}
+
+		#endregion // Constructor
+
+		#region Base Class Overrides
+
+		internal override bool FillsFromLeft
+		{
+			get { return true; }
+		}
+
+		internal override bool AlwaysOverwrites
+		{
+			get { return true; }
+		}
+
+		internal override bool IsDateTimeSection
+		{
+			get { return true; }
+		}
+
+		#endregion // Base Class Overrides
+	}
+}

@@ -1,0 +1,50 @@
+using System;
+using System.Drawing;
+using System.Reflection;
+using System.Windows.Forms;
+
+namespace Infragistics.Win.Tests
+{
+	// Mouse and key input through a control's own handlers, as WinForms delivers it.
+	internal static class Input
+	{
+		private static void Call( Control control, string method, object args )
+		{
+			MethodInfo info = typeof( Control ).GetMethod( method, BindingFlags.Instance | BindingFlags.NonPublic, null, new Type[] { args.GetType() }, null );
+			info.Invoke( control, new object[] { args } );
+		}
+
+		internal static void MouseDown( Control control, Point point, MouseButtons button )
+		{
+			Call( control, "OnMouseDown", new MouseEventArgs( button, 1, point.X, point.Y, 0 ) );
+		}
+
+		internal static void MouseMove( Control control, Point point, MouseButtons button )
+		{
+			Call( control, "OnMouseMove", new MouseEventArgs( button, 0, point.X, point.Y, 0 ) );
+		}
+
+		internal static void MouseUp( Control control, Point point, MouseButtons button )
+		{
+			Call( control, "OnMouseUp", new MouseEventArgs( button, 1, point.X, point.Y, 0 ) );
+		}
+
+		internal static void Click( Control control, Point point )
+		{
+			MouseDown( control, point, MouseButtons.Left );
+			MouseUp( control, point, MouseButtons.Left );
+			Call( control, "OnClick", EventArgs.Empty );
+		}
+
+		internal static void Key( Control control, Keys keyData )
+		{
+			Call( control, "OnKeyDown", new KeyEventArgs( keyData ) );
+			Call( control, "OnKeyUp", new KeyEventArgs( keyData ) );
+		}
+
+		internal static Point Center( Rectangle rect )
+		{
+			return new Point( rect.X + rect.Width / 2, rect.Y + rect.Height / 2 );
+		}
+	}
+}
