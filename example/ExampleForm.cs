@@ -14,6 +14,7 @@ namespace Example
 		public readonly UltraScrollBar HorizontalScrollBar;
 		public readonly UltraScrollBar VerticalScrollBar;
 		public readonly Label ValueLabel;
+		public readonly ElementHostControl ElementHost;
 
 		public ExampleForm()
 		{
@@ -30,6 +31,9 @@ namespace Example
 			this.VerticalScrollBar.Orientation = Orientation.Vertical;
 			this.VerticalScrollBar.SetBounds( 320, 10, 18, 200 );
 
+			this.ElementHost = new ElementHostControl();
+			this.ElementHost.SetBounds( 10, 230, 300, 40 );
+
 			this.ValueLabel = new Label();
 			this.ValueLabel.SetBounds( 10, 40, 300, 20 );
 
@@ -39,6 +43,7 @@ namespace Example
 			this.Controls.Add( this.HorizontalScrollBar );
 			this.Controls.Add( this.VerticalScrollBar );
 			this.Controls.Add( this.ValueLabel );
+			this.Controls.Add( this.ElementHost );
 
 			this.OnScrollValueChanged( this, EventArgs.Empty );
 		}

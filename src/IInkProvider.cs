@@ -67,5 +67,13 @@ namespace Infragistics.Win
 		/// Gets the ShowInkButton that should be applied to all ink-enabled editors.
 		/// </summary>
 		ShowInkButton ShowInkButton{ get; }
+
+		/// <summary>
+		/// Returns whether a masked editor element leaves the space of the pen button out of its mask area.
+		/// </summary>
+		/// <param name="displayStyle">The display style of the editor element.</param>
+		/// <param name="ownerContext">The owner context.</param>
+		/// <returns>True if the pen button takes its own space beside the mask.</returns>
+		bool ShouldMaskedEditElementExcludePopupButtonRect(EmbeddableElementDisplayStyle displayStyle, object ownerContext);
 	}
 }

@@ -8,6 +8,12 @@ namespace Infragistics.Win.Tests
 	// Mouse and key input through a control's own handlers, as WinForms delivers it.
 	internal static class Input
 	{
+		// the real pointer goes where the event happens: the control element reads it
+		private static void MovePointer( Control control, Point point )
+		{
+			Cursor.Position = control.PointToScreen( point );
+		}
+
 		private static void Call( Control control, string method, object args )
 		{
 			MethodInfo info = typeof( Control ).GetMethod( method, BindingFlags.Instance | BindingFlags.NonPublic, null, new Type[] { args.GetType() }, null );
@@ -16,16 +22,19 @@ namespace Infragistics.Win.Tests
 
 		internal static void MouseDown( Control control, Point point, MouseButtons button )
 		{
+			MovePointer( control, point );
 			Call( control, "OnMouseDown", new MouseEventArgs( button, 1, point.X, point.Y, 0 ) );
 		}
 
 		internal static void MouseMove( Control control, Point point, MouseButtons button )
 		{
+			MovePointer( control, point );
 			Call( control, "OnMouseMove", new MouseEventArgs( button, 0, point.X, point.Y, 0 ) );
 		}
 
 		internal static void MouseUp( Control control, Point point, MouseButtons button )
 		{
+			MovePointer( control, point );
 			Call( control, "OnMouseUp", new MouseEventArgs( button, 1, point.X, point.Y, 0 ) );
 		}
 

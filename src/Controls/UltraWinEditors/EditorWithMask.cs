@@ -185,6 +185,20 @@ namespace Infragistics.Win
 			return true;
 		}
 
+		/// <summary>
+		/// True if the value lies within the owner's minimum and maximum; a date edited by a
+		/// <see cref="DateTimeEditor"/> lies within its MinDate and MaxDate.
+		/// </summary>
+		internal bool IsValueInRange( object value, EmbeddableEditorOwnerBase owner, object ownerContext )
+		{
+			DateTimeEditor dateTimeEditor = this as DateTimeEditor;
+
+			if ( null != dateTimeEditor && value is DateTime && this.IsInEditMode )
+				return dateTimeEditor.IsDateInRange( (DateTime)value );
+
+			return EditorWithMask.IsWithinRange( value, owner.GetMinValue( ownerContext ), owner.GetMaxValue( ownerContext ) );
+		}
+
 		private static object ConvertForCompare( object bound, Type type )
 		{
 			if ( null == bound || bound is DBNull )
@@ -1185,7 +1199,7 @@ namespace Infragistics.Win
 			if ( null == destinationVal || destinationVal is DBNull )
 				return owner.IsNullable( ownerContext );
 
-			return EditorWithMask.IsWithinRange( destinationVal, owner.GetMinValue( ownerContext ), owner.GetMaxValue( ownerContext ) );
+			return this.IsValueInRange( destinationVal, owner, ownerContext );
 		}
 
 		#endregion // Values

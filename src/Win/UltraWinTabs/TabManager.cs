@@ -4969,7 +4969,11 @@ namespace Infragistics.Win.UltraWinTabs
             this.CalculateNaturalTabSizes( visibleTabs );
 
             foreach ( ITabItem tab in visibleTabs )
-                rowHeight = Math.Max( rowHeight, vertical ? this.GetTabItemMetrics( tab ).TotalSize.Width : this.GetTabItemMetrics( tab ).TotalSize.Height );
+            {
+                Size totalSize = this.GetTabItemMetrics( tab ).TotalSize;
+
+                rowHeight = Math.Max( rowHeight, vertical ? totalSize.Width : totalSize.Height );
+            }
 
             // an explicit tab height sets the thickness of the rows
             if ( this.tabProvider.TabSize.Height > 0 )
@@ -5108,6 +5112,10 @@ namespace Infragistics.Win.UltraWinTabs
         private int MeasureTabItems( ArrayList visibleTabs, bool vertical )
         {
             Font font = this.MetricsFont;
+
+            if ( font == null )
+                font = Control.DefaultFont;
+
             bool verticalText = this.IsVerticalText;
             bool rotatedText = this.IsRotatedText;
             Control control = null;

@@ -736,13 +736,14 @@ namespace Infragistics.Win.UltraWinMaskedEdit
 				}
 			}
 
-			// A number takes digits at its end while the caret is right after it.
+			// A number (or a fraction part, a date or time section) takes digits at its end
+			// while the caret is right after it.
 			//
 			if ( position > 0 )
 			{
 				NumberSection numberSection = chars[ position - 1 ].Section as NumberSection;
 
-				if ( null != numberSection && ! numberSection.FillsFromLeft
+				if ( null != numberSection
 					&& ( position == total || chars[ position ].Section != numberSection ) )
 				{
 					int result = numberSection.InsertChar( numberSection.DisplayChars.Count, c, this.insertMode );
@@ -1225,8 +1226,7 @@ namespace Infragistics.Win.UltraWinMaskedEdit
 			if ( null == value || value is string )
 				return true;
 
-			return EditorWithMask.IsWithinRange( value, maskInfo.Owner.GetMinValue( maskInfo.OwnerContext ),
-				maskInfo.Owner.GetMaxValue( maskInfo.OwnerContext ) );
+			return this.maskedEdit.IsValueInRange( value, maskInfo.Owner, maskInfo.OwnerContext );
 		}
 
 		#endregion // Spin

@@ -723,6 +723,10 @@ namespace Infragistics.Win.UltraWinMaskedEdit
 				decimal fractionDigits = ( value - integerPart ) * NumberSection.Pow10( fraction.Digits );
 				string fd = decimal.Truncate( fractionDigits ).ToString( "0", CultureInfo.InvariantCulture ).PadLeft( fraction.Digits, '0' );
 
+				// The fraction part shows its significant digits, so that typing can go on after them.
+				//
+				fd = fd.TrimEnd( '0' );
+
 				fraction.SetContent( fd, false );
 			}
 

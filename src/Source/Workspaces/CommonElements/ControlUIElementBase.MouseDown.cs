@@ -26,6 +26,13 @@ namespace Infragistics.Win
 
 			this.VerifyCapture();
 
+			// the control element may handle the press itself first (take the focus, ...)
+			//
+			MouseMessageInfo preMsgInfo = new MouseMessageInfo( e.Button, MouseMessageType.Down, e.X, e.Y );
+
+			if ( this.OnPreMouseDown( ref preMsgInfo ) )
+				return;
+
 			Point point = new Point( e.X, e.Y );
 
 			this.mouseDownPt = point;
