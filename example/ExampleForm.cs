@@ -6,11 +6,13 @@ using Infragistics.Win.UltraWinScrollBar;
 namespace Example
 {
 	/// <summary>
-	/// The example's form: a horizontal and a vertical scroll bar and a label that shows
-	/// their values as the user scrolls.
+	/// The example's form: a page for each part of the library, with the controls and
+	/// editors at work. Each part adds its page in its own file (ExampleForm.*.cs).
 	/// </summary>
-	public class ExampleForm : Form
+	public partial class ExampleForm : Form
 	{
+		public readonly TabControl Pages;
+
 		public readonly UltraScrollBar HorizontalScrollBar;
 		public readonly UltraScrollBar VerticalScrollBar;
 		public readonly Label ValueLabel;
@@ -19,7 +21,13 @@ namespace Example
 		public ExampleForm()
 		{
 			this.Text = "Infragistics.Win example";
-			this.ClientSize = new Size( 480, 360 );
+			this.ClientSize = new Size( 640, 480 );
+
+			this.Pages = new TabControl();
+			this.Pages.Dock = DockStyle.Fill;
+			this.Controls.Add( this.Pages );
+
+			TabPage page = this.AddPage( "Scroll bars" );
 
 			this.HorizontalScrollBar = new UltraScrollBar();
 			this.HorizontalScrollBar.Orientation = Orientation.Horizontal;
@@ -40,12 +48,39 @@ namespace Example
 			this.HorizontalScrollBar.ValueChanged += new EventHandler( this.OnScrollValueChanged );
 			this.VerticalScrollBar.ValueChanged += new EventHandler( this.OnScrollValueChanged );
 
-			this.Controls.Add( this.HorizontalScrollBar );
-			this.Controls.Add( this.VerticalScrollBar );
-			this.Controls.Add( this.ValueLabel );
-			this.Controls.Add( this.ElementHost );
+			page.Controls.Add( this.HorizontalScrollBar );
+			page.Controls.Add( this.VerticalScrollBar );
+			page.Controls.Add( this.ValueLabel );
+			page.Controls.Add( this.ElementHost );
 
 			this.OnScrollValueChanged( this, EventArgs.Empty );
+
+			// the other parts' pages
+			this.AddProgressPage();
+			this.AddTabsPage();
+			this.AddLayoutPage();
+			this.AddPopupsPage();
+			this.AddEditorsPage();
+			this.AddListEditorsPage();
+			this.AddMaskedEditorsPage();
+		}
+
+		partial void AddProgressPage();
+		partial void AddTabsPage();
+		partial void AddLayoutPage();
+		partial void AddPopupsPage();
+		partial void AddEditorsPage();
+		partial void AddListEditorsPage();
+		partial void AddMaskedEditorsPage();
+
+		/// <summary>
+		/// Adds a page to the form and returns it.
+		/// </summary>
+		public TabPage AddPage( string text )
+		{
+			TabPage page = new TabPage( text );
+			this.Pages.TabPages.Add( page );
+			return page;
 		}
 
 		private void OnScrollValueChanged( object sender, EventArgs e )
