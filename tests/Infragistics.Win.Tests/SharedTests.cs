@@ -61,6 +61,13 @@ namespace Infragistics.Win.Tests
 			Assert.Equal( 4, loadedInsets.Bottom );
 			insets.Reset();
 			Assert.False( insets.ShouldSerialize() );
+
+			// the property grid shows them as text and expands their four sides
+			TypeConverter marginsConverter = TypeDescriptor.GetConverter( margins );
+			Assert.Equal( "Left = 3, Top = 0, Right = 0, Bottom = 9", marginsConverter.ConvertTo( margins, typeof( string ) ) );
+			Assert.Equal( 4, marginsConverter.GetProperties( margins ).Count );
+			TypeConverter insetsConverter = TypeDescriptor.GetConverter( loadedInsets );
+			Assert.Equal( "[1, 2, 3, 4]", insetsConverter.ConvertTo( loadedInsets, typeof( string ) ) );
 		}
 
 		[Fact]
