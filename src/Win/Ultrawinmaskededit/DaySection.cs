@@ -12,30 +12,13 @@ namespace Infragistics.Win.UltraWinMaskedEdit
 		/// <summary>
 		/// Initializes a new <see cref="DaySection"/>.
 		/// </summary>
-		internal DaySection() : base( 2, null, SignDisplayType.None )
+		internal DaySection() : base( 2, 1, 31 )
 		{
-			this.MinValue = 1;
-			this.MaxValue = 31;
 		}
 
 		#endregion // Constructor
 
 		#region Base Class Overrides
-
-		internal override bool FillsFromLeft
-		{
-			get { return true; }
-		}
-
-		internal override bool AlwaysOverwrites
-		{
-			get { return true; }
-		}
-
-		internal override bool IsDateTimeSection
-		{
-			get { return true; }
-		}
 
 		/// <summary>
 		/// The number of days of the month the mask holds, in the year it holds when the

@@ -12,31 +12,10 @@ namespace Infragistics.Win.UltraWinMaskedEdit
 		/// <summary>
 		/// Initializes a new <see cref="HourSection"/>.
 		/// </summary>
-		internal HourSection() : base( 2, null, SignDisplayType.None )
+		internal HourSection() : base( 2, 0, 23 )
 		{
-			this.MinValue = 0;
-			this.MaxValue = 23;
 		}
 
 		#endregion // Constructor
-
-		#region Base Class Overrides
-
-		internal override bool FillsFromLeft
-		{
-			get { return true; }
-		}
-
-		internal override bool AlwaysOverwrites
-		{
-			get { return true; }
-		}
-
-		internal override bool IsDateTimeSection
-		{
-			get { return true; }
-		}
-
-		#endregion // Base Class Overrides
 	}
 }

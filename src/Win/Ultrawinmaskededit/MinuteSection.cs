@@ -12,31 +12,10 @@ namespace Infragistics.Win.UltraWinMaskedEdit
 		/// <summary>
 		/// Initializes a new <see cref="MinuteSection"/>.
 		/// </summary>
-		internal MinuteSection() : base( 2, null, SignDisplayType.None )
+		internal MinuteSection() : base( 2, 0, 59 )
 		{
-			this.MinValue = 0;
-			this.MaxValue = 59;
 		}
 
 		#endregion // Constructor
-
-		#region Base Class Overrides
-
-		internal override bool FillsFromLeft
-		{
-			get { return true; }
-		}
-
-		internal override bool AlwaysOverwrites
-		{
-			get { return true; }
-		}
-
-		internal override bool IsDateTimeSection
-		{
-			get { return true; }
-		}
-
-		#endregion // Base Class Overrides
 	}
 }

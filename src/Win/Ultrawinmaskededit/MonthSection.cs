@@ -12,31 +12,10 @@ namespace Infragistics.Win.UltraWinMaskedEdit
 		/// <summary>
 		/// Initializes a new <see cref="MonthSection"/>.
 		/// </summary>
-		internal MonthSection() : base( 2, null, SignDisplayType.None )
+		internal MonthSection() : base( 2, 1, 12 )
 		{
-			this.MinValue = 1;
-			this.MaxValue = 12;
 		}
 
 		#endregion // Constructor
-
-		#region Base Class Overrides
-
-		internal override bool FillsFromLeft
-		{
-			get { return true; }
-		}
-
-		internal override bool AlwaysOverwrites
-		{
-			get { return true; }
-		}
-
-		internal override bool IsDateTimeSection
-		{
-			get { return true; }
-		}
-
-		#endregion // Base Class Overrides
 	}
 }

@@ -23,9 +23,25 @@ namespace Infragistics.Win.UltraWinMaskedEdit
 		private decimal				maxValue;
 		private bool				ignoreStrictSignChecking = false;
 
+		private bool isDateTime;
+
 		#endregion // Private Vars
 
 		#region Constructor
+
+		/// <summary>
+		/// Initializes a date or time section: a fixed-width field of the digits whose typed
+		/// digits fill from the left and overwrite, within the minimum and maximum.
+		/// </summary>
+		/// <param name="digits">The number of digits.</param>
+		/// <param name="minValue">The least value.</param>
+		/// <param name="maxValue">The greatest value.</param>
+		internal NumberSection( int digits, int minValue, int maxValue ) : this( digits, null, SignDisplayType.None )
+		{
+			this.isDateTime = true;
+			this.MinValue = minValue;
+			this.MaxValue = maxValue;
+		}
 
 		/// <summary>
 		/// Initializes a new <see cref="NumberSection"/>.
@@ -210,12 +226,12 @@ namespace Infragistics.Win.UltraWinMaskedEdit
 		#region FillsFromLeft
 
 		/// <summary>
-		/// False for a number, whose digits are right-aligned; true for the sections that
-		/// fill their digits from the left.
+		/// False for a number, whose digits are right-aligned; true for the date and time
+		/// sections, which fill their digits from the left.
 		/// </summary>
 		internal virtual bool FillsFromLeft
 		{
-			get { return false; }
+			get { return this.isDateTime; }
 		}
 
 		/// <summary>
@@ -223,7 +239,7 @@ namespace Infragistics.Win.UltraWinMaskedEdit
 		/// </summary>
 		internal virtual bool AlwaysOverwrites
 		{
-			get { return false; }
+			get { return this.isDateTime; }
 		}
 
 		/// <summary>
@@ -231,7 +247,7 @@ namespace Infragistics.Win.UltraWinMaskedEdit
 		/// </summary>
 		internal virtual bool IsDateTimeSection
 		{
-			get { return false; }
+			get { return this.isDateTime; }
 		}
 
 		#endregion // FillsFromLeft

@@ -21,11 +21,9 @@ namespace Infragistics.Win.UltraWinMaskedEdit
 		/// Initializes a new <see cref="YearSection"/>.
 		/// </summary>
 		/// <param name="fourDigits">True for a four-digit year, false for a two-digit year.</param>
-		internal YearSection( bool fourDigits ) : base( fourDigits ? 4 : 2, null, SignDisplayType.None )
+		internal YearSection( bool fourDigits ) : base( fourDigits ? 4 : 2, fourDigits ? 1 : 0, fourDigits ? 9999 : 99 )
 		{
 			this.fourDigits = fourDigits;
-			this.MinValue = fourDigits ? 1 : 0;
-			this.MaxValue = fourDigits ? 9999 : 99;
 		}
 
 		#endregion // Constructor
@@ -67,21 +65,6 @@ namespace Infragistics.Win.UltraWinMaskedEdit
 		#endregion // Properties
 
 		#region Base Class Overrides
-
-		internal override bool FillsFromLeft
-		{
-			get { return true; }
-		}
-
-		internal override bool AlwaysOverwrites
-		{
-			get { return true; }
-		}
-
-		internal override bool IsDateTimeSection
-		{
-			get { return true; }
-		}
 
 		/// <summary>
 		/// Puts a year into the section; a two-digit section keeps the last two digits.

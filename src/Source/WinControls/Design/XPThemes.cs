@@ -12,6 +12,28 @@ using Infragistics.Shared;
 
 using Infragistics.Shared.Serialization;
 
+// the uxtheme part and state enums of XPThemes under the names the Themed classes use
+using ButtonParts = Infragistics.Win.XPThemes.NativeWindowMethods.BUTTON_CLASSPARTS;
+using PushButtonStates = Infragistics.Win.XPThemes.NativeWindowMethods.PUSHBUTTON_STATEPARTS;
+using RadioButtonStates = Infragistics.Win.XPThemes.NativeWindowMethods.RADIOBUTTON_STATEPARTS;
+using CheckBoxStates = Infragistics.Win.XPThemes.NativeWindowMethods.CHECKBOX_STATEPARTS;
+using GroupBoxStates = Infragistics.Win.XPThemes.NativeWindowMethods.GROUPBOX_STATEPARTS;
+using ComboBoxParts = Infragistics.Win.XPThemes.NativeWindowMethods.COMBOBOX_CLASSPARTS;
+using ComboBoxStates = Infragistics.Win.XPThemes.NativeWindowMethods.COMBOBOX_STATEPARTS;
+using GlyphStates = Infragistics.Win.XPThemes.NativeWindowMethods.GLYPH_STATEPARTS;
+using SpinParts = Infragistics.Win.XPThemes.NativeWindowMethods.SPIN_CLASSPARTS;
+using UpDownStates = Infragistics.Win.XPThemes.NativeWindowMethods.UP_STATEPARTS;
+using HeaderParts = Infragistics.Win.XPThemes.NativeWindowMethods.HEADER_CLASSPARTS;
+using HeaderStates = Infragistics.Win.XPThemes.NativeWindowMethods.HEADERITEM_STATEPARTS;
+using ProgressParts = Infragistics.Win.XPThemes.NativeWindowMethods.PROGRESS_CLASSPARTS;
+using WindowParts = Infragistics.Win.XPThemes.NativeWindowMethods.WINDOW_CLASSPARTS;
+using CaptionButtonStates = Infragistics.Win.XPThemes.NativeWindowMethods.CLOSEBUTTON_STATEPARTS;
+using ReBarParts = Infragistics.Win.XPThemes.NativeWindowMethods.REBAR_CLASSPARTS;
+using ChevronStates = Infragistics.Win.XPThemes.NativeWindowMethods.CHEVRON_STATEPARTS;
+using StatusParts = Infragistics.Win.XPThemes.NativeWindowMethods.STATUS_CLASSPARTS;
+using TabParts = Infragistics.Win.XPThemes.NativeWindowMethods.TAB_CLASSPARTS;
+using TabItemStates = Infragistics.Win.XPThemes.NativeWindowMethods.TABITEM_STATEPARTS;
+
 #endregion
 
 namespace Infragistics.Win
