@@ -48,9 +48,14 @@ namespace Infragistics.Win
 			bool rotated = null != textElement && textElement.Rotated;
 			HotkeyPrefix hotkeyPrefix = null != textElement ? textElement.HotkeyPrefix : HotkeyPrefix.None;
 
+			// libgdiplus places vertical text outside its rectangle: off Windows vertical text is
+			// laid out as horizontal text in a graphics turned by 90 degrees, as GDI+ lays it out
+			//
+			bool turnForVertical = vertical && Environment.OSVersion.Platform != PlatformID.Win32NT;
+
 			StringFormatFlags flags = (StringFormatFlags)0;
 
-			if ( vertical )
+			if ( vertical && !turnForVertical )
 				flags |= StringFormatFlags.DirectionVertical;
 			if ( !wrapText )
 				flags |= StringFormatFlags.NoWrap;
@@ -87,8 +92,17 @@ namespace Infragistics.Win
 			Font font = this.Font;
 
 			int linesFilled;
-			SizeF measured = g.MeasureString( text, font, new SizeF( destRect.Width, destRect.Height ), format,
-				out charactersRendered, out linesFilled );
+			SizeF measured;
+
+			if ( turnForVertical )
+			{
+				measured = g.MeasureString( text, font, new SizeF( destRect.Height, destRect.Width ), format,
+					out charactersRendered, out linesFilled );
+				measured = new SizeF( measured.Height, measured.Width );
+			}
+			else
+				measured = g.MeasureString( text, font, new SizeF( destRect.Width, destRect.Height ), format,
+					out charactersRendered, out linesFilled );
 
 			actualSizeRendered = new Size( (int)Math.Ceiling( measured.Width ), (int)Math.Ceiling( measured.Height ) );
 
@@ -130,6 +144,34 @@ namespace Infragistics.Win
 			}
 
 			clippingRectangle = new Rectangle( x, y, width, height );
+
+			if ( turnForVertical )
+			{
+				System.Drawing.Drawing2D.GraphicsState state = g.Save();
+
+				try
+				{
+					// rotated text is turned by 180 degrees about the rectangle's centre as below
+					//
+					if ( rotated )
+					{
+						g.TranslateTransform( destRect.Left + destRect.Right, destRect.Top + destRect.Bottom );
+						g.RotateTransform( 180f );
+					}
+
+					// the text runs down from the top and its lines go from the right to the left
+					//
+					g.TranslateTransform( destRect.Right, destRect.Top );
+					g.RotateTransform( 90f );
+					g.DrawString( text, font, this.TextBrush, new RectangleF( 0, 0, destRect.Height, destRect.Width ), format );
+				}
+				finally
+				{
+					g.Restore( state );
+				}
+
+				return;
+			}
 
 			if ( rotated )
 			{

@@ -3,6 +3,9 @@ using System.Drawing;
 using System.Reflection;
 using System.Windows.Forms;
 
+// the tests share one screen, pointer and focus: they run one at a time
+[assembly: Xunit.CollectionBehavior( DisableTestParallelization = true )]
+
 namespace Infragistics.Win.Tests
 {
 	// Mouse and key input through a control's own handlers, as WinForms delivers it.
@@ -49,6 +52,16 @@ namespace Infragistics.Win.Tests
 		{
 			Call( control, "OnKeyDown", new KeyEventArgs( keyData ) );
 			Call( control, "OnKeyUp", new KeyEventArgs( keyData ) );
+		}
+
+		// shows a test's form at the screen's top left, where the pointer can reach all of it
+		// (the screen of xvfb-run is small, and new forms otherwise cascade off it)
+		internal static void Show( Form form )
+		{
+			form.StartPosition = FormStartPosition.Manual;
+			form.Location = Point.Empty;
+			form.Show();
+			Application.DoEvents();
 		}
 
 		internal static Point Center( Rectangle rect )

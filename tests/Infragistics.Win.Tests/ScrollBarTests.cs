@@ -56,7 +56,7 @@ namespace Infragistics.Win.Tests
 				bar.LargeChange = 10;
 				bar.MinMaxButtonsVisible = true;
 				form.Controls.Add( bar );
-				form.Show();
+				Input.Show( form );
 				Application.DoEvents();
 
 				int scrolls = 0, valueChanges = 0;
@@ -107,7 +107,7 @@ namespace Infragistics.Win.Tests
 				bar.SetBounds( 10, 10, 300, 18 );
 				bar.UseDefaultContextMenu = true;
 				form.Controls.Add( bar );
-				form.Show();
+				Input.Show( form );
 				Application.DoEvents();
 
 				ScrollContextMenu menu = bar.ScrollContextMenu;
@@ -141,7 +141,7 @@ namespace Infragistics.Win.Tests
 		{
 			using ( Example.ExampleForm form = new Example.ExampleForm() )
 			{
-				form.Show();
+				Input.Show( form );
 				Application.DoEvents();
 				Example.ElementHostControl host = form.ElementHost;
 
@@ -165,7 +165,7 @@ namespace Infragistics.Win.Tests
 		{
 			using ( Example.ExampleForm form = new Example.ExampleForm() )
 			{
-				form.Show();
+				Input.Show( form );
 				Application.DoEvents();
 				UltraScrollBar bar = form.HorizontalScrollBar;
 
