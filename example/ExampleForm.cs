@@ -63,6 +63,7 @@ namespace Example
 			this.AddEditorsPage();
 			this.AddListEditorsPage();
 			this.AddMaskedEditorsPage();
+			this.AddChoiceEditorsPage();
 		}
 
 		partial void AddProgressPage();
@@ -72,6 +73,7 @@ namespace Example
 		partial void AddEditorsPage();
 		partial void AddListEditorsPage();
 		partial void AddMaskedEditorsPage();
+		partial void AddChoiceEditorsPage();
 
 		/// <summary>
 		/// Adds a page to the form and returns it.
