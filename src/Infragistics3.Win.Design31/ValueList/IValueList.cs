@@ -13,6 +13,7 @@ namespace Infragistics.Win
 	/// when it stops. Item indexes run from 0 to <see cref="ItemCount"/> - 1; -1 means no item.</p>
 	/// </remarks>
 	[EditorBrowsable(EditorBrowsableState.Advanced)]
+	[TypeConverter(typeof(IValueListTypeConverter))]
 	public interface IValueList
 	{
 		#region Activation

@@ -20,7 +20,7 @@ namespace Infragistics.Win
             }
             private Bitmap         bitmap = null;
             private BitmapData     bitmapData = null;
-            private int            baseAddress = 0;
+            private IntPtr         baseAddress = IntPtr.Zero;
             private int            rowWidth = 0;
             internal InteropBitmapData( Bitmap bitmap, ImageLockMode lockMode, PixelFormat pixelFormat)
             {
@@ -28,11 +28,11 @@ namespace Infragistics.Win
                 GraphicsUnit pixelUnit = GraphicsUnit.Pixel;
                 Rectangle boundsRect = Rectangle.Ceiling(bitmap.GetBounds(ref pixelUnit));
                 bitmapData = this.bitmap.LockBits(boundsRect, lockMode, pixelFormat);
-                this.baseAddress = bitmapData.Scan0.ToInt32();
+                this.baseAddress = bitmapData.Scan0;
                 this.rowWidth = bitmapData.Stride;
                 this.pixelSize = Image.GetPixelFormatSize(bitmapData.PixelFormat) / 8;
             }
-            internal int BaseImageAddress
+            internal IntPtr BaseImageAddress
             {
                 get {return baseAddress;}
             }
@@ -100,8 +100,7 @@ namespace Infragistics.Win
                 byte[] localImageArray  = new byte[height * imageRowWidth]; 
 
 
-                int pBaseImageAddress = bitmapData.BaseImageAddress;
-                IntPtr baseImageAddress = new IntPtr(pBaseImageAddress);
+                IntPtr baseImageAddress = bitmapData.BaseImageAddress;
                 System.Runtime.InteropServices.Marshal.Copy(baseImageAddress, localImageArray, 0, imageRowWidth * height);
 
                 for (int y = 0; y < height; y++)

@@ -159,6 +159,13 @@ namespace Infragistics.Win.Design
 			bounds = r;
 			bounds.Inflate(-innerRectDelta, -innerRectDelta);
 
+			// off Windows there are no device contexts to blend: take the managed path
+			if (!NativeWindowMethods.IsWindows)
+			{
+				AlphaLevelEditorForm.PaintAlphaPreviewManaged(alphaLevel, graphics, r, bounds);
+				return;
+			}
+
 			try
 			{
 				new SecurityPermission(SecurityPermissionFlag.UnmanagedCode).Assert();
@@ -228,6 +235,46 @@ namespace Infragistics.Win.Design
 			}
 		}
 		#endregion // PaintAlphaPreview
+
+		#region PaintAlphaPreviewManaged
+		// Paints what PaintAlphaPreview paints, blending the preview through a color matrix
+		// instead of AlphaBlend: the highlighted inner rect with the level's number, drawn
+		// over the control color at the level's opacity (0 meaning opaque).
+		private static void PaintAlphaPreviewManaged(short alphaLevel, Graphics graphics, Rectangle r, Rectangle bounds)
+		{
+			graphics.FillRectangle(SystemBrushes.Control, r);
+
+			if (r.Width > 0 && r.Height > 0)
+			{
+				using (Bitmap preview = new Bitmap(r.Width, r.Height))
+				{
+					using (Graphics osGraphics = Graphics.FromImage(preview))
+					{
+						osGraphics.TranslateTransform(-r.Left, -r.Top);
+						osGraphics.FillRectangle(SystemBrushes.Control, r);
+						osGraphics.FillRectangle(SystemBrushes.Highlight, bounds);
+
+						using (Font litleFont = new Font("Tahoma", 10, FontStyle.Bold))
+						{
+							Size size = osGraphics.MeasureString(alphaLevel.ToString(), litleFont).ToSize();
+							osGraphics.DrawString(alphaLevel.ToString(), litleFont, SystemBrushes.HighlightText, r.Left + (r.Width - size.Width) / 2, r.Top + (r.Height - size.Height) / 2);
+						}
+					}
+
+					System.Drawing.Imaging.ColorMatrix matrix = new System.Drawing.Imaging.ColorMatrix();
+					matrix.Matrix33 = (alphaLevel == 0 ? 255 : alphaLevel) / 255f;
+
+					using (System.Drawing.Imaging.ImageAttributes attributes = new System.Drawing.Imaging.ImageAttributes())
+					{
+						attributes.SetColorMatrix(matrix);
+						graphics.DrawImage(preview, r, 0, 0, r.Width, r.Height, GraphicsUnit.Pixel, attributes);
+					}
+				}
+			}
+
+			graphics.DrawRectangle(SystemPens.WindowFrame, bounds);
+		}
+		#endregion // PaintAlphaPreviewManaged
 		
 		#endregion //Methods
 
