@@ -467,6 +467,8 @@ namespace Infragistics.Win.UltraWinTabs
 								}
 							}
 
+							// a region of an open figure clips everything away under Mono (libgdiplus)
+							path.CloseFigure( );
 							Region region = new Region( path );
 							path.Dispose( );
 							
@@ -481,6 +483,8 @@ namespace Infragistics.Win.UltraWinTabs
 
 							using( GraphicsPath path = TabUtilities.GetPropertyPage2003Path( tabManager.TabOrientationResolved, r, slopeExtent ) )
 							{
+								// a region of an open figure clips everything away under Mono (libgdiplus)
+								path.CloseFigure( );
 								Region region = new Region( path );
 
 								if ( tabManager.IsInitiatingDrag )

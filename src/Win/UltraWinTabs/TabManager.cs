@@ -5085,6 +5085,10 @@ namespace Infragistics.Win.UltraWinTabs
 
             this.CalculateScrollButtonAreaSize( false, this.cachedScrollTrackExtent );
 
+            // the stacked multi-row scroll buttons need their extent across the rows (one row is thinner)
+            if ( isMultiRow && scrollButtonsRequired )
+                thickness = Math.Max( thickness, tabLineHeight + this.cachedScrollButtonAreaSize.Height );
+
             int availableExtent = available >= 0 ? available : requiredExtent;
             int tabAreaExtent = unconstrained ? requiredExtent + spaceAroundTabs : 
                 Math.Max( 0, rowAreaExtent - ( scrollButtonsRequired ? scrollButtonsExtent : 0 ) );
