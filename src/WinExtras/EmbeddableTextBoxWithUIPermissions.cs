@@ -269,7 +269,7 @@ namespace Infragistics.Win
                     if ( null != this.OwningElement.Editor.ElementBeingEdited )
                         p = this.PointToClient( p );
                     long lParam = ConvertPointToLParam( p );
-                    SendMessage( this.Handle, UWM_SIMULATE_LBUTTONDOWN, 0, (int)lParam );
+                    SendMessage( this.Handle, UWM_SIMULATE_LBUTTONDOWN, MK_LBUTTON, (int)lParam );
                 }
             }
             // If the control has been disposed off already.
@@ -292,6 +292,7 @@ namespace Infragistics.Win
         private bool inSimulateMouseDown = false;
         private static int mouseMessageTicks = 0;
         private const int WM_CANCELMODE = 31;
+        private const int MK_LBUTTON = 1;
         private const int WM_USER = 1024;
         private const int WM_LBUTTONDOWN = 513;
         private const int WM_LBUTTONDBLCLK = 515;
@@ -310,8 +311,11 @@ namespace Infragistics.Win
             public int y;
         }
         
-        [DllImport( "User32.Dll", EntryPoint = "SendMessage" )]
-        private static extern IntPtr SendMessage( IntPtr hWnd, int msg, int wParam, int lParam );
+        // through NativeWindowMethods, which delivers the message to the WndProc off Windows
+        private static IntPtr SendMessage( IntPtr hWnd, int msg, int wParam, int lParam )
+        {
+            return NativeWindowMethods.SendMessageApi( hWnd, msg, wParam, new IntPtr( lParam ) );
+        }
 
         private long ConvertPointToLParam( Point pt )
         {

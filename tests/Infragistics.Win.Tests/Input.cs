@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
 
 // the tests share one screen, pointer and focus: they run one at a time
@@ -52,6 +53,43 @@ namespace Infragistics.Win.Tests
 		{
 			Call( control, "OnKeyDown", new KeyEventArgs( keyData ) );
 			Call( control, "OnKeyUp", new KeyEventArgs( keyData ) );
+		}
+
+		// characters typed into a control, as WinForms delivers them: WM_CHAR to its window procedure
+		internal static void Type( Control control, string text )
+		{
+			MethodInfo wndProc = typeof( Control ).GetMethod( "WndProc", BindingFlags.Instance | BindingFlags.NonPublic );
+			foreach ( char c in text )
+				wndProc.Invoke( control, new object[] { Message.Create( control.Handle, 0x102, (IntPtr)c, IntPtr.Zero ) } );
+		}
+
+		// the window system's record of the left button, which the library reads (Control.MouseButtons)
+		// to tell that a button is held: under Mono, the X11 driver's state of the pointer's buttons
+		internal static void HoldLeftButton( bool held )
+		{
+			FieldInfo state = X11Driver.GetField( "MouseState", BindingFlags.Static | BindingFlags.NonPublic );
+			state.SetValue( null, held ? MouseButtons.Left : MouseButtons.None );
+		}
+
+		[DllImport( "libX11" )]
+		private static extern int XSetInputFocus( IntPtr display, IntPtr window, int revertTo, IntPtr time );
+
+		[DllImport( "libX11" )]
+		private static extern int XSync( IntPtr display, bool discard );
+
+		// makes the form the active window (Form.ActiveForm), as a window manager does when the user
+		// clicks it: xvfb-run has none, and Mono takes the window with the X input focus for active
+		internal static void Activate( Form form )
+		{
+			IntPtr display = (IntPtr)X11Driver.GetField( "DisplayHandle", BindingFlags.Static | BindingFlags.NonPublic ).GetValue( null );
+			XSetInputFocus( display, form.Handle, 2, IntPtr.Zero );
+			XSync( display, false );
+			Application.DoEvents();
+		}
+
+		private static Type X11Driver
+		{
+			get { return typeof( Control ).Assembly.GetType( "System.Windows.Forms.XplatUIX11" ); }
 		}
 
 		// shows a test's form at the screen's top left, where the pointer can reach all of it
