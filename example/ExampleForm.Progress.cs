@@ -25,9 +25,14 @@ namespace Example
 		public Label ProgressLabel;
 
 		/// <summary>
-		/// A host of the example's own that renders a ProgressBarEditor over a value its owner supplies.
+		/// The example's editor host showing a ProgressBarEditor over a value its owner supplies.
 		/// </summary>
-		public ProgressEditorHost ProgressEditorHost;
+		public EditorHostControl ProgressEditorHost;
+
+		/// <summary>
+		/// The editor the host shows.
+		/// </summary>
+		public ProgressBarEditor ProgressEditor;
 
 		partial void AddProgressPage()
 		{
@@ -46,10 +51,14 @@ namespace Example
 			this.ProgressLabel.SetBounds( 10, 44, 300, 20 );
 
 			// the same progress, as a download of 2,000 bytes, drawn by the editor in a host of ours
-			this.ProgressEditorHost = new ProgressEditorHost();
+			this.ProgressEditor = new ProgressBarEditor();
+			this.ProgressEditor.Label = "[Value] of [Maximum] bytes";
+			this.ProgressEditorHost = new EditorHostControl( this.ProgressEditor );
 			this.ProgressEditorHost.SetBounds( 10, 74, 300, 24 );
-			this.ProgressEditorHost.Maximum = 2000m;
-			this.ProgressEditorHost.Editor.Label = "[Value] of [Maximum] bytes";
+			this.ProgressEditorHost.Owner.DataType = typeof( decimal );
+			this.ProgressEditorHost.Owner.MinValue = 0m;
+			this.ProgressEditorHost.Owner.MaxValue = 2000m;
+			this.ProgressEditorHost.Value = 0m;
 
 			this.ProgressBar.ValueChanged += new EventHandler( this.OnProgressValueChanged );
 
@@ -76,7 +85,7 @@ namespace Example
 
 			int range = this.ProgressBar.Maximum - this.ProgressBar.Minimum;
 			decimal fraction = 0 == range ? 0m : (decimal)( this.ProgressBar.Value - this.ProgressBar.Minimum ) / range;
-			this.ProgressEditorHost.Value = fraction * this.ProgressEditorHost.Maximum;
+			this.ProgressEditorHost.Value = fraction * (decimal)this.ProgressEditorHost.Owner.MaxValue;
 		}
 
 		#endregion Progress page

@@ -285,13 +285,13 @@ namespace Infragistics.Win.Tests
 				form.Pages.SelectedTab = (TabPage)form.ProgressBar.Parent;
 				Application.DoEvents();
 
-				Example.ProgressEditorHost host = form.ProgressEditorHost;
-				host.Editor.FillAppearance = new Appearance();
-				host.Editor.FillAppearance.BackColor = Color.Red;
+				Example.EditorHostControl host = form.ProgressEditorHost;
+				form.ProgressEditor.FillAppearance = new Appearance();
+				form.ProgressEditor.FillAppearance.BackColor = Color.Red;
 				host.Value = 1500.4m;
 
 				Assert.Equal( "1500 of 2000 bytes", DrawnText( host ) );
-				Assert.IsType<ProgressBarEmbeddableUIElement>( host.Owner.GetEditorElement( null ) );
+				Assert.IsType<ProgressBarEmbeddableUIElement>( host.EditorElement );
 
 				// the fill covers three quarters of the element
 				using ( Bitmap bitmap = Paint( host ) )
@@ -311,9 +311,12 @@ namespace Infragistics.Win.Tests
 		[Fact]
 		public void EditorRendersNumbersOnlyAndFormatsThemThroughItsOwner()
 		{
-			using ( Example.ProgressEditorHost host = new Example.ProgressEditorHost() )
+			ProgressBarEditor editor = new ProgressBarEditor();
+
+			using ( Example.EditorHostControl host = new Example.EditorHostControl( editor ) )
 			{
-				ProgressBarEditor editor = host.Editor;
+				host.Owner.DataType = typeof( decimal );
+				host.Owner.MinValue = 0m;
 				Assert.True( editor.CanRenderType( typeof( decimal ) ) );
 				Assert.True( editor.CanRenderType( typeof( int ) ) );
 				Assert.True( editor.CanRenderType( typeof( double ) ) );
@@ -321,7 +324,7 @@ namespace Infragistics.Win.Tests
 				Assert.False( editor.CanRenderType( typeof( Color ) ) );
 				Assert.False( editor.CanEditType( typeof( int ) ) );
 
-				host.Maximum = 200m;
+				host.Owner.MaxValue = 200m;
 				editor.Label = "[Value]/[Maximum] [Percent]%";
 				Assert.Equal( "50/200 25%", editor.DataValueToText( 50m, host.Owner, null ) );
 
