@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.Reflection;
 using System.Runtime.InteropServices;
+using System.Threading;
 using System.Windows.Forms;
 
 // the tests share one screen, pointer and focus: they run one at a time
@@ -85,6 +86,32 @@ namespace Infragistics.Win.Tests
 			XSetInputFocus( display, form.Handle, 2, IntPtr.Zero );
 			XSync( display, false );
 			Application.DoEvents();
+		}
+
+		[DllImport( "libX11" )]
+		private static extern byte XKeysymToKeycode( IntPtr display, IntPtr keysym );
+
+		[DllImport( "libXtst.so.6" )]
+		private static extern int XTestFakeKeyEvent( IntPtr display, uint keycode, bool isPress, IntPtr delay );
+
+		// a modifier key (Keys.ShiftKey or Keys.ControlKey) pressed or released on the keyboard, over the
+		// control, as the library reads it (Control.ModifierKeys): the X server's XTest extension
+		// makes the key event, whose state the X11 driver records
+		internal static void Modifier( Control control, Keys key, bool down )
+		{
+			MovePointer( control, new Point( control.Width / 2, control.Height / 2 ) );
+
+			IntPtr display = (IntPtr)X11Driver.GetField( "DisplayHandle", BindingFlags.Static | BindingFlags.NonPublic ).GetValue( null );
+			IntPtr keysym = (IntPtr)( Keys.ControlKey == key ? 0xffe3 : 0xffe1 );
+			XTestFakeKeyEvent( display, XKeysymToKeycode( display, keysym ), down, IntPtr.Zero );
+			XSync( display, false );
+
+			Keys modifier = Keys.ControlKey == key ? Keys.Control : Keys.Shift;
+			for ( int i = 0; i < 200 && ( ( Control.ModifierKeys & modifier ) == modifier ) != down; i++ )
+			{
+				Application.DoEvents();
+				Thread.Sleep( 5 );
+			}
 		}
 
 		private static Type X11Driver

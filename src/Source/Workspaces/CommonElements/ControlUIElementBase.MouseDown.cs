@@ -71,7 +71,9 @@ namespace Infragistics.Win
 				return;
 
 			// Otherwise the press goes to the selection strategy of the item under the mouse,
-			// which may take the capture to track a selection or a drag.
+			// which may take the capture to track a selection or a drag (it takes the control's
+			// capture itself when it waits for the release or a move, such as on a selected item
+			// that may be dragged, even where it returns false).
 			//
 			ISelectableItem selectableItem = element.SelectableItem;
 			ISelectionManager selectionManager = this.ultraControl.SelectionManager;
@@ -86,7 +88,7 @@ namespace Infragistics.Win
 
 			MouseMessageInfo msgInfo = new MouseMessageInfo( e.Button, MouseMessageType.Down, e.X, e.Y );
 
-			if ( strategy.OnMouseMessage( selectableItem, ref msgInfo ) )
+			if ( strategy.OnMouseMessage( selectableItem, ref msgInfo ) || this.control.Capture )
 			{
 				this.TerminateCapture();
 
