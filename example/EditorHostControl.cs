@@ -436,6 +436,12 @@ namespace Example
 			public ImageList ImageList = null;
 			/// <summary>Whether the value must be one of the value list.</summary>
 			public DefaultableBoolean SelectFromListOnly = DefaultableBoolean.Default;
+			/// <summary>Whether a value not in the value list shows as the null text where the value must be selected from the list (default: as SelectFromListOnly).</summary>
+			public DefaultableBoolean DisplayFromListOnly = DefaultableBoolean.Default;
+			/// <summary>Whether a typed text that matches no item of the value list is refused.</summary>
+			public DefaultableBoolean ValueMustBeInList = DefaultableBoolean.Default;
+			/// <summary>Whether typing completes the text from the items of the value list.</summary>
+			public DefaultableBoolean AutoEdit = DefaultableBoolean.Default;
 			/// <summary>Whether the value may be null.</summary>
 			public DefaultableBoolean Nullable = DefaultableBoolean.Default;
 			/// <summary>Whether the user may not change the value.</summary>
@@ -601,6 +607,30 @@ namespace Example
 					return DefaultableBoolean.True == this.SelectFromListOnly;
 
 				return base.MustSelectFromList( ownerContext );
+			}
+
+			public override bool MustDisplayFromList( object ownerContext )
+			{
+				if ( DefaultableBoolean.Default != this.DisplayFromListOnly )
+					return DefaultableBoolean.True == this.DisplayFromListOnly;
+
+				return base.MustDisplayFromList( ownerContext );
+			}
+
+			public override bool EnsureValueIsInList( object ownerContext )
+			{
+				if ( DefaultableBoolean.Default != this.ValueMustBeInList )
+					return DefaultableBoolean.True == this.ValueMustBeInList;
+
+				return base.EnsureValueIsInList( ownerContext );
+			}
+
+			public override bool GetAutoEdit( object ownerContext )
+			{
+				if ( DefaultableBoolean.Default != this.AutoEdit )
+					return DefaultableBoolean.True == this.AutoEdit;
+
+				return base.GetAutoEdit( ownerContext );
 			}
 
 			public override bool IsNullable( object ownerContext )

@@ -101,7 +101,9 @@ namespace Infragistics.Win
                 InstalledFontCollection installedFonts = new InstalledFontCollection();
                 foreach (FontFamily installedFont in installedFonts.Families)
                 {
-                    this.fontNameList.Add(installedFont.Name);
+                    // Mono lists a family once for each of its font files
+                    if (!this.fontNameList.Contains(installedFont.Name))
+                        this.fontNameList.Add(installedFont.Name);
                 }
                 this.fontNameList.Sort();  
             }

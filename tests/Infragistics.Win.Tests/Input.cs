@@ -43,6 +43,25 @@ namespace Infragistics.Win.Tests
 			Call( control, "OnMouseUp", new MouseEventArgs( button, 1, point.X, point.Y, 0 ) );
 		}
 
+		internal static void MouseHover( Control control, Point point )
+		{
+			MovePointer( control, point );
+			Call( control, "OnMouseHover", EventArgs.Empty );
+		}
+
+		// the point, outside the control, is where the pointer went
+		internal static void MouseLeave( Control control, Point point )
+		{
+			MovePointer( control, point );
+			Call( control, "OnMouseLeave", EventArgs.Empty );
+		}
+
+		internal static void MouseWheel( Control control, Point point, int delta )
+		{
+			MovePointer( control, point );
+			Call( control, "OnMouseWheel", new MouseEventArgs( MouseButtons.None, 0, point.X, point.Y, delta ) );
+		}
+
 		internal static void Click( Control control, Point point )
 		{
 			MouseDown( control, point, MouseButtons.Left );
@@ -78,12 +97,25 @@ namespace Infragistics.Win.Tests
 		[DllImport( "libX11" )]
 		private static extern int XSync( IntPtr display, bool discard );
 
+		[DllImport( "libX11" )]
+		private static extern IntPtr XDefaultRootWindow( IntPtr display );
+
+		[DllImport( "libX11" )]
+		private static extern IntPtr XInternAtom( IntPtr display, string name, bool onlyIfExists );
+
+		[DllImport( "libX11" )]
+		private static extern int XChangeProperty( IntPtr display, IntPtr window, IntPtr property, IntPtr type, int format, int mode, ref IntPtr data, int elements );
+
 		// makes the form the active window (Form.ActiveForm), as a window manager does when the user
-		// clicks it: xvfb-run has none, and Mono takes the window with the X input focus for active
+		// clicks it: xvfb-run has none. The window gets the X input focus, and the root window's
+		// _NET_ACTIVE_WINDOW names it, from which Mono takes the active form and raises the forms'
+		// Activated and Deactivate
 		internal static void Activate( Form form )
 		{
 			IntPtr display = (IntPtr)X11Driver.GetField( "DisplayHandle", BindingFlags.Static | BindingFlags.NonPublic ).GetValue( null );
-			XSetInputFocus( display, form.Handle, 2, IntPtr.Zero );
+			IntPtr window = form.Handle;
+			XSetInputFocus( display, window, 2, IntPtr.Zero );
+			XChangeProperty( display, XDefaultRootWindow( display ), XInternAtom( display, "_NET_ACTIVE_WINDOW", false ), new IntPtr( 33 ), 32, 0, ref window, 1 );
 			XSync( display, false );
 			Application.DoEvents();
 		}

@@ -202,7 +202,7 @@ namespace Infragistics.Win
         {
             get
             {
-                return this.ToLocalTime(System.DateTime.Now);
+                return new System.DateTime(System.DateTime.UtcNow.Add(this.UtcOffset).Ticks);
             }
         }
 
@@ -239,7 +239,7 @@ namespace Infragistics.Win
 		///</summary>
 		public System.DateTime ToLocalTime( System.DateTime time )
 		{
-			return time.Subtract( System.TimeZone.CurrentTimeZone.GetUtcOffset( System.DateTime.Today ) ).Subtract( this.UtcOffset );
+			return time.Add( System.TimeZone.CurrentTimeZone.GetUtcOffset( System.DateTime.Today ) ).Subtract( this.UtcOffset );
 		}
 
         
@@ -264,11 +264,11 @@ namespace Infragistics.Win
             }
             else if (this.StandardDate < this.DaylightDate)
             {
-                if (      time > this.StandardDate
-                    &&    time <= this.DaylightDate)
-                    return true;
-                else
+                if (      time >= this.StandardDate
+                    &&    time < this.DaylightDate)
                     return false;
+                else
+                    return true;
             }
             else
                 return false;

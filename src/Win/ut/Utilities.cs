@@ -301,28 +301,30 @@ namespace Infragistics.Win
 				//
 				TimeZoneInfo timeZone = new TimeZoneInfo( 0, 0, 0, null, null, null, DateTime.MinValue, DateTime.MinValue, timeZones.Count );
 
-				// The rule of daylight saving time that applies in the current year.
+				// The dates of the current year on which daylight saving time begins and ends. A
+				// rule may cover a run of years (Windows' zone data) or one period from a transition
+				// to the next (Mono's): a transition counts in the rule whose dates hold it.
 				//
-				System.TimeZoneInfo.AdjustmentRule daylightRule = null;
-
-				foreach ( System.TimeZoneInfo.AdjustmentRule rule in zone.GetAdjustmentRules() )
-				{
-					if ( rule.DaylightDelta != TimeSpan.Zero && rule.DateStart.Year <= today.Year && rule.DateEnd.Year >= today.Year )
-					{
-						daylightRule = rule;
-						break;
-					}
-				}
-
 				DateTime standardDate = DateTime.MinValue;
 				DateTime daylightDate = DateTime.MinValue;
 				TimeSpan daylightDelta = TimeSpan.Zero;
 
-				if ( null != daylightRule )
+				foreach ( System.TimeZoneInfo.AdjustmentRule rule in zone.GetAdjustmentRules() )
 				{
-					daylightDelta = daylightRule.DaylightDelta;
-					daylightDate = Utilities.GetTransitionDate( timeZone, daylightRule.DaylightTransitionStart, today.Year );
-					standardDate = Utilities.GetTransitionDate( timeZone, daylightRule.DaylightTransitionEnd, today.Year );
+					if ( rule.DaylightDelta == TimeSpan.Zero || rule.DateStart.Year > today.Year || rule.DateEnd.Year < today.Year )
+						continue;
+
+					DateTime start = Utilities.GetTransitionDate( timeZone, rule.DaylightTransitionStart, today.Year );
+					DateTime end = Utilities.GetTransitionDate( timeZone, rule.DaylightTransitionEnd, today.Year );
+
+					if ( DateTime.MinValue == daylightDate && start.Date >= rule.DateStart.Date && start.Date <= rule.DateEnd.Date )
+					{
+						daylightDate = start;
+						daylightDelta = rule.DaylightDelta;
+					}
+
+					if ( DateTime.MinValue == standardDate && end.Date >= rule.DateStart.Date && end.Date <= rule.DateEnd.Date )
+						standardDate = end;
 				}
 
 				timeZone.InitFrom( (int)zone.GetUtcOffset( DateTime.UtcNow ).TotalMinutes,

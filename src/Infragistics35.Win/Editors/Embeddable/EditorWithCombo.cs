@@ -1506,7 +1506,7 @@ namespace Infragistics.Win
 		/// <param name="e"></param>
 		protected internal virtual void InternalOnEmbeddableTextBoxListenerKeyDown( System.Windows.Forms.KeyEventArgs e )
 		{
-			if ( ( e.Modifiers & System.Windows.Forms.Keys.Control ) == System.Windows.Forms.Keys.Control )
+			if ( ( e.Modifiers & System.Windows.Forms.Keys.Alt ) == System.Windows.Forms.Keys.Alt )
 			{
 				if ( ( ( e.KeyData & System.Windows.Forms.Keys.Down ) == System.Windows.Forms.Keys.Down ) ||
 					( ( e.KeyData & System.Windows.Forms.Keys.Up ) == System.Windows.Forms.Keys.Up ) )
@@ -1631,6 +1631,7 @@ namespace Infragistics.Win
 				case System.Windows.Forms.Keys.Enter:
 					if ( this.IsDroppedDown )
 					{
+						e.Handled = true;
 						this.CloseUp();
 
 						// We still need to update the item selection.
@@ -1672,8 +1673,6 @@ namespace Infragistics.Win
 								}
 							}
 						}
-
-						e.Handled = true;
 					}
 
 					break;
@@ -2675,7 +2674,7 @@ namespace Infragistics.Win
 					return true;
 			}
 
-			if ( keyData == ( Keys.Control | Keys.Down ) || keyData == ( Keys.Control | Keys.Up ) )			
+			if ( keyData == ( Keys.Alt | Keys.Down ) || keyData == ( Keys.Alt | Keys.Up ) )			
 				return true;
 
 			if ( keyData == Keys.PageUp || keyData == Keys.PageDown )

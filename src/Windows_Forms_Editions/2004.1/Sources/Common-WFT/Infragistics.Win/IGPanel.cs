@@ -143,7 +143,10 @@ namespace Infragistics.Win
         /// </exception>
 		protected void VerifyAutoScroll( )
 		{
-			if ( this.securityExceptionEncountered == true )
+			// Off Windows no WM_VSCROLL/WM_HSCROLL reach the panel (Mono scrolls it with scroll bar
+			// controls of its own), and a NativeWindow assigned to its handle would get each of its
+			// messages a second time and outlive it: there is nothing to subclass for.
+			if ( this.securityExceptionEncountered == true || !NativeWindowMethods.IsWindows )
 				return;
 
 			bool canScroll = this.CanScroll;
