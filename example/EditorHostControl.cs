@@ -491,6 +491,19 @@ namespace Example
 				if ( null != this.Appearance )
 					this.Appearance.MergeData( ref appearance, ref requestedProps );
 
+				// the text box of an editor in edit mode takes its colours from the owner alone:
+				// give it the colours of a window's text
+				if ( EmbeddableEditorArea.Text == area )
+				{
+					if ( 0 != ( requestedProps & AppearancePropFlags.BackColor ) )
+						appearance.BackColor = System.Drawing.SystemColors.Window;
+
+					if ( 0 != ( requestedProps & AppearancePropFlags.ForeColor ) )
+						appearance.ForeColor = System.Drawing.SystemColors.WindowText;
+
+					requestedProps &= ~( AppearancePropFlags.BackColor | AppearancePropFlags.ForeColor );
+				}
+
 				// false: the editor fills in its defaults for what is left
 				return base.ResolveAppearance( ownerContext, ref appearance, ref requestedProps, area, hotTracking, customArea );
 			}
