@@ -678,6 +678,15 @@ namespace Example
 				return base.WrapText( ownerContext );
 			}
 
+			// a click on the control that already has the focus enters edit mode too
+			public override void OnEditorMouseDown( EmbeddableUIElementBase embeddableElem, EmbeddableMouseDownEventArgs e )
+			{
+				base.OnEditorMouseDown( embeddableElem, e );
+
+				if ( ! e.EatMessage && ! this.host.Editor.IsInEditMode )
+					this.host.EnterEditMode();
+			}
+
 			// the editor's text box lost the focus to another control: commit
 			public override void OnLeaveEditor( EmbeddableEditorBase editor )
 			{

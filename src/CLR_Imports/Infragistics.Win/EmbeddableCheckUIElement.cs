@@ -254,6 +254,9 @@ namespace Infragistics.Win
 				if ( val is CheckState )
 					return (CheckState)val;
 
+				if ( val is DefaultableBoolean )
+					return CheckEditor.CalculateCheckState( val, this.CheckEditor, this.Owner, this.OwnerContext );
+
 				// Otherwise figure out a check state from it.
 
 				if ( val == null || val == (object)System.DBNull.Value )

@@ -612,6 +612,17 @@ namespace Infragistics.Win
 			}
             else if ( direction == ConversionDirection.DisplayToEditor )
             {
+				//	The text may be in a Color ToString() format, which GetColorFromString reads.
+				Color color;
+				try
+				{
+					if ( ColorPickerEditor.GetColorFromString( (string)sourceVal, out color ) )
+						return color;
+				}
+				catch
+				{
+				}
+
 				//	If an error occurs converting the value back then pass back the default color
 				return ColorPickerEditor.ColorFromString( (string)sourceVal, this.DefaultColor );
             }

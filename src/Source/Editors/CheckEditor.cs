@@ -333,6 +333,9 @@ namespace Infragistics.Win
 			if ( typeof( CheckState ) == type )
 				return true;
 
+			if ( typeof( DefaultableBoolean ) == type )
+				return true;
+
 			if ( null != type )
 			{
 				TypeConverter converter = TypeDescriptor.GetConverter( type );
@@ -361,7 +364,8 @@ namespace Infragistics.Win
 			// from this class to SetNextState method and made EmbeddableCheckUIElement 
 			// call that method.
 			//
-			this.SetNextState();
+			if ( e.KeyCode == Keys.Space )
+				this.SetNextState();
 		}
 
 		#endregion // OnOwnerKeyUp
@@ -481,6 +485,12 @@ namespace Infragistics.Win
 				//
 				if ( null != owner && typeof( CheckState ) == owner.GetDataType( ownerContext ) )
 					return this.checkState;
+
+				// A DefaultableBoolean data type takes Default for the indeterminate state.
+				//
+				if ( null != owner && typeof( DefaultableBoolean ) == owner.GetDataType( ownerContext ) )
+					return CheckState.Indeterminate == this.checkState ? DefaultableBoolean.Default
+						: ( CheckState.Checked == this.checkState ? DefaultableBoolean.True : DefaultableBoolean.False );
 
 				if ( this.checkState == CheckState.Indeterminate )
 					return this.ValueToDataValue( DBNull.Value, this.ElementBeingEdited );
@@ -1322,6 +1332,12 @@ namespace Infragistics.Win
 			if ( value is CheckState )
 			{
 				return (CheckState)value;
+			}
+
+			if ( value is DefaultableBoolean )
+			{
+				return DefaultableBoolean.Default == (DefaultableBoolean)value ? CheckState.Indeterminate
+					: ( DefaultableBoolean.True == (DefaultableBoolean)value ? CheckState.Checked : CheckState.Unchecked );
 			}
 			
 			object synchronizationValue = editor.ValueToDataValue( value, typeof( bool ), owner, ownerContext );
