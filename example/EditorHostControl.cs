@@ -529,7 +529,8 @@ namespace Example
 
 			public override bool GetMaskInfo( object ownerContext, out string mask, out MaskMode dataMode, out MaskMode displayMode, out MaskMode clipMode )
 			{
-				if ( null != this.MaskInput )
+				// the modes apply to the editor's default mask too (MaskInput null)
+				if ( null != this.MaskInput || MaskMode.Raw != this.MaskDataMode || MaskMode.Raw != this.MaskDisplayMode || MaskMode.Raw != this.MaskClipMode )
 				{
 					mask = this.MaskInput;
 					dataMode = this.MaskDataMode;

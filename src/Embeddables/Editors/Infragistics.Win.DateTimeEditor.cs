@@ -922,7 +922,10 @@ namespace Infragistics.Win
 		protected override void OnOwnerKeyDown( object sender, KeyEventArgs e )
 		{
 			if( ProcessKey( e.KeyData ) )
+			{
+				e.Handled = true;
 				return;
+			}
 			
 			base.OnOwnerKeyDown( sender, e );
 		}

@@ -186,9 +186,9 @@ namespace Infragistics.Win
 			this.MaxDate = this.editor.MaxDate;
 
 			if ( this.editor.IsDateInRange( now ) )
-				this.SelectionStart = this.SelectionEnd = now;
+				this.SetDate( now );
 			else
-				this.SelectionStart = this.SelectionEnd = this.editor.MaxDate;
+				this.SetDate( this.editor.MaxDate );
 			
 			
 			Rectangle elementScreenRect = element.Control.RectangleToScreen( element.Rect );
