@@ -55,7 +55,6 @@ namespace Infragistics.Win
 		internal const int WM_LBUTTONDOWN				= 0x0201;
 		internal const int WM_RBUTTONDOWN				= 0x0204;
 		internal const int WM_MBUTTONDOWN				= 0x0207;
-		internal const int WM_MOUSEWHEEL				= 0x020A;
 		internal const int WM_ENTERMENULOOP				= 0x0211;
 		internal const int WM_EXITMENULOOP				= 0x0212;
 		internal const int WM_PRINT						= 0x0317;
@@ -73,14 +72,9 @@ namespace Infragistics.Win
 		internal const int SWP_NOSIZE					= 0x0001;
 		internal const int SWP_NOMOVE					= 0x0002;
 		internal const int SWP_NOZORDER					= 0x0004;
-		internal const int SWP_NOREDRAW					= 0x0008;
 		internal const int SWP_NOACTIVATE				= 0x0010;
-		internal const int SWP_FRAMECHANGED				= 0x0020;
 		internal const int SWP_SHOWWINDOW				= 0x0040;
 		internal const int SWP_HIDEWINDOW				= 0x0080;
-		internal const int SWP_NOCOPYBITS				= 0x0100;
-		internal const int SWP_NOOWNERZORDER			= 0x0200;
-		internal const int SWP_NOSENDCHANGING			= 0x0400;
 
 		#endregion // SetWindowPos
 
@@ -90,13 +84,10 @@ namespace Infragistics.Win
 		internal const int SW_SHOWNORMAL				= 1;
 		internal const int SW_SHOWMINIMIZED				= 2;
 		internal const int SW_SHOWMAXIMIZED				= 3;
-		internal const int SW_SHOWNOACTIVATE			= 4;
 		internal const int SW_SHOW						= 5;
 		internal const int SW_MINIMIZE					= 6;
 		internal const int SW_SHOWMINNOACTIVE			= 7;
-		internal const int SW_SHOWNA					= 8;
 		internal const int SW_RESTORE					= 9;
-		internal const int SW_SHOWDEFAULT				= 10;
 		internal const int SW_FORCEMINIMIZE				= 11;
 
 		#endregion // ShowWindow
@@ -120,9 +111,6 @@ namespace Infragistics.Win
 
 		internal const int DCX_WINDOW					= 0x00000001;
 		internal const int DCX_CACHE					= 0x00000002;
-		internal const int DCX_CLIPCHILDREN				= 0x00000008;
-		internal const int DCX_CLIPSIBLINGS				= 0x00000010;
-		internal const int DCX_EXCLUDERGN				= 0x00000040;
 		internal const int DCX_INTERSECTRGN				= 0x00000080;
 
 		#endregion // GetDCEx
@@ -131,10 +119,8 @@ namespace Infragistics.Win
 
 		internal const uint RDW_INVALIDATE				= 0x0001;
 		internal const uint RDW_INTERNALPAINT			= 0x0002;
-		internal const uint RDW_ERASE					= 0x0004;
 		internal const uint RDW_ALLCHILDREN				= 0x0080;
 		internal const uint RDW_UPDATENOW				= 0x0100;
-		internal const uint RDW_FRAME					= 0x0400;
 
 		#endregion // RedrawWindow
 
@@ -148,9 +134,7 @@ namespace Infragistics.Win
 		internal const int AC_SRC_OVER					= 0x00;
 		internal const int AC_SRC_ALPHA					= 0x01;
 
-		internal const int ULW_COLORKEY					= 0x00000001;
 		internal const int ULW_ALPHA					= 0x00000002;
-		internal const int ULW_OPAQUE					= 0x00000004;
 
 		private const int BI_RGB						= 0;
 		private const int DIB_RGB_COLORS				= 0;
@@ -165,9 +149,6 @@ namespace Infragistics.Win
 
 		#region PlaySound
 
-		internal const int SND_ASYNC					= 0x00000001;
-		internal const int SND_ALIAS					= 0x00010000;
-		internal const int SND_FILENAME					= 0x00020000;
 
 		#endregion // PlaySound
 

@@ -48,13 +48,5 @@ namespace Infragistics.Shared
 		{
 			get { return this.handlers[ key ] as Delegate; }
 		}
-
-		/// <summary>
-		/// Returns the handlers under the specified key, or null.
-		/// </summary>
-		public Delegate GetHandler( object key )
-		{
-			return this[ key ];
-		}
 	}
 }

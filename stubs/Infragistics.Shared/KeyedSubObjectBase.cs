@@ -71,14 +71,6 @@ namespace Infragistics.Shared
 			return null != this.key && this.key.Length > 0;
 		}
 
-		/// <summary>
-		/// Resets the key to null.
-		/// </summary>
-		public void ResetKey()
-		{
-			this.Key = null;
-		}
-
 		#endregion // Key
 
 		#region PrimaryCollection

@@ -26,14 +26,6 @@ namespace Infragistics.Shared
 			return item;
 		}
 
-		/// <summary>
-		/// Returns true if an item has the specified key.
-		/// </summary>
-		public bool Exists( string key )
-		{
-			return null != this.FindByKey( key );
-		}
-
 		internal KeyedSubObjectBase FindByKey( string key )
 		{
 			if ( null == key || key.Length == 0 )

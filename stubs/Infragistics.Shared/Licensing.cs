@@ -95,18 +95,6 @@ namespace Infragistics.Shared
 			this.product = product;
 		}
 
-		/// <summary>The product the licence was granted for.</summary>
-		public UltraProductInfoBase ProductInfo
-		{
-			get { return this.product; }
-		}
-
-		/// <summary>The licensed component type.</summary>
-		public Type LicensedType
-		{
-			get { return this.type; }
-		}
-
 		/// <summary>Describes the licence.</summary>
 		public override string LicenseKey
 		{
