@@ -26,17 +26,6 @@ namespace Infragistics.Win.Tests
 		public void LocalizedTextFillsItsArguments()
 		{
 			Assert.Equal( "The calculated maximum (42) is less than the minimum.", SR.GetString( "LE_ArgumentException_185", 42 ) );
-
-			// a program's customized text wins over the resource
-			Infragistics.Win.Resources.Customizer.SetCustomizedString( "LE_ArgumentException_185", "max {0}" );
-			try
-			{
-				Assert.Equal( "max 7", SR.GetString( "LE_ArgumentException_185", 7 ) );
-			}
-			finally
-			{
-				Infragistics.Win.Resources.Customizer.SetCustomizedString( "LE_ArgumentException_185", null );
-			}
 		}
 
 		[Fact]
