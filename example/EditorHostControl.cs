@@ -314,9 +314,10 @@ namespace Example
 			if ( this.takingFocusBack )
 				return;
 
-			if ( ! this.editor.IsInEditMode )
+			// a click enters edit mode where it lands (OnEditorMouseDown), after the focus
+			if ( ! this.editor.IsInEditMode && MouseButtons.None == Control.MouseButtons )
 				this.EnterEditMode();
-			else if ( this.editor.CanFocus && ! this.editor.Focused )
+			else if ( this.editor.IsInEditMode && this.editor.CanFocus && ! this.editor.Focused )
 				this.editor.Focus();
 		}
 
@@ -414,10 +415,6 @@ namespace Example
 			public MaskMode MaskDataMode = MaskMode.Raw;
 			/// <summary>How the mask editors display the value when not in edit mode.</summary>
 			public MaskMode MaskDisplayMode = MaskMode.Raw;
-			/// <summary>How the mask editors copy text to the clipboard.</summary>
-			public MaskMode MaskClipMode = MaskMode.Raw;
-			/// <summary>Prompt character of the mask editors (0: not set).</summary>
-			public char PromptChar = (char)0;
 			/// <summary>Pad character of the mask editors (0: not set).</summary>
 			public char PadChar = (char)0;
 			/// <summary>Type of the value (null: not set).</summary>
@@ -426,14 +423,10 @@ namespace Example
 			public object MinValue = null;
 			/// <summary>Largest value (null: not set).</summary>
 			public object MaxValue = null;
-			/// <summary>Format string used to display the value (null: not set).</summary>
-			public string Format = null;
 			/// <summary>Format provider used to display the value (null: not set).</summary>
 			public IFormatProvider FormatProvider = null;
 			/// <summary>Value list of the editor (null: not set).</summary>
 			public IValueList ValueList = null;
-			/// <summary>Image list for the images of the value list items (null: not set).</summary>
-			public ImageList ImageList = null;
 			/// <summary>Whether the value must be one of the value list.</summary>
 			public DefaultableBoolean SelectFromListOnly = DefaultableBoolean.Default;
 			/// <summary>Whether a value not in the value list shows as the null text where the value must be selected from the list (default: as SelectFromListOnly).</summary>
@@ -446,10 +439,6 @@ namespace Example
 			public DefaultableBoolean Nullable = DefaultableBoolean.Default;
 			/// <summary>Whether the user may not change the value.</summary>
 			public DefaultableBoolean ReadOnly = DefaultableBoolean.Default;
-			/// <summary>Whether the text has several lines.</summary>
-			public DefaultableBoolean MultiLine = DefaultableBoolean.Default;
-			/// <summary>Whether the text wraps.</summary>
-			public DefaultableBoolean WordWrap = DefaultableBoolean.Default;
 
 			/// <summary>
 			/// Creates the owner of the given host's editor.
@@ -530,27 +519,16 @@ namespace Example
 			public override bool GetMaskInfo( object ownerContext, out string mask, out MaskMode dataMode, out MaskMode displayMode, out MaskMode clipMode )
 			{
 				// the modes apply to the editor's default mask too (MaskInput null)
-				if ( null != this.MaskInput || MaskMode.Raw != this.MaskDataMode || MaskMode.Raw != this.MaskDisplayMode || MaskMode.Raw != this.MaskClipMode )
+				if ( null != this.MaskInput || MaskMode.Raw != this.MaskDataMode || MaskMode.Raw != this.MaskDisplayMode )
 				{
 					mask = this.MaskInput;
 					dataMode = this.MaskDataMode;
 					displayMode = this.MaskDisplayMode;
-					clipMode = this.MaskClipMode;
+					clipMode = MaskMode.Raw;
 					return true;
 				}
 
 				return base.GetMaskInfo( ownerContext, out mask, out dataMode, out displayMode, out clipMode );
-			}
-
-			public override bool GetPromptChar( object ownerContext, out char promptChar )
-			{
-				if ( 0 != this.PromptChar )
-				{
-					promptChar = this.PromptChar;
-					return true;
-				}
-
-				return base.GetPromptChar( ownerContext, out promptChar );
 			}
 
 			public override bool GetPadChar( object ownerContext, out char padChar )
@@ -592,9 +570,6 @@ namespace Example
 			{
 				base.GetFormatInfo( ownerContext, out format, out provider );
 
-				if ( null != this.Format )
-					format = this.Format;
-
 				if ( null != this.FormatProvider )
 					provider = this.FormatProvider;
 			}
@@ -605,14 +580,6 @@ namespace Example
 					return this.ValueList;
 
 				return base.GetValueList( ownerContext );
-			}
-
-			public override ImageList GetImageList( object ownerContext )
-			{
-				if ( null != this.ImageList )
-					return this.ImageList;
-
-				return base.GetImageList( ownerContext );
 			}
 
 			public override bool MustSelectFromList( object ownerContext )
@@ -661,22 +628,6 @@ namespace Example
 					return DefaultableBoolean.True == this.ReadOnly;
 
 				return base.IsReadOnly( ownerContext );
-			}
-
-			public override bool IsMultiLine( object ownerContext )
-			{
-				if ( DefaultableBoolean.Default != this.MultiLine )
-					return DefaultableBoolean.True == this.MultiLine;
-
-				return base.IsMultiLine( ownerContext );
-			}
-
-			public override bool WrapText( object ownerContext )
-			{
-				if ( DefaultableBoolean.Default != this.WordWrap )
-					return DefaultableBoolean.True == this.WordWrap;
-
-				return base.WrapText( ownerContext );
 			}
 
 			// a click on the control that already has the focus enters edit mode too

@@ -44,23 +44,6 @@ namespace Example
 		}
 
 		/// <summary>
-		/// Removes a child control and its layout item.
-		/// </summary>
-		public void Remove( Control control )
-		{
-			ControlLayoutItem item = (ControlLayoutItem)this.items[ control ];
-
-			if ( null != item )
-			{
-				this.layoutManager.LayoutItems.Remove( item );
-				this.items.Remove( control );
-			}
-
-			this.Controls.Remove( control );
-			this.PerformLayout();
-		}
-
-		/// <summary>
 		/// Returns the layout item of a child control, or null.
 		/// </summary>
 		public ILayoutItem GetLayoutItem( Control control )

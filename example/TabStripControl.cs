@@ -1,5 +1,7 @@
 using System;
+using System.ComponentModel;
 using System.Drawing;
+using System.Drawing.Design;
 using System.Windows.Forms;
 using Infragistics.Shared;
 using Infragistics.Win;
@@ -294,8 +296,10 @@ namespace Example
 		}
 
 		/// <summary>
-		/// Gets or sets the scroll buttons shown when the tabs don't fit (Thumb adds a scroll track).
+		/// Gets or sets the scroll buttons shown when the tabs don't fit (Thumb adds a scroll track);
+		/// the property grid sets them with the library's flag form.
 		/// </summary>
+		[ Editor( typeof( Infragistics.Win.UltraWinTabs.Design.ScrollButtonTypesUITypeEditor ), typeof( UITypeEditor ) ) ]
 		public ScrollButtonTypes ScrollButtonTypes
 		{
 			get { return this.scrollButtonTypes; }
@@ -413,31 +417,19 @@ namespace Example
 		#region Properties
 
 		/// <summary>
-		/// Gets or sets the text of the tab.
+		/// Gets the text of the tab.
 		/// </summary>
 		public string Text
 		{
 			get { return this.text; }
-			set
-			{
-				this.text = value;
-				this.tabInfo.DirtyTabItem( this, true, true, false );
-				this.tabInfo.NotifyPropChange( TabPropertyIds.TabItem );
-			}
 		}
 
 		/// <summary>
-		/// Gets or sets the image of the tab, or null.
+		/// Gets the image of the tab, or null.
 		/// </summary>
 		public Image Image
 		{
 			get { return this.image; }
-			set
-			{
-				this.image = value;
-				this.tabInfo.DirtyTabItem( this, true, false, true );
-				this.tabInfo.NotifyPropChange( TabPropertyIds.TabItem );
-			}
 		}
 
 		/// <summary>

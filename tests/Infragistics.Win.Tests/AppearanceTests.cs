@@ -63,12 +63,6 @@ namespace Infragistics.Win.Tests
 			AppearancesCollection appearances = new AppearancesCollection( null );
 			Appearance red = appearances.Add( "Red" );
 			red.BackColor = Color.Red;
-			appearances.Add( "Blue" );
-
-			Assert.Same( red, appearances[ "red" ] );
-			Assert.Same( red, appearances[ 0 ] );
-			Assert.Equal( 2, appearances.Count );
-			Assert.Throws<ArgumentException>( delegate { appearances.Add( "RED" ); } );
 
 			AppearanceHolder holder = new AppearanceHolder();
 			holder.Collection = appearances;

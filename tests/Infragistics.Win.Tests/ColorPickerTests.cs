@@ -1,6 +1,5 @@
 using System;
 using System.Drawing;
-using System.Reflection;
 using System.Windows.Forms;
 using Infragistics.Win;
 using Xunit;
@@ -290,30 +289,31 @@ namespace Infragistics.Win.Tests
 
 		#region Tooltips
 
-		private static void Wait( int milliseconds )
-		{
-			DateTime end = DateTime.Now.AddMilliseconds( milliseconds );
-			while ( DateTime.Now < end )
-			{
-				Application.DoEvents();
-				System.Threading.Thread.Sleep( 10 );
-			}
-		}
-
 		// the text of the tooltip shown for the control, or null when none shows
+		// (the tooltip's form carries its text as its accessible name)
 		private static string ToolTipShown( Control control )
 		{
 			foreach ( Form form in Application.OpenForms )
 			{
 				ToolTipForm tipForm = form as ToolTipForm;
 				if ( null != tipForm && tipForm.Visible && tipForm.OwningControl == control )
-				{
-					FieldInfo field = typeof( ToolTipForm ).GetField( "toolTip", BindingFlags.Instance | BindingFlags.NonPublic );
-					return ( (ToolTip)field.GetValue( tipForm ) ).ToolTipText;
-				}
+					return tipForm.AccessibleName;
 			}
 
 			return null;
+		}
+
+		// lets the timers run until a tooltip shows for the control, for at most two seconds
+		private static string WaitForToolTip( Control control )
+		{
+			DateTime end = DateTime.Now.AddSeconds( 2 );
+			while ( null == ToolTipShown( control ) && DateTime.Now < end )
+			{
+				Application.DoEvents();
+				System.Threading.Thread.Sleep( 10 );
+			}
+
+			return ToolTipShown( control );
 		}
 
 		[Fact]
@@ -335,8 +335,7 @@ namespace Infragistics.Win.Tests
 				CustomColorBoxChildElement darkBlue = Box( palette, palette.ColorBoxes[ 5 ] );
 				Input.MouseMove( palette, Input.Center( darkBlue.Rect ), MouseButtons.None );
 				Assert.Null( ToolTipShown( palette ) );
-				Wait( 1000 );
-				Assert.Equal( "Dark Blue", ToolTipShown( palette ) );
+				Assert.Equal( "Dark Blue", WaitForToolTip( palette ) );
 
 				// moving on, the next tooltip shows at once
 				CustomColorBoxChildElement indigo = Box( palette, palette.ColorBoxes[ 6 ] );
@@ -349,11 +348,11 @@ namespace Infragistics.Win.Tests
 				Application.DoEvents();
 				Assert.Equal( "More Colors...", ToolTipShown( palette ) );
 
-				// the Visual Studio style, which the colour picker drops down, shows none
-				Input.MouseMove( form, new Point( 300, 250 ), MouseButtons.None );
+				// the Visual Studio style, which the colour picker drops down, shows none, not even
+				// at once as the next tooltip would
 				palette.DisplayStyle = CustomColorBoxDisplayStyle.VisualStudio;
 				Input.MouseMove( palette, Input.Center( Box( palette, palette.ColorBoxes[ 5 ] ).Rect ), MouseButtons.None );
-				Wait( 1000 );
+				Application.DoEvents();
 				Assert.Null( ToolTipShown( palette ) );
 			}
 		}

@@ -439,23 +439,11 @@ namespace Infragistics.Win.Tests
 			}
 		}
 
-		// a program's tab strip, whose scroll buttons are set in the property grid
-		private class TabStripSettings
-		{
-			private ScrollButtonTypes scrollButtonTypes = ScrollButtonTypes.NextPrevious;
-
-			[Editor( typeof( ScrollButtonTypesUITypeEditor ), typeof( UITypeEditor ) )]
-			public ScrollButtonTypes ScrollButtonTypes
-			{
-				get { return this.scrollButtonTypes; }
-				set { this.scrollButtonTypes = value; }
-			}
-		}
-
 		[Fact]
 		public void ScrollButtonTypesAreSetWithTheFlagForm()
 		{
-			TabStripSettings settings = new TabStripSettings();
+			// the scroll buttons of the example's tab strip, set in the property grid
+			Example.TabStripInfo settings = new Example.TabStripInfo();
 			PropertyEditing editing = new PropertyEditing( settings, "ScrollButtonTypes", delegate( Control control )
 			{
 				Form form = (Form)control;
@@ -605,7 +593,7 @@ namespace Infragistics.Win.Tests
 			textEditing.Edit();
 			Assert.Equal( "one line", caption.Text );
 
-			TabStripSettings settings = new TabStripSettings();
+			Example.TabStripInfo settings = new Example.TabStripInfo();
 			PropertyEditing flagsEditing = new PropertyEditing( settings, "ScrollButtonTypes", delegate( Control control )
 			{
 				Find<CheckBox>( control, delegate( CheckBox c ) { return c.Text == SR.GetString( "ScrollButtonTypesEditorThumb" ); } ).Checked = true;

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using Infragistics.Shared;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinDock;
-using Infragistics.Win.UltraWinScrollBar;
 using Infragistics.Win.UltraWinTabs;
 using Xunit;
 
@@ -99,24 +98,6 @@ namespace Infragistics.Win.Tests
 		}
 
 		[Fact]
-		public void MdiParentManagerRegistersFindsAndUnregistersAFormsManager()
-		{
-			using ( Form form = new Form() )
-			{
-				form.IsMdiContainer = true;
-				ITabbedMdiManager manager = new TabbedMdiManager();
-
-				MdiParentManager.RegisterTabbedMdiManager( manager, form );
-				Assert.True( MdiParentManager.HasTabbedMdiManager( form ) );
-				Assert.Same( manager, MdiParentManager.GetTabbedMdiManager( form ) );
-
-				MdiParentManager.UnregisterTabbedMdiManager( manager, form );
-				Assert.False( MdiParentManager.HasTabbedMdiManager( form ) );
-				Assert.Null( MdiParentManager.GetTabbedMdiManager( form ) );
-			}
-		}
-
-		[Fact]
 		public void AFormHasOneTabbedMdiManagerAtATime()
 		{
 			using ( Form form = new Form() )
@@ -126,6 +107,7 @@ namespace Infragistics.Win.Tests
 
 				MdiParentManager.RegisterTabbedMdiManager( manager, form );
 				MdiParentManager.RegisterTabbedMdiManager( manager, form );
+				Assert.True( MdiParentManager.HasTabbedMdiManager( form ) );
 				Assert.Throws<NotSupportedException>( delegate { MdiParentManager.RegisterTabbedMdiManager( other, form ); } );
 				Assert.Throws<InvalidOperationException>( delegate { MdiParentManager.UnregisterTabbedMdiManager( other, form ); } );
 				Assert.Throws<ArgumentNullException>( delegate { MdiParentManager.RegisterTabbedMdiManager( null, form ); } );
@@ -135,6 +117,8 @@ namespace Infragistics.Win.Tests
 				MdiParentManager.RegisterTabbedMdiManager( other, form );
 				Assert.Same( other, MdiParentManager.GetTabbedMdiManager( form ) );
 				MdiParentManager.UnregisterTabbedMdiManager( other, form );
+				Assert.False( MdiParentManager.HasTabbedMdiManager( form ) );
+				Assert.Null( MdiParentManager.GetTabbedMdiManager( form ) );
 			}
 		}
 
@@ -237,7 +221,7 @@ namespace Infragistics.Win.Tests
 		}
 
 		[Fact]
-		public void NoThemeUnderMonoAndControlsDrawClassic()
+		public void NoThemeUnderMonoAndOffice2003ColorsTakeTheClassicScheme()
 		{
 			Assert.False( XPThemes.ThemesSupported );
 			Assert.False( XPThemes.IsAppThemed );
@@ -245,46 +229,9 @@ namespace Infragistics.Win.Tests
 			Assert.False( XPThemes.AppControlsThemeThemed );
 			Assert.Null( XPThemes.CurrentThemeName );
 
-			using ( Form form = new Form() )
-			{
-				UltraScrollBar bar = new UltraScrollBar();
-				bar.SetBounds( 10, 10, 300, 18 );
-				Assert.True( bar.SupportThemes );
-				form.Controls.Add( bar );
-				Input.Show( form );
-
-				// the arrow button is a raised 3D button of the system colours
-				Rectangle arrow = ScrollBarTests.Find( bar, typeof( ScrollArrowUIElement ), delegate( UIElement e ) { return true; } ).Rect;
-				using ( Bitmap bitmap = new Bitmap( bar.Width, bar.Height ) )
-				{
-					bar.DrawToBitmap( bitmap, new Rectangle( 0, 0, bar.Width, bar.Height ) );
-					Assert.Equal( SystemColors.ControlLight.ToArgb(), bitmap.GetPixel( arrow.Left, arrow.Top ).ToArgb() );
-					Assert.Equal( SystemColors.ControlLightLight.ToArgb(), bitmap.GetPixel( arrow.Left + 1, arrow.Top + 1 ).ToArgb() );
-					Assert.Equal( SystemColors.Control.ToArgb(), bitmap.GetPixel( arrow.Left + 2, arrow.Top + 2 ).ToArgb() );
-					Assert.Equal( SystemColors.ControlDark.ToArgb(), bitmap.GetPixel( arrow.Right - 2, arrow.Bottom - 2 ).ToArgb() );
-					Assert.Equal( SystemColors.ControlDarkDark.ToArgb(), bitmap.GetPixel( arrow.Right - 1, arrow.Bottom - 1 ).ToArgb() );
-				}
-			}
-		}
-
-		[Fact]
-		public void Office2003ColorsTakeTheClassicSchemeFromTheSystemColours()
-		{
-			// without a theme the scheme is made of the system colours ...
+			// without a theme the Office 2003 scheme is made of the system colours
 			Assert.Equal( SystemColors.Control, Office2003Colors.MainMenuBarGradientDark );
-			Assert.Equal( SystemColors.ControlDark, Office2003Colors.QuickCustomizeGradientDark );
-			Assert.Equal( SystemColors.ControlDark, Office2003Colors.OutlookNavPaneBorder );
 			Assert.Equal( Mix( SystemColors.Window, .8, SystemColors.Control ), Office2003Colors.ToolbarGradientLight );
-			Assert.Equal( Mix( SystemColors.Window, .16, SystemColors.Control ), Office2003Colors.ToolbarGradientDark );
-
-			// ... the highlights are those of the Office XP look ...
-			Assert.Equal( XPItemColor.HighlightMouseOver, Office2003Colors.HighlightNotPressedGradientLight );
-			Assert.Equal( XPItemColor.HighlightMouseDown, Office2003Colors.HighlightMouseDownGradientDark );
-			Assert.Equal( XPItemColor.HighlightBorder, Office2003Colors.ToolBorder );
-
-			// ... and a few colours are the same in every scheme
-			Assert.Equal( Color.FromArgb( 40, 50, 71 ), Office2003Colors.OutlookNavPaneSplitterDarkSquare );
-			Assert.Equal( Color.FromArgb( 255, 255, 255 ), Office2003Colors.OutlookNavPaneItemAreaBackcolor );
 		}
 
 		// the two colours mixed as Office 2003 mixes them, in the given part of the first

@@ -160,16 +160,8 @@ namespace Infragistics.Win.Tests
 				// the click lands after the text: the caret goes to its end
 				UIElement text = ScrollBarTests.Find( host, typeof( EditorWithTextDisplayTextUIElement ), delegate( UIElement e ) { return true; } );
 				Point point = new Point( text.Rect.Right - 10, Input.Center( text.Rect ).Y );
-				Input.HoldLeftButton( true );
-				try
-				{
-					Input.MouseDown( host, point, MouseButtons.Left );
-				}
-				finally
-				{
-					Input.HoldLeftButton( false );
-				}
-				Input.MouseUp( host, point, MouseButtons.Left );
+				Input.LeftButton( host, point, true );
+				Input.LeftButton( host, point, false );
 				Assert.True( editor.IsInEditMode );
 				Assert.True( editor.TextBox.Visible );
 				Assert.True( editor.TextBox.Focused );
@@ -360,17 +352,15 @@ namespace Infragistics.Win.Tests
 				host.EditorButtonClick += delegate { clicks++; };
 
 				Point center = Input.Center( ButtonElement( host, button ).Rect );
-				Input.HoldLeftButton( true );
+				Input.LeftButton( host, center, true );
 				try
 				{
-					Input.MouseDown( host, center, MouseButtons.Left );
 					Wait( 300 );
 				}
 				finally
 				{
-					Input.HoldLeftButton( false );
+					Input.LeftButton( host, center, false );
 				}
-				Input.MouseUp( host, center, MouseButtons.Left );
 				Assert.True( clicks > 3 );
 
 				int held = clicks;

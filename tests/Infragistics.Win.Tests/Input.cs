@@ -83,12 +83,46 @@ namespace Infragistics.Win.Tests
 				wndProc.Invoke( control, new object[] { Message.Create( control.Handle, 0x102, (IntPtr)c, IntPtr.Zero ) } );
 		}
 
-		// the window system's record of the left button, which the library reads (Control.MouseButtons)
-		// to tell that a button is held: under Mono, the X11 driver's state of the pointer's buttons
-		internal static void HoldLeftButton( bool held )
+		[DllImport( "libXtst.so.6" )]
+		private static extern int XTestFakeButtonEvent( IntPtr display, uint button, bool isPress, IntPtr delay );
+
+		[DllImport( "libXtst.so.6" )]
+		private static extern int XTestFakeMotionEvent( IntPtr display, int screen, int x, int y, IntPtr delay );
+
+		// the left button pressed or released on the real pointer, at the point of the control: the
+		// X server sends the window under it the button event, which reaches the control's handlers
+		// as WinForms delivers it, and the library reads the button as held (Control.MouseButtons)
+		internal static void LeftButton( Control control, Point point, bool down )
 		{
-			FieldInfo state = X11Driver.GetField( "MouseState", BindingFlags.Static | BindingFlags.NonPublic );
-			state.SetValue( null, held ? MouseButtons.Left : MouseButtons.None );
+			Point screen = control.PointToScreen( point );
+			XTestFakeMotionEvent( Display, -1, screen.X, screen.Y, IntPtr.Zero );
+			XTestFakeButtonEvent( Display, 1, down, IntPtr.Zero );
+			XSync( Display, false );
+
+			for ( int i = 0; i < 200 && ( MouseButtons.Left == ( Control.MouseButtons & MouseButtons.Left ) ) != down; i++ )
+			{
+				Application.DoEvents();
+				Thread.Sleep( 5 );
+			}
+
+			Application.DoEvents();
+		}
+
+		[DllImport( "libX11" )]
+		private static extern IntPtr XOpenDisplay( IntPtr name );
+
+		// the tests' own connection to the X server of the forms (xvfb-run's DISPLAY)
+		private static IntPtr display = IntPtr.Zero;
+
+		private static IntPtr Display
+		{
+			get
+			{
+				if ( IntPtr.Zero == display )
+					display = XOpenDisplay( IntPtr.Zero );
+
+				return display;
+			}
 		}
 
 		[DllImport( "libX11" )]
@@ -112,11 +146,12 @@ namespace Infragistics.Win.Tests
 		// Activated and Deactivate
 		internal static void Activate( Form form )
 		{
-			IntPtr display = (IntPtr)X11Driver.GetField( "DisplayHandle", BindingFlags.Static | BindingFlags.NonPublic ).GetValue( null );
 			IntPtr window = form.Handle;
-			XSetInputFocus( display, window, 2, IntPtr.Zero );
-			XChangeProperty( display, XDefaultRootWindow( display ), XInternAtom( display, "_NET_ACTIVE_WINDOW", false ), new IntPtr( 33 ), 32, 0, ref window, 1 );
-			XSync( display, false );
+			XSetInputFocus( Display, window, 2, IntPtr.Zero );
+			XChangeProperty( Display, XDefaultRootWindow( Display ), XInternAtom( Display, "_NET_ACTIVE_WINDOW", false ), new IntPtr( 33 ), 32, 0, ref window, 1 );
+			XSync( Display, false );
+
+			Thread.Sleep( 20 );
 			Application.DoEvents();
 		}
 
@@ -133,10 +168,9 @@ namespace Infragistics.Win.Tests
 		{
 			MovePointer( control, new Point( control.Width / 2, control.Height / 2 ) );
 
-			IntPtr display = (IntPtr)X11Driver.GetField( "DisplayHandle", BindingFlags.Static | BindingFlags.NonPublic ).GetValue( null );
 			IntPtr keysym = (IntPtr)( Keys.ControlKey == key ? 0xffe3 : 0xffe1 );
-			XTestFakeKeyEvent( display, XKeysymToKeycode( display, keysym ), down, IntPtr.Zero );
-			XSync( display, false );
+			XTestFakeKeyEvent( Display, XKeysymToKeycode( Display, keysym ), down, IntPtr.Zero );
+			XSync( Display, false );
 
 			Keys modifier = Keys.ControlKey == key ? Keys.Control : Keys.Shift;
 			for ( int i = 0; i < 200 && ( ( Control.ModifierKeys & modifier ) == modifier ) != down; i++ )
@@ -146,9 +180,14 @@ namespace Infragistics.Win.Tests
 			}
 		}
 
-		private static Type X11Driver
+		// the Escape key pressed and released on the keyboard: the X server sends it to the window
+		// that has the keyboard, which may be one the library's code shows in a loop of its own
+		internal static void Escape()
 		{
-			get { return typeof( Control ).Assembly.GetType( "System.Windows.Forms.XplatUIX11" ); }
+			byte keycode = XKeysymToKeycode( Display, (IntPtr)0xff1b );
+			XTestFakeKeyEvent( Display, keycode, true, IntPtr.Zero );
+			XTestFakeKeyEvent( Display, keycode, false, IntPtr.Zero );
+			XSync( Display, false );
 		}
 
 		// shows a test's form at the screen's top left, where the pointer can reach all of it

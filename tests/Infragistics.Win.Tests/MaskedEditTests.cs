@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Drawing;
-using System.Reflection;
 using System.Text;
 using System.Windows.Forms;
 using Infragistics.Win;
@@ -495,7 +494,7 @@ namespace Infragistics.Win.Tests
 					}
 				}
 
-				menu.GetType().GetMethod( "Hide", BindingFlags.Instance | BindingFlags.NonPublic ).Invoke( menu, null );
+				Input.Escape();
 			};
 
 			System.Threading.Thread poster = new System.Threading.Thread( delegate()

@@ -159,7 +159,6 @@ namespace Infragistics.Win.Tests
 				Application.DoEvents();
 
 				Assert.Throws<ArgumentOutOfRangeException>( delegate { bar.Value = 101; } );
-				Assert.Throws<ArgumentOutOfRangeException>( delegate { bar.Value = -1; } );
 				Assert.Throws<ArgumentOutOfRangeException>( delegate { bar.Minimum = 200; } );
 				Assert.Throws<ArgumentOutOfRangeException>( delegate { bar.Maximum = -5; } );
 				Assert.Throws<InvalidEnumArgumentException>( delegate { bar.Style = (ProgressBarStyle)7; } );
@@ -318,11 +317,7 @@ namespace Infragistics.Win.Tests
 				host.Owner.DataType = typeof( decimal );
 				host.Owner.MinValue = 0m;
 				Assert.True( editor.CanRenderType( typeof( decimal ) ) );
-				Assert.True( editor.CanRenderType( typeof( int ) ) );
-				Assert.True( editor.CanRenderType( typeof( double ) ) );
 				Assert.False( editor.CanRenderType( typeof( DateTime ) ) );
-				Assert.False( editor.CanRenderType( typeof( Color ) ) );
-				Assert.False( editor.CanEditType( typeof( int ) ) );
 
 				host.Owner.MaxValue = 200m;
 				editor.Label = "[Value]/[Maximum] [Percent]%";

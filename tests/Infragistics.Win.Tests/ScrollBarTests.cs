@@ -112,7 +112,7 @@ namespace Infragistics.Win.Tests
 
 				ScrollContextMenu menu = bar.ScrollContextMenu;
 				Cursor.Position = bar.PointToScreen( new Point( 150, 9 ) );
-				typeof( Menu ).Assembly.GetType( "System.Windows.Forms.ContextMenu" ).GetMethod( "OnPopup", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic )
+				typeof( ContextMenu ).GetMethod( "OnPopup", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic )
 					.Invoke( menu, new object[] { EventArgs.Empty } );
 
 				MenuItem rightEdge = null, pageLeft = null, scrollRight = null, scrollHere = null;
@@ -179,6 +179,14 @@ namespace Infragistics.Win.Tests
 					UIElement track = Find( bar, typeof( ScrollTrackSubAreaUIElement ), delegate( UIElement e ) { return e.Rect.Width > 4; } );
 					Assert.True( Darkest( bitmap, arrow.Rect ) < 100 );
 					Assert.NotEqual( bitmap.GetPixel( Input.Center( thumb.Rect ).X, Input.Center( thumb.Rect ).Y ), bitmap.GetPixel( Input.Center( track.Rect ).X, Input.Center( track.Rect ).Y ) );
+
+					// without a theme (under Mono) the arrow button is a raised 3D button of the system colours
+					Rectangle button = arrow.Rect;
+					Assert.Equal( SystemColors.ControlLight.ToArgb(), bitmap.GetPixel( button.Left, button.Top ).ToArgb() );
+					Assert.Equal( SystemColors.ControlLightLight.ToArgb(), bitmap.GetPixel( button.Left + 1, button.Top + 1 ).ToArgb() );
+					Assert.Equal( SystemColors.Control.ToArgb(), bitmap.GetPixel( button.Left + 2, button.Top + 2 ).ToArgb() );
+					Assert.Equal( SystemColors.ControlDark.ToArgb(), bitmap.GetPixel( button.Right - 2, button.Bottom - 2 ).ToArgb() );
+					Assert.Equal( SystemColors.ControlDarkDark.ToArgb(), bitmap.GetPixel( button.Right - 1, button.Bottom - 1 ).ToArgb() );
 				}
 			}
 		}

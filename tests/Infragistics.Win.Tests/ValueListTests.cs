@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Drawing;
 using System.Drawing.Text;
-using System.Reflection;
 using System.Windows.Forms;
 using Infragistics.Win;
 using Example;
@@ -62,26 +61,21 @@ namespace Infragistics.Win.Tests
 			return texts;
 		}
 
-		// the list window a dropped down ComboBox shows (Mono's own, in its listbox_ctrl field)
-		private static Control DroppedList( ValueList list )
+		// the middle of an item of the list a dropped down ComboBox shows below itself, in the
+		// ComboBox's coordinates
+		private static Point ItemCenter( ValueList list, int index )
 		{
-			return (Control)typeof( ComboBox ).GetField( "listbox_ctrl", BindingFlags.Instance | BindingFlags.NonPublic ).GetValue( list.DropDown );
-		}
-
-		// the middle of an item of the dropped list, in the list's coordinates
-		private static Point ItemCenter( ValueList list, Control droppedList, int index )
-		{
-			int top = 0;
+			int top = list.DropDown.Height + 1;
 			for ( int i = 0; i < index; i++ )
 				top += list.DropDown.GetItemHeight( i );
-			return new Point( droppedList.ClientSize.Width / 2, top + list.DropDown.GetItemHeight( index ) / 2 );
+			return new Point( list.DropDown.Width / 2, top + list.DropDown.GetItemHeight( index ) / 2 );
 		}
 
-		// lets the drop-down's close-up timer see that its list closed
-		private static void WaitForCloseUp()
+		// lets the drop-down's close-up timer see that its list closed, for at most two seconds
+		private static void WaitForCloseUp( EditorHostControl host )
 		{
-			DateTime end = DateTime.Now.AddMilliseconds( 300 );
-			while ( DateTime.Now < end )
+			DateTime end = DateTime.Now.AddSeconds( 2 );
+			while ( host.Editor.IsDroppedDown && DateTime.Now < end )
 			{
 				Application.DoEvents();
 				System.Threading.Thread.Sleep( 10 );
@@ -137,9 +131,9 @@ namespace Infragistics.Win.Tests
 				UIElement button = ScrollBarTests.Find( host, typeof( EditorWithComboDropDownButtonUIElement ), delegate( UIElement e ) { return true; } );
 				Input.Click( host, Input.Center( button.Rect ) );
 				Assert.True( host.Editor.IsDroppedDown );
-				Control droppedList = DroppedList( list );
-				Input.Click( droppedList, ItemCenter( list, droppedList, 1 ) );
-				WaitForCloseUp();
+				Input.LeftButton( list.DropDown, ItemCenter( list, 1 ), true );
+				Input.LeftButton( list.DropDown, ItemCenter( list, 1 ), false );
+				WaitForCloseUp( host );
 				Assert.False( host.Editor.IsDroppedDown );
 				Assert.Equal( 3, host.Editor.Value );
 				Assert.Equal( "Blue", EditBox( host ).Text );
@@ -159,7 +153,7 @@ namespace Infragistics.Win.Tests
 				Input.Key( host, Keys.PageUp );
 				Assert.Equal( 5, host.Editor.Value );
 				Input.Key( host, Keys.Enter );
-				WaitForCloseUp();
+				WaitForCloseUp( host );
 				Assert.False( host.Editor.IsDroppedDown );
 				Assert.True( host.Editor.IsInEditMode );
 				Input.Key( host, Keys.Enter );
@@ -171,7 +165,7 @@ namespace Infragistics.Win.Tests
 				Assert.True( host.Editor.IsDroppedDown );
 				Input.Key( host, Keys.Down );
 				Input.Key( host, Keys.Escape );
-				WaitForCloseUp();
+				WaitForCloseUp( host );
 				Assert.False( host.Editor.IsDroppedDown );
 				Input.Key( host, Keys.Escape );
 				Assert.False( host.Editor.IsInEditMode );
@@ -271,7 +265,7 @@ namespace Infragistics.Win.Tests
 					previous = zone.StandardUtcOffset;
 				}
 				Input.Key( box, Keys.Escape );
-				WaitForCloseUp();
+				WaitForCloseUp( host );
 
 				// a zone of the southern hemisphere, typed and committed
 				box.SelectAll();
@@ -371,15 +365,20 @@ namespace Infragistics.Win.Tests
 		[Fact]
 		public void DaylightSavingTimeFollowsTheSystemInTheNorthAndWhereThereIsNone()
 		{
+			int zones = 0;
 			foreach ( Infragistics.Win.TimeZoneInfo zone in Utilities.GetTimeZones() )
 			{
 				if ( ! zone.DisplayName.EndsWith( " Europe/Berlin" ) && ! zone.DisplayName.EndsWith( " Asia/Kolkata" ) )
 					continue;
 
+				zones++;
+
 				System.TimeZoneInfo system = System.TimeZoneInfo.FindSystemTimeZoneById( zone.DisplayName.Substring( zone.DisplayName.IndexOf( ' ' ) + 1 ) );
 				for ( DateTime day = new DateTime( DateTime.Today.Year, 1, 1, 12, 0, 0 ); day.Year == DateTime.Today.Year; day = day.AddDays( 1 ) )
 					Assert.Equal( system.IsDaylightSavingTime( day ), zone.IsDaylightSavingTime( day ) );
 			}
+
+			Assert.Equal( 2, zones );
 		}
 
 		#endregion Rules
