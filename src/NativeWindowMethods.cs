@@ -128,9 +128,6 @@ namespace Infragistics.Win
 
 		internal const int SRCCOPY						= 0x00CC0020;
 
-		// GetDeviceCaps index of the number of adjacent color bits for each pixel.
-		internal const int BITSPIXEL					= 12;
-
 		internal const int AC_SRC_OVER					= 0x00;
 		internal const int AC_SRC_ALPHA					= 0x01;
 
@@ -146,11 +143,6 @@ namespace Infragistics.Win
 		internal const int WH_CALLWNDPROC				= 4;
 
 		#endregion // Hooks
-
-		#region PlaySound
-
-
-		#endregion // PlaySound
 
 		#endregion // Constants
 
@@ -168,17 +160,6 @@ namespace Infragistics.Win
 			public int top;
 			public int right;
 			public int bottom;
-
-			/// <summary>
-			/// Creates a RECT from its four edges.
-			/// </summary>
-			internal RECT( int left, int top, int right, int bottom )
-			{
-				this.left = left;
-				this.top = top;
-				this.right = right;
-				this.bottom = bottom;
-			}
 
 			/// <summary>
 			/// Creates a RECT with the edges of the specified rectangle.
@@ -375,13 +356,6 @@ namespace Infragistics.Win
 			public byte lfPitchAndFamily;
 			[MarshalAs( UnmanagedType.ByValTStr, SizeConst = 32 )]
 			public string lfFaceName;
-
-			/// <summary>
-			/// Creates an empty LOGFONT.
-			/// </summary>
-			internal LOGFONT( ) : this( false )
-			{
-			}
 
 			/// <summary>
 			/// Creates a LOGFONT.

@@ -29,11 +29,6 @@ namespace Infragistics.Win
 			internal const int KEYDOWN			= 0x0100;
 			internal const int KEYUP			= 0x0101;
 			internal const int CHAR				= 0x0102;
-			internal const int DEADCHAR			= 0x0103;
-			internal const int SYSKEYDOWN		= 0x0104;
-			internal const int SYSKEYUP			= 0x0105;
-			internal const int SYSCHAR			= 0x0106;
-			internal const int SYSDEADCHAR		= 0x0107;
 		}
 
 		#endregion // WM

@@ -51,7 +51,7 @@ namespace Infragistics.Win
 			// libgdiplus places vertical text outside its rectangle: off Windows vertical text is
 			// laid out as horizontal text in a graphics turned by 90 degrees, as GDI+ lays it out
 			//
-			bool turnForVertical = vertical && Environment.OSVersion.Platform != PlatformID.Win32NT;
+			bool turnForVertical = vertical && !NativeWindowMethods.IsWindows;
 
 			StringFormatFlags flags = (StringFormatFlags)0;
 

@@ -3,34 +3,6 @@ namespace Infragistics.Win
 	// Part and state identifiers of the visual styles (uxtheme) classes that the Themed* classes draw,
 	// with the values of the Windows SDK (tmschema.h / vsstyle.h and vssym32.h for the color properties).
 
-	#region ButtonParts
-
-	#endregion // ButtonParts
-
-	#region PushButtonStates
-
-	#endregion // PushButtonStates
-
-	#region RadioButtonStates
-
-	#endregion // RadioButtonStates
-
-	#region CheckBoxStates
-
-	#endregion // CheckBoxStates
-
-	#region GroupBoxStates
-
-	#endregion // GroupBoxStates
-
-	#region ComboBoxParts
-
-	#endregion // ComboBoxParts
-
-	#region ComboBoxStates
-
-	#endregion // ComboBoxStates
-
 	#region TreeViewParts
 
 	/// <summary>
@@ -39,32 +11,10 @@ namespace Infragistics.Win
 	internal enum TreeViewParts
 	{
 		TVP_TREEVIEW	= 0,
-		TVP_TREEITEM	= 1,
 		TVP_GLYPH		= 2,
-		TVP_BRANCH		= 3,
 	}
 
 	#endregion // TreeViewParts
-
-	#region GlyphStates
-
-	#endregion // GlyphStates
-
-	#region SpinParts
-
-	#endregion // SpinParts
-
-	#region UpDownStates
-
-	#endregion // UpDownStates
-
-	#region HeaderParts
-
-	#endregion // HeaderParts
-
-	#region HeaderStates
-
-	#endregion // HeaderStates
 
 	#region HeaderSortStates
 
@@ -79,14 +29,6 @@ namespace Infragistics.Win
 
 	#endregion // HeaderSortStates
 
-	#region ProgressParts
-
-	#endregion // ProgressParts
-
-	#region WindowParts
-
-	#endregion // WindowParts
-
 	#region CaptionStates
 
 	/// <summary>
@@ -100,30 +42,6 @@ namespace Infragistics.Win
 	}
 
 	#endregion // CaptionStates
-
-	#region CaptionButtonStates
-
-	#endregion // CaptionButtonStates
-
-	#region ReBarParts
-
-	#endregion // ReBarParts
-
-	#region ChevronStates
-
-	#endregion // ChevronStates
-
-	#region StatusParts
-
-	#endregion // StatusParts
-
-	#region TabParts
-
-	#endregion // TabParts
-
-	#region TabItemStates
-
-	#endregion // TabItemStates
 
 	#region PageParts
 
@@ -165,25 +83,8 @@ namespace Infragistics.Win
 		BORDERCOLOR				= 3801,
 		FILLCOLOR				= 3802,
 		TEXTCOLOR				= 3803,
-		EDGELIGHTCOLOR			= 3804,
-		EDGEHIGHLIGHTCOLOR		= 3805,
-		EDGESHADOWCOLOR			= 3806,
-		EDGEDKSHADOWCOLOR		= 3807,
-		EDGEFILLCOLOR			= 3808,
-		TRANSPARENTCOLOR		= 3809,
 		GRADIENTCOLOR1			= 3810,
 		GRADIENTCOLOR2			= 3811,
-		GRADIENTCOLOR3			= 3812,
-		GRADIENTCOLOR4			= 3813,
-		GRADIENTCOLOR5			= 3814,
-		SHADOWCOLOR				= 3815,
-		GLOWCOLOR				= 3816,
-		TEXTBORDERCOLOR			= 3817,
-		TEXTSHADOWCOLOR			= 3818,
-		GLYPHTEXTCOLOR			= 3819,
-		GLYPHTRANSPARENTCOLOR	= 3820,
-		FILLCOLORHINT			= 3821,
-		BORDERCOLORHINT			= 3822,
 		ACCENTCOLORHINT			= 3823,
 	}
 

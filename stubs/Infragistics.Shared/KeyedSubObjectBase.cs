@@ -78,13 +78,7 @@ namespace Infragistics.Shared
 		/// <summary>
 		/// The collection that holds this object, within which its key is unique.
 		/// </summary>
-		protected KeyedSubObjectsCollectionBase PrimaryCollection
-		{
-			get { return this.primaryCollection; }
-			set { this.primaryCollection = value; }
-		}
-
-		internal KeyedSubObjectsCollectionBase InternalPrimaryCollection
+		protected internal KeyedSubObjectsCollectionBase PrimaryCollection
 		{
 			get { return this.primaryCollection; }
 			set { this.primaryCollection = value; }

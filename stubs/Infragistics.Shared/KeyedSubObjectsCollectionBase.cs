@@ -117,16 +117,16 @@ namespace Infragistics.Shared
 			if ( null != existing && existing != item )
 				throw new ArgumentException( "Key already exists in the collection: " + item.Key, "value" );
 
-			if ( null == item.InternalPrimaryCollection )
-				item.InternalPrimaryCollection = this;
+			if ( null == item.PrimaryCollection )
+				item.PrimaryCollection = this;
 		}
 
 		private void OnRemoving( object value )
 		{
 			KeyedSubObjectBase item = value as KeyedSubObjectBase;
 
-			if ( null != item && item.InternalPrimaryCollection == this )
-				item.InternalPrimaryCollection = null;
+			if ( null != item && item.PrimaryCollection == this )
+				item.PrimaryCollection = null;
 		}
 
 		#endregion // Internal changes

@@ -981,9 +981,6 @@ namespace Infragistics.Win.Layout
 		/// <returns>The item dimensions if calculateDimensionsOnly is true, otherwise null.</returns>
 		private GridBagLayoutItemDimensionsCollection GridBagHelper( ILayoutContainer container, object containerContext, bool layout, bool calculateDimensionsOnly )
 		{
-			if( null == container )
-				throw new ArgumentNullException( "container" );
-
 			GridBagLayoutCache cache = this.GetGridBagLayoutCache();
 			Rectangle bounds = container.GetBounds( containerContext );
 

@@ -4296,7 +4296,7 @@ namespace Infragistics.Win.UltraWinTabs
         {
             this.isDragPending = false;
 
-            if ( element == null || tab == null || e == null || e.Button != MouseButtons.Left )
+            if ( e.Button != MouseButtons.Left )
                 return false;
 
             if ( !tab.AllowMoving || !this.tabProvider.AllowTabMoving || this.IsDragging )
@@ -5247,21 +5247,7 @@ namespace Infragistics.Win.UltraWinTabs
                 return Size.Empty;
             }
 
-            ScaleImage scaleImage = this.tabProvider.ScaleImages;
-            Size target = this.tabProvider.ImageSize;
-
-            if ( scaleImage == ScaleImage.Never || target.Width <= 0 || target.Height <= 0 ||
-                size.Width <= 0 || size.Height <= 0 )
-                return size;
-
-            if ( scaleImage == ScaleImage.Always || size.Width > target.Width || size.Height > target.Height )
-            {
-                double ratio = Math.Min( (double)target.Width / size.Width, (double)target.Height / size.Height );
-
-                size = new Size( Math.Max( 1, (int)( size.Width * ratio ) ), Math.Max( 1, (int)( size.Height * ratio ) ) );
-            }
-
-            return size;
+            return ImageAndTextUIElement.ScaleImageSize( size, this.tabProvider.ImageSize, this.tabProvider.ScaleImages );
         }
 
         #endregion // GetScaledImageSize

@@ -95,6 +95,23 @@ namespace Infragistics.Win.UltraWinMaskedEdit
 			this.OnInvalidOperation( new InvalidOperationEventArgs( SR.GetString( messageKey ) ) );
 		}
 
+		// True if the mask is being edited and may be changed; raises InvalidOperation when
+		// the editor is read-only.
+		//
+		private bool CanChangeContent()
+		{
+			if ( ! this.IsInitialized )
+				return false;
+
+			if ( this.ReadOnly )
+			{
+				this.RaiseInvalidOperation( "LE_MaskedEdit_ReadOnly" );
+				return false;
+			}
+
+			return true;
+		}
+
 		private static void Beep()
 		{
 			try
@@ -687,14 +704,8 @@ namespace Infragistics.Win.UltraWinMaskedEdit
 		/// <returns>True if the character was taken.</returns>
 		public bool ProcessChar( char c )
 		{
-			if ( ! this.IsInitialized )
+			if ( ! this.CanChangeContent() )
 				return false;
-
-			if ( this.ReadOnly )
-			{
-				this.RaiseInvalidOperation( "LE_MaskedEdit_ReadOnly" );
-				return false;
-			}
 
 			bool changed = false;
 
@@ -877,14 +888,8 @@ namespace Infragistics.Win.UltraWinMaskedEdit
 		/// </summary>
 		public bool Delete()
 		{
-			if ( ! this.IsInitialized )
+			if ( ! this.CanChangeContent() )
 				return false;
-
-			if ( this.ReadOnly )
-			{
-				this.RaiseInvalidOperation( "LE_MaskedEdit_ReadOnly" );
-				return false;
-			}
 
 			if ( this.SelectionLength > 0 )
 			{
@@ -914,14 +919,8 @@ namespace Infragistics.Win.UltraWinMaskedEdit
 		/// </summary>
 		public bool Backspace()
 		{
-			if ( ! this.IsInitialized )
+			if ( ! this.CanChangeContent() )
 				return false;
-
-			if ( this.ReadOnly )
-			{
-				this.RaiseInvalidOperation( "LE_MaskedEdit_ReadOnly" );
-				return false;
-			}
 
 			if ( this.SelectionLength > 0 )
 			{
@@ -1016,14 +1015,8 @@ namespace Infragistics.Win.UltraWinMaskedEdit
 		/// </summary>
 		public bool Cut()
 		{
-			if ( ! this.IsInitialized || this.SelectionLength <= 0 )
+			if ( this.SelectionLength <= 0 || ! this.CanChangeContent() )
 				return false;
-
-			if ( this.ReadOnly )
-			{
-				this.RaiseInvalidOperation( "LE_MaskedEdit_ReadOnly" );
-				return false;
-			}
 
 			if ( ! this.Copy() )
 				return false;
@@ -1039,14 +1032,8 @@ namespace Infragistics.Win.UltraWinMaskedEdit
 		/// </summary>
 		public bool Paste()
 		{
-			if ( ! this.IsInitialized )
+			if ( ! this.CanChangeContent() )
 				return false;
-
-			if ( this.ReadOnly )
-			{
-				this.RaiseInvalidOperation( "LE_MaskedEdit_ReadOnly" );
-				return false;
-			}
 
 			string text = null;
 
@@ -1174,14 +1161,8 @@ namespace Infragistics.Win.UltraWinMaskedEdit
 		/// <returns>True if the section was stepped.</returns>
 		public bool Spin( bool up, bool wheel, bool fromSpinButton )
 		{
-			if ( ! this.IsInitialized )
+			if ( ! this.CanChangeContent() )
 				return false;
-
-			if ( this.ReadOnly )
-			{
-				this.RaiseInvalidOperation( "LE_MaskedEdit_ReadOnly" );
-				return false;
-			}
 
 			SectionBase section = this.CaretSection;
 
@@ -1282,7 +1263,7 @@ namespace Infragistics.Win.UltraWinMaskedEdit
 
 			this.maskedEdit.SetCaretRect( caretRect );
 
-			if ( Environment.OSVersion.Platform == PlatformID.Win32NT )
+			if ( NativeWindowMethods.IsWindows )
 				return;
 
 			Control control = maskInfo.Control;

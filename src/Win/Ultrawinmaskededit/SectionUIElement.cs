@@ -27,9 +27,6 @@ namespace Infragistics.Win.UltraWinMaskedEdit
 
 		internal void Initialize( SectionBase section )
 		{
-			if ( null == section )
-				throw new ArgumentNullException( "section" );
-
 			if ( this.PrimaryContext != section )
 			{
 				this.PrimaryContext = section;

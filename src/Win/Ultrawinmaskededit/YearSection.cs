@@ -31,14 +31,6 @@ namespace Infragistics.Win.UltraWinMaskedEdit
 		#region Properties
 
 		/// <summary>
-		/// True for a four-digit year.
-		/// </summary>
-		internal bool FourDigits
-		{
-			get { return this.fourDigits; }
-		}
-
-		/// <summary>
 		/// The four-digit year the section holds, -1 when it is empty.
 		/// </summary>
 		internal int FullYear

@@ -74,7 +74,7 @@ namespace Infragistics.Win
 		/// </summary>
 		public static void CopyGraphics( Graphics destination, Point destinationPoint, Graphics source, Rectangle sourceRect )
 		{
-			if ( Environment.OSVersion.Platform != PlatformID.Win32NT )
+			if ( !NativeWindowMethods.IsWindows )
 				return;
 
 			IntPtr destinationDC = destination.GetHdc();

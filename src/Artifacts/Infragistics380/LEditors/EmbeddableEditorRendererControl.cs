@@ -128,15 +128,8 @@ namespace Infragistics.Win
 		/// <param name="editor">The editor whose element is rendered.</param>
 		/// <param name="owner">The owner that supplies the value and settings of the element.</param>
 		/// <param name="ownerContext">The owner context.</param>
-		/// <exception cref="ArgumentNullException">The editor or the owner is null.</exception>
 		public void Initialize( EmbeddableEditorBase editor, EmbeddableEditorOwnerBase owner, object ownerContext )
 		{
-			if ( null == editor )
-				throw new ArgumentNullException( "editor" );
-
-			if ( null == owner )
-				throw new ArgumentNullException( "owner" );
-
 			this.editor = editor;
 			this.owner = owner;
 			this.ownerContext = ownerContext;

@@ -1500,7 +1500,7 @@ namespace Infragistics.Win
 		/// 
 		/// The base implementation calls the ProcessKeyDown method of ValueList if the editor in edit mode 
 		/// and the current element has the keyboard focus. In addition to the processing done in the base. 
-		/// this overloaded method handles the ESC key if the dropdown is showing the the CTRL+ down/CTRL+up 
+		/// this overloaded method handles the ESC key if the dropdown is showing the the ALT+ down/ALT+up 
 		/// key if the editor has a dropdown.
 		/// </summary>
 		/// <param name="e"></param>

@@ -2648,7 +2648,7 @@ namespace Infragistics.Win
 		/// </summary>
 		internal static Color GetNearestColor( Graphics graphics, Color color )
 		{
-			if ( Environment.OSVersion.Platform != PlatformID.Win32NT )
+			if ( !NativeWindowMethods.IsWindows )
 				return color;
 
 			return graphics.GetNearestColor( color );
@@ -2659,9 +2659,10 @@ namespace Infragistics.Win
 		#region ScrollControl
 
 		/// <summary>
-		/// Scrolls the contents of the control's rectangle by the amounts. The exposed area
-		/// (here the whole rectangle within the clip rectangle, which is redrawn) is returned
-		/// in updateRect and invalidated where asked.
+		/// Stands in for a bit-copying scroll: no pixels are moved. The whole scroll rectangle
+		/// within the clip rectangle is returned in updateRect as the area to redraw and, where
+		/// asked, invalidated (with the child controls when scrollChildren is true; they are not
+		/// moved). eraseBackground and smoothScrollAmount are not used.
 		/// </summary>
 		/// <returns>1 when nothing is to be redrawn, else 2 (a simple region).</returns>
 		internal static int ScrollControl( UltraControlBase control, int xAmount, int yAmount,

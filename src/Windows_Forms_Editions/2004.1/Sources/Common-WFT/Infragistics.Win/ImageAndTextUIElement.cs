@@ -691,14 +691,8 @@ namespace Infragistics.Win
 				return size;
 
 			Size natural = size;
-			Size target = provider.GetScaledImageSize( this );
 
-			if ( target.Width > 0 && target.Height > 0 )
-			{
-				if ( ScaleImage.Always == scaleImage || 
-					size.Width > target.Width || size.Height > target.Height )
-					size = ImageAndTextUIElement.FitSize( size, target );
-			}
+			size = ImageAndTextUIElement.ScaleImageSize( size, provider.GetScaledImageSize( this ), scaleImage );
 
 			// never larger than the room there is
 			//
@@ -714,6 +708,26 @@ namespace Infragistics.Win
 		}
 
 		#endregion // GetImageSize
+
+		#region ScaleImageSize
+
+		// Returns the size of an image scaled (keeping its proportions) to the target size as
+		// scaleImage says: always, or only when the image is larger. An empty target, or
+		// ScaleImage.Never, leaves the size as it is.
+		//
+		internal static Size ScaleImageSize( Size size, Size target, ScaleImage scaleImage )
+		{
+			if ( ScaleImage.Never == scaleImage || target.Width <= 0 || target.Height <= 0 ||
+				size.Width <= 0 || size.Height <= 0 )
+				return size;
+
+			if ( ScaleImage.Always == scaleImage || size.Width > target.Width || size.Height > target.Height )
+				return ImageAndTextUIElement.FitSize( size, target );
+
+			return size;
+		}
+
+		#endregion // ScaleImageSize
 
 		#region FitSize
 
