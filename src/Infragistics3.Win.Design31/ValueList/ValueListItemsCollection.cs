@@ -369,20 +369,7 @@ namespace Infragistics.Win
 		{
 			this.SortItems();
 
-			if ( lastIndex >= 0 && lastIndex < this.Count && this[lastIndex].DoesDataValueMatch( dataValue ) )
-				return this[lastIndex];
-
-			for ( int i = 0; i < this.Count; i++ )
-			{
-				if ( this[i].DoesDataValueMatch( dataValue ) )
-				{
-					lastIndex = i;
-					return this[i];
-				}
-			}
-
-			lastIndex = -1;
-			return null;
+			return this.FindItem( ref lastIndex, FindMode.DataValue, dataValue, 0 );
 		}
 
 		/// <summary>
@@ -401,20 +388,7 @@ namespace Infragistics.Win
 				return null;
 			}
 
-			if ( lastIndex >= 0 && lastIndex < this.Count && this.DoesDataValueTextMatch( this[lastIndex], text ) )
-				return this[lastIndex];
-
-			for ( int i = 0; i < this.Count; i++ )
-			{
-				if ( this.DoesDataValueTextMatch( this[i], text ) )
-				{
-					lastIndex = i;
-					return this[i];
-				}
-			}
-
-			lastIndex = -1;
-			return null;
+			return this.FindItem( ref lastIndex, FindMode.DataValueText, text, 0 );
 		}
 
 		private bool DoesDataValueTextMatch( ValueListItem item, string text )
@@ -442,20 +416,8 @@ namespace Infragistics.Win
 				return null;
 			}
 
-			if ( !partial && lastIndex >= 0 && lastIndex < this.Count && this[lastIndex].DoesTextMatch( text, false ) )
-				return this[lastIndex];
-
-			for ( int i = Math.Max( 0, beginAtIndex ); i < this.Count; i++ )
-			{
-				if ( this[i].DoesTextMatch( text, partial ) )
-				{
-					lastIndex = i;
-					return this[i];
-				}
-			}
-
-			lastIndex = -1;
-			return null;
+			return this.FindItem( ref lastIndex, partial ? FindMode.PartialDisplayText : FindMode.DisplayText,
+				text, beginAtIndex );
 		}
 
 		/// <summary>
@@ -474,13 +436,68 @@ namespace Infragistics.Win
 				return null;
 			}
 
-			if ( lastIndex >= 0 && lastIndex < this.Count &&
-				0 == string.Compare( text, this[lastIndex].DisplayString, true, CultureInfo.CurrentCulture ) )
+			return this.FindItem( ref lastIndex, FindMode.DisplayTextOnly, text, 0 );
+		}
+
+		/// <summary>
+		/// The ways in which <see cref="FindItem"/> matches an item.
+		/// </summary>
+		private enum FindMode
+		{
+			/// <summary>The item's data value matches the value.</summary>
+			DataValue,
+
+			/// <summary>The item's data value, as text, or its display text is the text (compared without regard to case).</summary>
+			DataValueText,
+
+			/// <summary>The item's text is the text.</summary>
+			DisplayText,
+
+			/// <summary>The item's text starts with the text; the item at the last index is not tested first.</summary>
+			PartialDisplayText,
+
+			/// <summary>The item's display text is the text (compared without regard to case).</summary>
+			DisplayTextOnly
+		}
+
+		/// <summary>
+		/// Returns true if the item matches the value in the specified way.
+		/// </summary>
+		private bool DoesItemMatch( ValueListItem item, FindMode mode, object value )
+		{
+			switch ( mode )
+			{
+				case FindMode.DataValue:
+					return item.DoesDataValueMatch( value );
+				case FindMode.DataValueText:
+					return this.DoesDataValueTextMatch( item, (string)value );
+				case FindMode.DisplayText:
+					return item.DoesTextMatch( (string)value, false );
+				case FindMode.PartialDisplayText:
+					return item.DoesTextMatch( (string)value, true );
+				default:
+					return 0 == string.Compare( (string)value, item.DisplayString, true, CultureInfo.CurrentCulture );
+			}
+		}
+
+		/// <summary>
+		/// Returns the item at the last index if it matches (except for a partial search), else the
+		/// first item, from the specified index on, that matches.
+		/// </summary>
+		/// <param name="lastIndex">The index of the item to test first; returns the index of the item found, or -1.</param>
+		/// <param name="mode">The way in which an item matches the value.</param>
+		/// <param name="value">The value to look for.</param>
+		/// <param name="beginAtIndex">The index of the first item searched; -1 searches from the first item.</param>
+		/// <returns>The item found, or null.</returns>
+		private ValueListItem FindItem( ref int lastIndex, FindMode mode, object value, int beginAtIndex )
+		{
+			if ( FindMode.PartialDisplayText != mode && lastIndex >= 0 && lastIndex < this.Count &&
+				this.DoesItemMatch( this[lastIndex], mode, value ) )
 				return this[lastIndex];
 
-			for ( int i = 0; i < this.Count; i++ )
+			for ( int i = Math.Max( 0, beginAtIndex ); i < this.Count; i++ )
 			{
-				if ( 0 == string.Compare( text, this[i].DisplayString, true, CultureInfo.CurrentCulture ) )
+				if ( this.DoesItemMatch( this[i], mode, value ) )
 				{
 					lastIndex = i;
 					return this[i];

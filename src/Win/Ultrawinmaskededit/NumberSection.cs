@@ -158,20 +158,12 @@ namespace Infragistics.Win.UltraWinMaskedEdit
 
 		internal char MinusSignChar
 		{
-			get
-			{
-				char c = EditorWithMask.GetCultureChar( '-', this.FormatProvider );
-				return (char)0 != c ? c : '-';
-			}
+			get { return this.GetCultureCharOrDefault( '-' ); }
 		}
 
 		internal char PlusSignChar
 		{
-			get
-			{
-				char c = EditorWithMask.GetCultureChar( '+', this.FormatProvider );
-				return (char)0 != c ? c : '+';
-			}
+			get { return this.GetCultureCharOrDefault( '+' ); }
 		}
 
 		#endregion // Sign characters

@@ -235,22 +235,26 @@ namespace Infragistics.Win.UltraWinMaskedEdit
 
 		#region Culture characters
 
+		/// <summary>
+		/// Returns the character that the culture of the format provider uses for the specified
+		/// character or, if the culture has none, the character itself.
+		/// </summary>
+		/// <param name="c">The character to look up.</param>
+		/// <returns>The culture's character, or the specified character.</returns>
+		internal char GetCultureCharOrDefault( char c )
+		{
+			char cultureChar = EditorWithMask.GetCultureChar( c, this.FormatProvider );
+			return (char)0 != cultureChar ? cultureChar : c;
+		}
+
 		internal char DecimalSeperatorChar
 		{
-			get
-			{
-				char c = EditorWithMask.GetCultureChar( '.', this.FormatProvider );
-				return (char)0 != c ? c : '.';
-			}
+			get { return this.GetCultureCharOrDefault( '.' ); }
 		}
 
 		internal char CommaChar
 		{
-			get
-			{
-				char c = EditorWithMask.GetCultureChar( ',', this.FormatProvider );
-				return (char)0 != c ? c : ',';
-			}
+			get { return this.GetCultureCharOrDefault( ',' ); }
 		}
 
 		#endregion // Culture characters
