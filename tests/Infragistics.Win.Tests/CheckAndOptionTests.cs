@@ -10,16 +10,6 @@ namespace Infragistics.Win.Tests
 {
 	public class CheckAndOptionTests
 	{
-		// the example's form, showing the page of the choice editors
-		internal static Example.ExampleForm ShowChoicePage()
-		{
-			Example.ExampleForm form = new Example.ExampleForm();
-			Input.Show( form );
-			form.Pages.SelectedTab = form.ChoiceEditorsPage;
-			Application.DoEvents();
-			return form;
-		}
-
 		private static Point CheckBox( Control host )
 		{
 			return Input.Center( ScrollBarTests.Find( host, typeof( CheckIndicatorUIElement ), delegate( UIElement e ) { return true; } ).Rect );
@@ -34,20 +24,12 @@ namespace Infragistics.Win.Tests
 			return rects;
 		}
 
-		private static Bitmap Paint( Control control )
-		{
-			( (IUltraControlElement)control ).MainUIElement.DirtyChildElements();
-			Bitmap bitmap = new Bitmap( control.Width, control.Height );
-			control.DrawToBitmap( bitmap, new Rectangle( 0, 0, control.Width, control.Height ) );
-			return bitmap;
-		}
-
 		#region CheckEditor
 
 		[Fact]
 		public void ClickAndSpaceStepThroughTheStatesInTheOrderOfCalculateNextState()
 		{
-			using ( Example.ExampleForm form = ShowChoicePage() )
+			using ( Example.ExampleForm form = Input.ShowExample( "Choice editors" ) )
 			{
 				Example.EditorHostControl host = form.CheckEditorHost;
 				CheckEditor editor = (CheckEditor)host.Editor;
@@ -87,7 +69,7 @@ namespace Infragistics.Win.Tests
 		[Fact]
 		public void BeforeCheckStateChangedCancelsTheToggle()
 		{
-			using ( Example.ExampleForm form = ShowChoicePage() )
+			using ( Example.ExampleForm form = Input.ShowExample( "Choice editors" ) )
 			{
 				Example.EditorHostControl host = form.CheckEditorHost;
 				CheckEditor editor = (CheckEditor)host.Editor;
@@ -109,7 +91,7 @@ namespace Infragistics.Win.Tests
 		[Fact]
 		public void TheStateConvertsToAndFromTheOwnersDataType()
 		{
-			using ( Example.ExampleForm form = ShowChoicePage() )
+			using ( Example.ExampleForm form = Input.ShowExample( "Choice editors" ) )
 			{
 				Example.EditorHostControl host = form.CheckEditorHost;
 				CommitsEachState( host, false, true, DBNull.Value );
@@ -147,7 +129,7 @@ namespace Infragistics.Win.Tests
 		[InlineData( EditCheckStyle.Custom )]
 		public void EachStyleDrawsItsStatesWithTheImageAndText( EditCheckStyle style )
 		{
-			using ( Example.ExampleForm form = ShowChoicePage() )
+			using ( Example.ExampleForm form = Input.ShowExample( "Choice editors" ) )
 			using ( Bitmap image = new Bitmap( 16, 16 ) )
 			{
 				using ( Graphics g = Graphics.FromImage( image ) )
@@ -163,7 +145,8 @@ namespace Infragistics.Win.Tests
 				for ( int i = 0; i < values.Length; i++ )
 				{
 					host.Value = values[ i ];
-					states[ i ] = Paint( host );
+					( (IUltraControlElement)host ).MainUIElement.DirtyChildElements();
+					states[ i ] = Input.Paint( host );
 				}
 
 				try
@@ -176,7 +159,7 @@ namespace Infragistics.Win.Tests
 					}
 
 					Rectangle text = ScrollBarTests.Find( host, typeof( TextUIElementBase ), delegate( UIElement e ) { return true; } ).Rect;
-					Assert.True( Darkest( states[ 0 ], text ) < 100, "no text" );
+					Assert.True( Input.Darkest( states[ 0 ], text ) < 100, "no text" );
 				}
 				finally
 				{
@@ -206,15 +189,6 @@ namespace Infragistics.Win.Tests
 			return count;
 		}
 
-		private static int Darkest( Bitmap bitmap, Rectangle rect )
-		{
-			int darkest = 255;
-			for ( int x = Math.Max( 0, rect.Left ); x < Math.Min( bitmap.Width, rect.Right ); x++ )
-				for ( int y = Math.Max( 0, rect.Top ); y < Math.Min( bitmap.Height, rect.Bottom ); y++ )
-					darkest = Math.Min( darkest, (int)( bitmap.GetPixel( x, y ).GetBrightness() * 255 ) );
-			return darkest;
-		}
-
 		#endregion CheckEditor
 
 		#region OptionSetEditor
@@ -222,7 +196,7 @@ namespace Infragistics.Win.Tests
 		[Fact]
 		public void ClickOrArrowsAndSpaceSelectAnOptionWhoseDataValueBecomesTheValue()
 		{
-			using ( Example.ExampleForm form = ShowChoicePage() )
+			using ( Example.ExampleForm form = Input.ShowExample( "Choice editors" ) )
 			{
 				Example.EditorHostControl host = form.OptionSetHost;
 				OptionSetEditor editor = (OptionSetEditor)host.Editor;
@@ -257,7 +231,7 @@ namespace Infragistics.Win.Tests
 		[Fact]
 		public void OptionsFillColumnsDownwardsFromTheOriginWithTheItemSpacing()
 		{
-			using ( Example.ExampleForm form = ShowChoicePage() )
+			using ( Example.ExampleForm form = Input.ShowExample( "Choice editors" ) )
 			{
 				Example.EditorHostControl host = form.OptionSetHost;
 				OptionSetEditor editor = (OptionSetEditor)host.Editor;
@@ -293,7 +267,7 @@ namespace Infragistics.Win.Tests
 		[Fact]
 		public void ReadOnlyOwnerKeepsTheCheckStateAndTheSelectedOption()
 		{
-			using ( Example.ExampleForm form = ShowChoicePage() )
+			using ( Example.ExampleForm form = Input.ShowExample( "Choice editors" ) )
 			{
 				Example.EditorHostControl check = form.CheckEditorHost;
 				check.Owner.ReadOnly = DefaultableBoolean.True;

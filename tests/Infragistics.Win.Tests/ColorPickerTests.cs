@@ -71,7 +71,7 @@ namespace Infragistics.Win.Tests
 		[Fact]
 		public void TypedColourNamesAndColorFormsGiveThatColour()
 		{
-			using ( Example.ExampleForm form = CheckAndOptionTests.ShowChoicePage() )
+			using ( Example.ExampleForm form = Input.ShowExample( "Choice editors" ) )
 			{
 				Example.EditorHostControl host = form.ColorPickerHost;
 
@@ -92,7 +92,7 @@ namespace Infragistics.Win.Tests
 		[Fact]
 		public void TextThatIsNoColourGivesTheDefaultColor()
 		{
-			using ( Example.ExampleForm form = CheckAndOptionTests.ShowChoicePage() )
+			using ( Example.ExampleForm form = Input.ShowExample( "Choice editors" ) )
 			{
 				Example.EditorHostControl host = form.ColorPickerHost;
 				( (ColorPickerEditor)host.Editor ).DefaultColor = Color.Gray;
@@ -113,7 +113,7 @@ namespace Infragistics.Win.Tests
 		[Fact]
 		public void DropDownChoosesFromTheCustomPaletteTheWebListAndTheSystemList()
 		{
-			using ( Example.ExampleForm form = CheckAndOptionTests.ShowChoicePage() )
+			using ( Example.ExampleForm form = Input.ShowExample( "Choice editors" ) )
 			{
 				Example.EditorHostControl host = form.ColorPickerHost;
 				ColorPickerEditor editor = (ColorPickerEditor)host.Editor;
@@ -152,7 +152,7 @@ namespace Infragistics.Win.Tests
 		[Fact]
 		public void CustomBoxesKeepAColourChosenThroughMoreColors()
 		{
-			using ( Example.ExampleForm form = CheckAndOptionTests.ShowChoicePage() )
+			using ( Example.ExampleForm form = Input.ShowExample( "Choice editors" ) )
 			{
 				Example.EditorHostControl host = form.ColorPickerHost;
 				ColorPickerEditor editor = (ColorPickerEditor)host.Editor;
@@ -251,7 +251,7 @@ namespace Infragistics.Win.Tests
 		[Fact]
 		public void ArrowKeysMoveThroughThePaletteAndEnterChoosesTheFocusedColour()
 		{
-			using ( Example.ExampleForm form = CheckAndOptionTests.ShowChoicePage() )
+			using ( Example.ExampleForm form = Input.ShowExample( "Choice editors" ) )
 			{
 				Example.EditorHostControl host = form.ColorPickerHost;
 				ColorPickerEditor editor = (ColorPickerEditor)host.Editor;
@@ -306,13 +306,7 @@ namespace Infragistics.Win.Tests
 		// lets the timers run until a tooltip shows for the control, for at most two seconds
 		private static string WaitForToolTip( Control control )
 		{
-			DateTime end = DateTime.Now.AddSeconds( 2 );
-			while ( null == ToolTipShown( control ) && DateTime.Now < end )
-			{
-				Application.DoEvents();
-				System.Threading.Thread.Sleep( 10 );
-			}
-
+			Input.WaitUntil( delegate { return null != ToolTipShown( control ); }, 2000 );
 			return ToolTipShown( control );
 		}
 

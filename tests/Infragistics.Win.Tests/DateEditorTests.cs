@@ -205,7 +205,7 @@ namespace Infragistics.Win.Tests
 		[Fact]
 		public void TheButtonOfTheExampleDropsTheCalendarAndAClickedDayBecomesTheValue()
 		{
-			using ( ExampleForm form = MaskedEditTests.ShowExample() )
+			using ( ExampleForm form = Input.ShowExample( "Masked editors" ) )
 			{
 				EditorHostControl host = form.DateEditor;
 				host.Value = new DateTime( 2025, 6, 10 );

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Drawing;
-using System.Threading;
 using System.Windows.Forms;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinEditors;
@@ -13,36 +12,6 @@ namespace Infragistics.Win.Tests
 	public class EditorTests
 	{
 		#region Helpers
-
-		// a form with an editor host of the example's after a button, which has the focus
-		private static Form ShowHost( EditorHostControl host, object value )
-		{
-			Form form = new Form();
-			Button other = new Button();
-			other.SetBounds( 10, 50, 75, 23 );
-			other.TabIndex = 0;
-			host.SetBounds( 10, 10, 200, 22 );
-			host.TabIndex = 1;
-			host.Value = value;
-			form.Controls.Add( other );
-			form.Controls.Add( host );
-			Input.Show( form );
-			return form;
-		}
-
-		// the example's form, shown on its editors page
-		private static ExampleForm ShowEditorsPage()
-		{
-			ExampleForm form = new ExampleForm();
-			Input.Show( form );
-			foreach ( TabPage page in form.Pages.TabPages )
-			{
-				if ( page.Text == "Editors" )
-					form.Pages.SelectedTab = page;
-			}
-			Application.DoEvents();
-			return form;
-		}
 
 		// the text the editor's element shows when it is not edited
 		private static string DisplayedText( Control host )
@@ -56,24 +25,11 @@ namespace Infragistics.Win.Tests
 			return ScrollBarTests.Find( host, typeof( EditorButtonUIElement ), delegate( UIElement e ) { return ( (EditorButtonUIElement)e ).Button == button; } );
 		}
 
-		// lets the form's messages and timers run for the given time
-		private static void Wait( int milliseconds )
-		{
-			DateTime end = DateTime.Now.AddMilliseconds( milliseconds );
-			while ( DateTime.Now < end )
-			{
-				Application.DoEvents();
-				Thread.Sleep( 10 );
-			}
-		}
-
 		// the x of the leftmost dark pixel drawn by the control, -1 if none
 		private static int LeftmostInk( Control control )
 		{
-			using ( Bitmap bitmap = new Bitmap( control.Width, control.Height ) )
+			using ( Bitmap bitmap = Input.Paint( control ) )
 			{
-				control.DrawToBitmap( bitmap, new Rectangle( 0, 0, control.Width, control.Height ) );
-
 				for ( int x = 3; x < control.Width - 3; x++ )
 				{
 					for ( int y = 3; y < control.Height - 3; y++ )
@@ -118,7 +74,7 @@ namespace Infragistics.Win.Tests
 		public void RendersTheOwnersValueAsTextWithNullTextPasswordCharAndAlignment()
 		{
 			EditorHostControl host = new EditorHostControl();
-			using ( Form form = ShowHost( host, "secret" ) )
+			using ( Form form = Input.ShowHost( host, "secret" ) )
 			{
 				Assert.Equal( "secret", DisplayedText( host ) );
 				int leftAligned = LeftmostInk( host );
@@ -148,7 +104,7 @@ namespace Infragistics.Win.Tests
 		public void EditsTextInPlaceEnteredByAClickAndCommitsItWithEnter()
 		{
 			EditorHostControl host = new EditorHostControl();
-			using ( Form form = ShowHost( host, "old" ) )
+			using ( Form form = Input.ShowHost( host, "old" ) )
 			{
 				EditorWithText editor = (EditorWithText)host.Editor;
 				int valueChanges = 0, editorValueChanges = 0;
@@ -187,7 +143,7 @@ namespace Infragistics.Win.Tests
 		public void EditEnteredByFocusIsCancelledByEscapeAndCommittedByLeaving()
 		{
 			EditorHostControl host = new EditorHostControl();
-			using ( Form form = ShowHost( host, "old" ) )
+			using ( Form form = Input.ShowHost( host, "old" ) )
 			{
 				EditorWithText editor = (EditorWithText)host.Editor;
 
@@ -214,7 +170,7 @@ namespace Infragistics.Win.Tests
 		public void CancellingBeforeExitEditModeKeepsTheEdit()
 		{
 			EditorHostControl host = new EditorHostControl();
-			using ( Form form = ShowHost( host, "old" ) )
+			using ( Form form = Input.ShowHost( host, "old" ) )
 			{
 				EditorWithText editor = (EditorWithText)host.Editor;
 				editor.BeforeExitEditMode += delegate( object sender, BeforeExitEditModeEventArgs e ) { e.Cancel = true; };
@@ -233,7 +189,7 @@ namespace Infragistics.Win.Tests
 			EditorHostControl host = new EditorHostControl();
 			host.Owner.MaxLength = 4;
 			host.Owner.CharacterCasing = CharacterCasing.Upper;
-			using ( Form form = ShowHost( host, null ) )
+			using ( Form form = Input.ShowHost( host, null ) )
 			{
 				EditorWithText editor = (EditorWithText)host.Editor;
 
@@ -246,12 +202,12 @@ namespace Infragistics.Win.Tests
 		}
 
 		[Fact]
-		public void ADataFilterConvertsBetweenTheOwnersAndTheEditorsValues()
+		public void ADataFilterConvertsBetweenTheOwnersAndTheEditorsValuesAndAValueItRejectsIsNotCommitted()
 		{
 			EditorHostControl host = new EditorHostControl();
 			host.Owner.DataType = typeof( int );
 			host.DataFilter = new CentsFilter();
-			using ( Form form = ShowHost( host, 1250 ) )
+			using ( Form form = Input.ShowHost( host, 1250 ) )
 			{
 				EditorWithText editor = (EditorWithText)host.Editor;
 				Assert.Equal( "12.50", DisplayedText( host ) );
@@ -263,25 +219,14 @@ namespace Infragistics.Win.Tests
 				Input.Key( editor.TextBox, Keys.Enter );
 				Assert.Equal( 375, host.Value );
 				Assert.Equal( "3.75", DisplayedText( host ) );
-			}
-		}
 
-		[Fact]
-		public void AValueTheDataFilterRejectsIsNotCommitted()
-		{
-			EditorHostControl host = new EditorHostControl();
-			host.Owner.DataType = typeof( int );
-			host.DataFilter = new CentsFilter();
-			using ( Form form = ShowHost( host, 1250 ) )
-			{
-				EditorWithText editor = (EditorWithText)host.Editor;
-
-				host.Focus();
+				// a text the filter can't convert is not valid, and Enter leaves the value
+				host.EnterEditMode();
 				editor.TextBox.SelectAll();
 				Input.Type( editor.TextBox, "abc" );
 				Assert.False( editor.IsValid );
 				Input.Key( editor.TextBox, Keys.Enter );
-				Assert.Equal( 1250, host.Value );
+				Assert.Equal( 375, host.Value );
 			}
 		}
 
@@ -292,7 +237,7 @@ namespace Infragistics.Win.Tests
 		[Fact]
 		public void AnEditorButtonClickIsRaisedByTheButtonTheEditorAndTheHost()
 		{
-			using ( ExampleForm form = ShowEditorsPage() )
+			using ( ExampleForm form = Input.ShowExample( "Editors" ) )
 			{
 				EditorHostControl host = form.TextEditor;
 				int buttonClicks = 0, editorClicks = 0;
@@ -317,7 +262,7 @@ namespace Infragistics.Win.Tests
 		public void AButtonAddedToAShownEditorAppearsAndClicksAndRemovedGoes()
 		{
 			EditorHostControl host = new EditorHostControl();
-			using ( Form form = ShowHost( host, "x" ) )
+			using ( Form form = Input.ShowHost( host, "x" ) )
 			{
 				int clicks = 0;
 				host.EditorButtonClick += delegate { clicks++; };
@@ -346,7 +291,7 @@ namespace Infragistics.Win.Tests
 			button.InitialDelay = 50;
 			button.Interval = 20;
 			host.ButtonsRight.Add( button );
-			using ( Form form = ShowHost( host, "x" ) )
+			using ( Form form = Input.ShowHost( host, "x" ) )
 			{
 				int clicks = 0;
 				host.EditorButtonClick += delegate { clicks++; };
@@ -355,7 +300,7 @@ namespace Infragistics.Win.Tests
 				Input.LeftButton( host, center, true );
 				try
 				{
-					Wait( 300 );
+					Input.Wait( 300 );
 				}
 				finally
 				{
@@ -364,7 +309,7 @@ namespace Infragistics.Win.Tests
 				Assert.True( clicks > 3 );
 
 				int held = clicks;
-				Wait( 100 );
+				Input.Wait( 100 );
 				Assert.Equal( held, clicks );
 			}
 		}
@@ -372,7 +317,7 @@ namespace Infragistics.Win.Tests
 		[Fact]
 		public void ASpinEditorButtonRaisesTheItemClicked()
 		{
-			using ( ExampleForm form = ShowEditorsPage() )
+			using ( ExampleForm form = Input.ShowExample( "Editors" ) )
 			{
 				EditorHostControl host = form.TextEditor;
 				ArrayList items = new ArrayList();
@@ -392,7 +337,7 @@ namespace Infragistics.Win.Tests
 		[Fact]
 		public void AStateEditorButtonCyclesItsCheckStateUnlessCancelled()
 		{
-			using ( ExampleForm form = ShowEditorsPage() )
+			using ( ExampleForm form = Input.ShowExample( "Editors" ) )
 			{
 				EditorHostControl host = form.TextEditor;
 				StateEditorButton button = form.CapitalsButton;
@@ -421,7 +366,7 @@ namespace Infragistics.Win.Tests
 		[Fact]
 		public void ADropDownEditorButtonDropsItsControlDownAndClosesUp()
 		{
-			using ( ExampleForm form = ShowEditorsPage() )
+			using ( ExampleForm form = Input.ShowExample( "Editors" ) )
 			{
 				EditorHostControl host = form.TextEditor;
 				DropDownEditorButton button = form.WordsButton;
@@ -452,7 +397,7 @@ namespace Infragistics.Win.Tests
 		public void AToolTipShowsAnEditorsValueThroughARendererControl()
 		{
 			EditorHostControl host = new EditorHostControl();
-			using ( Form form = ShowHost( host, "tip text" ) )
+			using ( Form form = Input.ShowHost( host, "tip text" ) )
 			{
 				Input.Activate( form );
 				Assert.Same( form, Form.ActiveForm );
@@ -487,7 +432,7 @@ namespace Infragistics.Win.Tests
 		[Fact]
 		public void AnImageRendererScalesTheImageAsScaleImageSays()
 		{
-			using ( ExampleForm form = ShowEditorsPage() )
+			using ( ExampleForm form = Input.ShowExample( "Editors" ) )
 			{
 				EditorHostControl host = form.ImageRenderer;
 				EmbeddableImageRenderer renderer = (EmbeddableImageRenderer)host.Editor;

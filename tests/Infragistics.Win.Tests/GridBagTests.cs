@@ -90,11 +90,8 @@ namespace Infragistics.Win.Tests
 		[Fact]
 		public void ExamplePageIsLaidOutAgainWhenTheFormIsResized()
 		{
-			using ( ExampleForm form = new ExampleForm() )
+			using ( ExampleForm form = Input.ShowExample( "Grid-bag layout" ) )
 			{
-				Input.Show( form );
-				form.Pages.SelectedTab = (TabPage)form.LayoutContainer.Parent;
-				Application.DoEvents();
 
 				Rectangle area = form.LayoutContainer.DisplayRectangle;
 				Rectangle notes = form.NotesBox.Bounds;

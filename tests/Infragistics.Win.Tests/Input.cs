@@ -75,12 +75,18 @@ namespace Infragistics.Win.Tests
 			Call( control, "OnKeyUp", new KeyEventArgs( keyData ) );
 		}
 
+		// a message to the control's window procedure, as the message loop delivers it
+		internal static void WndProc( Control control, int msg, IntPtr wParam, IntPtr lParam )
+		{
+			MethodInfo wndProc = typeof( Control ).GetMethod( "WndProc", BindingFlags.Instance | BindingFlags.NonPublic );
+			wndProc.Invoke( control, new object[] { Message.Create( control.Handle, msg, wParam, lParam ) } );
+		}
+
 		// characters typed into a control, as WinForms delivers them: WM_CHAR to its window procedure
 		internal static void Type( Control control, string text )
 		{
-			MethodInfo wndProc = typeof( Control ).GetMethod( "WndProc", BindingFlags.Instance | BindingFlags.NonPublic );
 			foreach ( char c in text )
-				wndProc.Invoke( control, new object[] { Message.Create( control.Handle, 0x102, (IntPtr)c, IntPtr.Zero ) } );
+				WndProc( control, 0x102, (IntPtr)c, IntPtr.Zero );
 		}
 
 		[DllImport( "libXtst.so.6" )]
@@ -198,6 +204,82 @@ namespace Infragistics.Win.Tests
 			form.Location = Point.Empty;
 			form.Show();
 			Application.DoEvents();
+		}
+
+		// the example's form, shown with the page of the given text selected
+		internal static Example.ExampleForm ShowExample( string page )
+		{
+			Example.ExampleForm form = new Example.ExampleForm();
+			Show( form );
+
+			foreach ( TabPage tab in form.Pages.TabPages )
+			{
+				if ( tab.Text == page )
+					form.Pages.SelectedTab = tab;
+			}
+
+			Application.DoEvents();
+			return form;
+		}
+
+		// places an editor host of the example's on the form, at its top left
+		internal static Example.EditorHostControl Host( Form form, Example.EditorHostControl host )
+		{
+			host.SetBounds( 10, 10, 220, 22 );
+			form.Controls.Add( host );
+			return host;
+		}
+
+		// a form showing the editor host with the value, after a button which has the focus
+		internal static Form ShowHost( Example.EditorHostControl host, object value )
+		{
+			Form form = new Form();
+			Button other = new Button();
+			other.SetBounds( 10, 50, 75, 23 );
+			other.TabIndex = 0;
+			form.Controls.Add( other );
+			host.TabIndex = 1;
+			host.Value = value;
+			Host( form, host );
+			Show( form );
+			return form;
+		}
+
+		// lets the forms' messages and timers run until the condition holds, for at most the given time
+		internal static bool WaitUntil( Func<bool> done, int milliseconds )
+		{
+			DateTime end = DateTime.Now.AddMilliseconds( milliseconds );
+			while ( ! done() && DateTime.Now < end )
+			{
+				Application.DoEvents();
+				Thread.Sleep( 10 );
+			}
+
+			return done();
+		}
+
+		// lets the forms' messages and timers run for the given time
+		internal static void Wait( int milliseconds )
+		{
+			WaitUntil( delegate { return false; }, milliseconds );
+		}
+
+		// the control as it draws itself
+		internal static Bitmap Paint( Control control )
+		{
+			Bitmap bitmap = new Bitmap( control.Width, control.Height );
+			control.DrawToBitmap( bitmap, new Rectangle( 0, 0, control.Width, control.Height ) );
+			return bitmap;
+		}
+
+		// the brightness (0 to 255) of the darkest pixel of the bitmap in the rectangle
+		internal static int Darkest( Bitmap bitmap, Rectangle rect )
+		{
+			int darkest = 255;
+			for ( int x = Math.Max( 0, rect.Left ); x < Math.Min( bitmap.Width, rect.Right ); x++ )
+				for ( int y = Math.Max( 0, rect.Top ); y < Math.Min( bitmap.Height, rect.Bottom ); y++ )
+					darkest = Math.Min( darkest, (int)( bitmap.GetPixel( x, y ).GetBrightness() * 255 ) );
+			return darkest;
 		}
 
 		internal static Point Center( Rectangle rect )

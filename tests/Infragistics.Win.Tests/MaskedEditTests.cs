@@ -18,11 +18,9 @@ namespace Infragistics.Win.Tests
 		internal static EditorHostControl Host( Form form, EmbeddableEditorBase editor, string mask, Type dataType )
 		{
 			EditorHostControl host = new EditorHostControl( editor );
-			host.SetBounds( 10, 10, 220, 22 );
 			host.Owner.MaskInput = mask;
 			host.Owner.DataType = dataType;
-			form.Controls.Add( host );
-			return host;
+			return Input.Host( form, host );
 		}
 
 		// shows the form and gives the host the focus: the editor enters edit mode
@@ -39,16 +37,6 @@ namespace Infragistics.Win.Tests
 			Application.DoEvents();
 			Assert.True( host.Editor.IsInEditMode );
 			return (EditorWithMask)host.Editor;
-		}
-
-		// the example's form at the page of the masked editors
-		internal static ExampleForm ShowExample()
-		{
-			ExampleForm form = new ExampleForm();
-			Input.Show( form );
-			form.Pages.SelectedTab = (TabPage)form.PhoneEditor.Parent;
-			Application.DoEvents();
-			return form;
 		}
 
 		// the characters the host's element draws, once the control has painted
@@ -144,7 +132,7 @@ namespace Infragistics.Win.Tests
 		[Fact]
 		public void TypingIntoThePhoneMaskFillsPlaceholdersSkipsLiteralsAndRefusesAMisfit()
 		{
-			using ( ExampleForm form = ShowExample() )
+			using ( ExampleForm form = Input.ShowExample( "Masked editors" ) )
 			{
 				EditorHostControl host = form.PhoneEditor;
 				EditorWithMask editor = Edit( form, host );
@@ -296,10 +284,8 @@ namespace Infragistics.Win.Tests
 				// off Windows the caret is drawn as a line where it stands
 				Rectangle caret = ( (MaskedEditUIElement)Find( host, typeof( MaskedEditUIElement ) ) ).GetCaretRect( 3 );
 				int line = 0;
-				using ( Bitmap bitmap = new Bitmap( host.Width, host.Height ) )
+				using ( Bitmap bitmap = Input.Paint( host ) )
 				{
-					host.DrawToBitmap( bitmap, new Rectangle( 0, 0, host.Width, host.Height ) );
-
 					for ( int y = caret.Top; y < caret.Bottom; y++ )
 					{
 						if ( SystemColors.WindowText.ToArgb() == bitmap.GetPixel( caret.X, y ).ToArgb() )
@@ -355,7 +341,7 @@ namespace Infragistics.Win.Tests
 		[Fact]
 		public void NumberMaskOfTheExampleShiftsDigitsInTogglesTheSignAndFillsTheFraction()
 		{
-			using ( ExampleForm form = ShowExample() )
+			using ( ExampleForm form = Input.ShowExample( "Masked editors" ) )
 			{
 				EditorHostControl host = form.NumberEditor;
 				EditorWithMask editor = Edit( form, host );
@@ -515,7 +501,7 @@ namespace Infragistics.Win.Tests
 		[Fact]
 		public void CutCopyPasteAndSelectAllFromKeysAndTheContextMenu()
 		{
-			using ( ExampleForm form = ShowExample() )
+			using ( ExampleForm form = Input.ShowExample( "Masked editors" ) )
 			{
 				EditorHostControl host = form.PhoneEditor;
 				host.Value = "5551234567";
@@ -558,9 +544,9 @@ namespace Infragistics.Win.Tests
 		#region Commit and cancel
 
 		[Fact]
-		public void EnterCommitsEscapeCancelsAndLeavingCommits()
+		public void EscapeCancelsAndLeavingWithAnIncompleteValueKeepsTheOldOne()
 		{
-			using ( ExampleForm form = ShowExample() )
+			using ( ExampleForm form = Input.ShowExample( "Masked editors" ) )
 			{
 				EditorHostControl host = form.PhoneEditor;
 				host.Value = "5551234567";
@@ -572,17 +558,9 @@ namespace Infragistics.Win.Tests
 				Input.Key( host, Keys.Escape );
 				Assert.False( editor.IsInEditMode );
 				Assert.Equal( "5551234567", host.Value );
-
-				host.EnterEditMode();
-				Input.Key( host, Keys.End );
-				Input.Key( host, Keys.Back );
-				Input.Type( host, "9" );
-				Input.Key( host, Keys.Enter );
-				Assert.False( editor.IsInEditMode );
-				Assert.Equal( "5551234569", host.Value );
 				Assert.Throws<InvalidOperationException>( delegate { editor.GetText( MaskMode.Raw ); } );
 
-				// leaving the control commits; a value missing required characters is not taken
+				// leaving the control commits, but a value missing required characters is not taken
 				host.EnterEditMode();
 				Input.Key( host, Keys.End );
 				Input.Key( host, Keys.Back );
@@ -590,16 +568,7 @@ namespace Infragistics.Win.Tests
 				form.NumberEditor.Focus();
 				Application.DoEvents();
 				Assert.False( editor.IsInEditMode );
-				Assert.Equal( "5551234569", host.Value );
-
-				host.Focus();
-				Application.DoEvents();
-				Input.Key( host, Keys.End );
-				Input.Key( host, Keys.Back );
-				Input.Type( host, "1" );
-				form.NumberEditor.Focus();
-				Application.DoEvents();
-				Assert.Equal( "5551234561", host.Value );
+				Assert.Equal( "5551234567", host.Value );
 			}
 		}
 

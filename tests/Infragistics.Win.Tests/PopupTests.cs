@@ -1,6 +1,5 @@
 using System;
 using System.Drawing;
-using System.Reflection;
 using System.Windows.Forms;
 using Infragistics.Win;
 using Infragistics.Win.IGControls;
@@ -21,22 +20,6 @@ namespace Infragistics.Win.Tests
 			DropDownManager.CloseDropDown( null );
 		}
 
-		// the example's form with its popups page selected
-		private static Example.ExampleForm ShowPopupsPage()
-		{
-			Example.ExampleForm form = new Example.ExampleForm();
-			Input.Show( form );
-
-			foreach ( TabPage page in form.Pages.TabPages )
-			{
-				if ( page.Text == "Popups" )
-					form.Pages.SelectedTab = page;
-			}
-
-			Application.DoEvents();
-			return form;
-		}
-
 		// the visible tooltip window, or null
 		private static ToolTipForm TipWindow()
 		{
@@ -47,13 +30,6 @@ namespace Infragistics.Win.Tests
 			}
 
 			return null;
-		}
-
-		private static Bitmap Snapshot( Control control )
-		{
-			Bitmap bitmap = new Bitmap( control.Width, control.Height );
-			control.DrawToBitmap( bitmap, new Rectangle( 0, 0, control.Width, control.Height ) );
-			return bitmap;
 		}
 
 		private static Bitmap ScreenShot( Rectangle screenRect )
@@ -104,14 +80,13 @@ namespace Infragistics.Win.Tests
 		private static void SendMouseMessage( Control control, int msg, Point point )
 		{
 			Cursor.Position = control.PointToScreen( point );
-			Message message = Message.Create( control.Handle, msg, new IntPtr( WM_LBUTTONDOWN == msg ? 1 : 0 ), MakeLParam( point ) );
-			typeof( Control ).GetMethod( "WndProc", BindingFlags.Instance | BindingFlags.NonPublic ).Invoke( control, new object[] { message } );
+			Input.WndProc( control, msg, new IntPtr( WM_LBUTTONDOWN == msg ? 1 : 0 ), MakeLParam( point ) );
 		}
 
 		[Fact]
 		public void HoveringAnElementWithToolTipInfoShowsItsLinesUntilTheMouseLeaves()
 		{
-			using ( Example.ExampleForm form = ShowPopupsPage() )
+			using ( Example.ExampleForm form = Input.ShowExample( "Popups" ) )
 			{
 				Input.Activate( form );
 				Example.ElementHostControl host = form.TipHost;
@@ -123,7 +98,7 @@ namespace Infragistics.Win.Tests
 				Assert.NotNull( tip );
 				Assert.Equal( "A host of its own elements\nScroll value: 0\nDrag the splitter to size the bar", tip.AccessibleName );
 				Assert.True( tip.Top > host.PointToScreen( point ).Y );
-				using ( Bitmap bitmap = Snapshot( tip ) )
+				using ( Bitmap bitmap = Input.Paint( tip ) )
 					Assert.Equal( 3, TextLines( bitmap ) );
 
 				Input.MouseLeave( host, new Point( point.X, host.Height + 30 ) );
@@ -134,7 +109,7 @@ namespace Infragistics.Win.Tests
 		[Fact]
 		public void ToolTipShowsOnlyWhileItsApplicationIsActiveAndHidesAfterItsAutoPopDelay()
 		{
-			using ( Example.ExampleForm form = ShowPopupsPage() )
+			using ( Example.ExampleForm form = Input.ShowExample( "Popups" ) )
 			using ( ToolTip toolTip = new ToolTip( form.PopupsPanel ) )
 			{
 				toolTip.ToolTipText = "First line\nSecond line";
@@ -149,7 +124,7 @@ namespace Infragistics.Win.Tests
 				Assert.True( toolTip.Control.Visible );
 				Assert.Equal( Cursor.Position.X, toolTip.Control.Left );
 				Assert.True( toolTip.Control.Top > Cursor.Position.Y );
-				using ( Bitmap bitmap = Snapshot( toolTip.Control ) )
+				using ( Bitmap bitmap = Input.Paint( toolTip.Control ) )
 					Assert.Equal( 2, TextLines( bitmap ) );
 
 				DateTime end = DateTime.Now.AddSeconds( 2 );
@@ -162,7 +137,7 @@ namespace Infragistics.Win.Tests
 		[Fact]
 		public void DropDownShowsBelowTheButtonAndAClickOutsideClosesIt()
 		{
-			using ( Example.ExampleForm form = ShowPopupsPage() )
+			using ( Example.ExampleForm form = Input.ShowExample( "Popups" ) )
 			{
 				IGButton button = form.DropDownButton;
 				Input.Click( button, new Point( 10, 10 ) );
@@ -193,7 +168,7 @@ namespace Infragistics.Win.Tests
 		[Fact]
 		public void DropDownClosesUpWhenItsFormIsDeactivated()
 		{
-			using ( Example.ExampleForm form = ShowPopupsPage() )
+			using ( Example.ExampleForm form = Input.ShowExample( "Popups" ) )
 			using ( Form other = new Form() )
 			{
 				other.Show();
@@ -214,7 +189,7 @@ namespace Infragistics.Win.Tests
 		[Fact]
 		public void MessagesForAClosedPanelPassAnOpenDropDownsFilter()
 		{
-			using ( Example.ExampleForm form = ShowPopupsPage() )
+			using ( Example.ExampleForm form = Input.ShowExample( "Popups" ) )
 			{
 				IntPtr closedPanel;
 				using ( Form other = new Form() )
@@ -236,7 +211,7 @@ namespace Infragistics.Win.Tests
 		[Fact]
 		public void DropDownFormGetsShadowsThatGoAwayWithIt()
 		{
-			using ( Example.ExampleForm form = ShowPopupsPage() )
+			using ( Example.ExampleForm form = Input.ShowExample( "Popups" ) )
 			{
 				Input.Click( form.DropDownButton, new Point( 10, 10 ) );
 				Form dropDown = form.DropDownList.FindForm();
@@ -271,7 +246,7 @@ namespace Infragistics.Win.Tests
 		[Fact]
 		public void ContextMenuItemsDrawInEachStyleAndClickingOneRaisesItsClick()
 		{
-			using ( Example.ExampleForm form = ShowPopupsPage() )
+			using ( Example.ExampleForm form = Input.ShowExample( "Popups" ) )
 			{
 				IGContextMenu menu = form.PopupsMenu;
 				IGMenuItem copy = (IGMenuItem)menu.MenuItems[ 0 ];
@@ -341,7 +316,7 @@ namespace Infragistics.Win.Tests
 		[Fact]
 		public void PanelScrollsItsContent()
 		{
-			using ( Example.ExampleForm form = ShowPopupsPage() )
+			using ( Example.ExampleForm form = Input.ShowExample( "Popups" ) )
 			{
 				IGPanel panel = form.PopupsPanel;
 				Rectangle content = panel.RectangleToScreen( new Rectangle( 0, 0, panel.ClientSize.Width - SystemInformation.VerticalScrollBarWidth, panel.ClientSize.Height ) );
@@ -370,7 +345,7 @@ namespace Infragistics.Win.Tests
 		[Fact]
 		public void IGButtonsCheckAndClickAsWinFormsButtonsDo()
 		{
-			using ( Example.ExampleForm form = ShowPopupsPage() )
+			using ( Example.ExampleForm form = Input.ShowExample( "Popups" ) )
 			{
 				IGCheckBox shadow = form.ShadowCheckBox;
 				Input.Click( shadow, new Point( 5, 5 ) );
@@ -400,7 +375,7 @@ namespace Infragistics.Win.Tests
 		[Fact]
 		public void ImageCaptureDialogCapturesTheRegionUnderThePointer()
 		{
-			using ( Example.ExampleForm form = ShowPopupsPage() )
+			using ( Example.ExampleForm form = Input.ShowExample( "Popups" ) )
 			{
 				// an empty part of the page, in a colour of its own, away from the dialog
 				TabPage page = form.Pages.SelectedTab;

@@ -20,13 +20,6 @@ namespace Infragistics.Win.Tests
 			return element.Text;
 		}
 
-		private static Bitmap Paint( Control control )
-		{
-			Bitmap bitmap = new Bitmap( control.Width, control.Height );
-			control.DrawToBitmap( bitmap, new Rectangle( 0, 0, control.Width, control.Height ) );
-			return bitmap;
-		}
-
 		private static Rectangle ProgressArea( Control control )
 		{
 			return ScrollBarTests.Find( control, typeof( ProgressBarUIElement ), delegate( UIElement e ) { return true; } ).RectInsideBorders;
@@ -42,11 +35,8 @@ namespace Infragistics.Win.Tests
 		[Fact]
 		public void StepButtonOfTheExampleAdvancesTheBarAndItsLabel()
 		{
-			using ( Example.ExampleForm form = new Example.ExampleForm() )
+			using ( Example.ExampleForm form = Input.ShowExample( "Progress bar" ) )
 			{
-				Input.Show( form );
-				form.Pages.SelectedTab = (TabPage)form.ProgressBar.Parent;
-				Application.DoEvents();
 
 				UltraProgressBar bar = form.ProgressBar;
 				bar.FormatInfo = CultureInfo.InvariantCulture;
@@ -217,7 +207,7 @@ namespace Infragistics.Win.Tests
 		// before the percent only fill (and, segmented, the gaps between segments), past it none.
 		private static void CheckFill( UltraProgressBar bar, ProgressBarStyle style, int percent, Color fill, Color back )
 		{
-			using ( Bitmap bitmap = Paint( bar ) )
+			using ( Bitmap bitmap = Input.Paint( bar ) )
 			{
 				Rectangle area = ProgressArea( bar );
 				bool vertical = Orientation.Vertical == bar.Orientation;
@@ -257,7 +247,7 @@ namespace Infragistics.Win.Tests
 		// The label, across the middle of the bar, is drawn in neither colour.
 		private static void CheckLabel( UltraProgressBar bar, Color fill, Color back )
 		{
-			using ( Bitmap bitmap = Paint( bar ) )
+			using ( Bitmap bitmap = Input.Paint( bar ) )
 			{
 				Rectangle area = ProgressArea( bar );
 				int label = 0;
@@ -278,11 +268,8 @@ namespace Infragistics.Win.Tests
 		[Fact]
 		public void EditorRendersTheNumericValueItsOwnerSupplies()
 		{
-			using ( Example.ExampleForm form = new Example.ExampleForm() )
+			using ( Example.ExampleForm form = Input.ShowExample( "Progress bar" ) )
 			{
-				Input.Show( form );
-				form.Pages.SelectedTab = (TabPage)form.ProgressBar.Parent;
-				Application.DoEvents();
 
 				Example.EditorHostControl host = form.ProgressEditorHost;
 				form.ProgressEditor.FillAppearance = new Appearance();
@@ -293,7 +280,7 @@ namespace Infragistics.Win.Tests
 				Assert.IsType<ProgressBarEmbeddableUIElement>( host.EditorElement );
 
 				// the fill covers three quarters of the element
-				using ( Bitmap bitmap = Paint( host ) )
+				using ( Bitmap bitmap = Input.Paint( host ) )
 				{
 					Rectangle area = ProgressArea( host );
 					Assert.True( SameColor( Color.Red, bitmap.GetPixel( area.Left + area.Width * 70 / 100, area.Top + 1 ) ) );

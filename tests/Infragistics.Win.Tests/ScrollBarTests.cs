@@ -169,15 +169,14 @@ namespace Infragistics.Win.Tests
 				Application.DoEvents();
 				UltraScrollBar bar = form.HorizontalScrollBar;
 
-				using ( Bitmap bitmap = new Bitmap( bar.Width, bar.Height ) )
+				using ( Bitmap bitmap = Input.Paint( bar ) )
 				{
-					bar.DrawToBitmap( bitmap, new Rectangle( 0, 0, bar.Width, bar.Height ) );
 
 					// the arrow glyph is dark on the light button face; the thumb and the track differ
 					UIElement arrow = Find( bar, typeof( ScrollArrowUIElement ), delegate( UIElement e ) { return true; } );
 					UIElement thumb = Find( bar, typeof( ScrollThumbUIElement ), delegate( UIElement e ) { return true; } );
 					UIElement track = Find( bar, typeof( ScrollTrackSubAreaUIElement ), delegate( UIElement e ) { return e.Rect.Width > 4; } );
-					Assert.True( Darkest( bitmap, arrow.Rect ) < 100 );
+					Assert.True( Input.Darkest( bitmap, arrow.Rect ) < 100 );
 					Assert.NotEqual( bitmap.GetPixel( Input.Center( thumb.Rect ).X, Input.Center( thumb.Rect ).Y ), bitmap.GetPixel( Input.Center( track.Rect ).X, Input.Center( track.Rect ).Y ) );
 
 					// without a theme (under Mono) the arrow button is a raised 3D button of the system colours
@@ -189,15 +188,6 @@ namespace Infragistics.Win.Tests
 					Assert.Equal( SystemColors.ControlDarkDark.ToArgb(), bitmap.GetPixel( button.Right - 1, button.Bottom - 1 ).ToArgb() );
 				}
 			}
-		}
-
-		private static int Darkest( Bitmap bitmap, Rectangle rect )
-		{
-			int darkest = 255;
-			for ( int x = rect.Left; x < rect.Right; x++ )
-				for ( int y = rect.Top; y < rect.Bottom; y++ )
-					darkest = Math.Min( darkest, (int)( bitmap.GetPixel( x, y ).GetBrightness() * 255 ) );
-			return darkest;
 		}
 	}
 }

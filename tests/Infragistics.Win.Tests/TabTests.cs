@@ -12,16 +12,6 @@ namespace Infragistics.Win.Tests
 {
 	public class TabTests
 	{
-		// the example's form, shown with its tabs page selected
-		private static ExampleForm ShowTabsPage()
-		{
-			ExampleForm form = new ExampleForm();
-			Input.Show( form );
-			form.Pages.SelectedTab = (TabPage)form.TabStrip.Parent;
-			Application.DoEvents();
-			return form;
-		}
-
 		private static TabItemUIElement TabElement( TabStripControl strip, string text )
 		{
 			return (TabItemUIElement)ScrollBarTests.Find( strip, typeof( TabItemUIElement ), delegate( UIElement e ) { return ( (TabItemUIElement)e ).TabItem.Text == text; } );
@@ -41,7 +31,7 @@ namespace Infragistics.Win.Tests
 		[Fact]
 		public void DrawsTheTabsInEveryStyleLayoutAndLocation()
 		{
-			using ( ExampleForm form = ShowTabsPage() )
+			using ( ExampleForm form = Input.ShowExample( "Tabs" ) )
 			{
 				TabStripControl strip = form.TabStrip;
 				strip.SetBounds( 10, 10, 260, 120 );
@@ -71,7 +61,7 @@ namespace Infragistics.Win.Tests
 		[Fact]
 		public void SelectsByClickAndKeysAndHotTracksTheTabUnderTheMouse()
 		{
-			using ( ExampleForm form = ShowTabsPage() )
+			using ( ExampleForm form = Input.ShowExample( "Tabs" ) )
 			{
 				TabStripControl strip = form.TabStrip;
 				TabStripInfo info = strip.TabInfo;
@@ -114,7 +104,7 @@ namespace Infragistics.Win.Tests
 		[Fact]
 		public void ScrollButtonsAndTrackMoveTheFirstDisplayedTab()
 		{
-			using ( ExampleForm form = ShowTabsPage() )
+			using ( ExampleForm form = Input.ShowExample( "Tabs" ) )
 			{
 				TabStripControl strip = form.TabStrip;
 				TabStripInfo info = strip.TabInfo;
@@ -173,7 +163,7 @@ namespace Infragistics.Win.Tests
 		[Fact]
 		public void DraggingATabShowsTheIndicatorsAndMovesIt()
 		{
-			using ( ExampleForm form = ShowTabsPage() )
+			using ( ExampleForm form = Input.ShowExample( "Tabs" ) )
 			{
 				TabStripControl strip = form.TabStrip;
 				TabStripInfo info = strip.TabInfo;
@@ -226,7 +216,7 @@ namespace Infragistics.Win.Tests
 		[Fact]
 		public void CloseButtonClosesTheSelectedTabAndTabsGiveToolTips()
 		{
-			using ( ExampleForm form = ShowTabsPage() )
+			using ( ExampleForm form = Input.ShowExample( "Tabs" ) )
 			{
 				TabStripControl strip = form.TabStrip;
 				TabStripInfo info = strip.TabInfo;
@@ -270,7 +260,7 @@ namespace Infragistics.Win.Tests
 		[Fact]
 		public void SizesTheTabsAndRowsAsTheSettingsSay()
 		{
-			using ( ExampleForm form = ShowTabsPage() )
+			using ( ExampleForm form = Input.ShowExample( "Tabs" ) )
 			{
 				TabStripControl strip = form.TabStrip;
 				TabStripInfo info = strip.TabInfo;
@@ -316,7 +306,7 @@ namespace Infragistics.Win.Tests
 		[Fact]
 		public void ScrollButtonsShowWhenTheTabsDoNotFitOrTheSettingsAsk()
 		{
-			using ( ExampleForm form = ShowTabsPage() )
+			using ( ExampleForm form = Input.ShowExample( "Tabs" ) )
 			{
 				TabStripControl strip = form.TabStrip;
 				TabStripInfo info = strip.TabInfo;
@@ -341,7 +331,7 @@ namespace Infragistics.Win.Tests
 		[Fact]
 		public void DisabledTabsAreSkippedAndHiddenTabsLeftOut()
 		{
-			using ( ExampleForm form = ShowTabsPage() )
+			using ( ExampleForm form = Input.ShowExample( "Tabs" ) )
 			{
 				TabStripControl strip = form.TabStrip;
 				TabStripInfo info = strip.TabInfo;
@@ -370,7 +360,7 @@ namespace Infragistics.Win.Tests
 		[Fact]
 		public void TabsMoveOnlyWhereTheProviderAndTheTabAllowAndTheHandlerAgrees()
 		{
-			using ( ExampleForm form = ShowTabsPage() )
+			using ( ExampleForm form = Input.ShowExample( "Tabs" ) )
 			{
 				TabStripControl strip = form.TabStrip;
 				TabStripInfo info = strip.TabInfo;

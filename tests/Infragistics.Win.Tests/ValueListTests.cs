@@ -13,16 +13,6 @@ namespace Infragistics.Win.Tests
 	{
 		#region Helpers
 
-		// the example's form with its list editors page showing
-		private static ExampleForm ShowListEditors()
-		{
-			ExampleForm form = new ExampleForm();
-			Input.Show( form );
-			form.Pages.SelectedTab = (TabPage)form.ComboEditor.Parent;
-			Application.DoEvents();
-			return form;
-		}
-
 		// the text box in which an editor edits its text
 		private static TextBox EditBox( EditorHostControl host )
 		{
@@ -74,12 +64,7 @@ namespace Infragistics.Win.Tests
 		// lets the drop-down's close-up timer see that its list closed, for at most two seconds
 		private static void WaitForCloseUp( EditorHostControl host )
 		{
-			DateTime end = DateTime.Now.AddSeconds( 2 );
-			while ( host.Editor.IsDroppedDown && DateTime.Now < end )
-			{
-				Application.DoEvents();
-				System.Threading.Thread.Sleep( 10 );
-			}
+			Input.WaitUntil( delegate { return ! host.Editor.IsDroppedDown; }, 2000 );
 		}
 
 		private static string OffsetText( TimeSpan offset )
@@ -94,7 +79,7 @@ namespace Infragistics.Win.Tests
 		[Fact]
 		public void ShowsADataValueAsItsItemSortedAsTheListSaysAndOtherValuesAsTheOwnerSays()
 		{
-			using ( ExampleForm form = ShowListEditors() )
+			using ( ExampleForm form = Input.ShowExample( "List editors" ) )
 			{
 				EditorHostControl host = form.ComboEditor;
 				host.Owner.NullText = "(none)";
@@ -122,7 +107,7 @@ namespace Infragistics.Win.Tests
 		[Fact]
 		public void PicksFromTheListByMouseAndKeysAndEscapeLeavesTheValue()
 		{
-			using ( ExampleForm form = ShowListEditors() )
+			using ( ExampleForm form = Input.ShowExample( "List editors" ) )
 			{
 				EditorHostControl host = form.ComboEditor;
 				ValueList list = form.ColourList;
@@ -177,7 +162,7 @@ namespace Infragistics.Win.Tests
 		[Fact]
 		public void TypingCompletesFromTheListAndMustSelectFromListRefusesOtherText()
 		{
-			using ( ExampleForm form = ShowListEditors() )
+			using ( ExampleForm form = Input.ShowExample( "List editors" ) )
 			{
 				EditorHostControl host = form.ComboEditor;
 				host.Focus();
@@ -207,7 +192,7 @@ namespace Infragistics.Win.Tests
 		[Fact]
 		public void FontNameEditorListsTheInstalledFamiliesAndPutsTheChosenFontFirst()
 		{
-			using ( ExampleForm form = ShowListEditors() )
+			using ( ExampleForm form = Input.ShowExample( "List editors" ) )
 			{
 				EditorHostControl host = form.FontNameEditor;
 				ValueList list = ( (FontNameEditor)host.Editor ).InternalValueList;
@@ -247,7 +232,7 @@ namespace Infragistics.Win.Tests
 		[Fact]
 		public void TimeZoneEditorListsTheSystemZonesWithOffsetsAndConvertsTimes()
 		{
-			using ( ExampleForm form = ShowListEditors() )
+			using ( ExampleForm form = Input.ShowExample( "List editors" ) )
 			{
 				EditorHostControl host = form.TimeZoneEditor;
 				ValueList list = ( (TimeZoneEditor)host.Editor ).InternalValueList;
@@ -290,7 +275,7 @@ namespace Infragistics.Win.Tests
 		[Fact]
 		public void EnsureValueIsInListRefusesATypedValueNoItemHas()
 		{
-			using ( ExampleForm form = ShowListEditors() )
+			using ( ExampleForm form = Input.ShowExample( "List editors" ) )
 			{
 				EditorHostControl host = form.ComboEditor;
 				host.Owner.ValueMustBeInList = DefaultableBoolean.True;
