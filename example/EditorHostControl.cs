@@ -370,7 +370,11 @@ namespace Example
 
 		protected override void OnEnabledChanged( EventArgs e )
 		{
-			if ( ! this.Enabled )
+			// a modal dialog disables the form (Mono's way of showing one): that is no reason to
+			// leave the edit, only the control's own or a container's being disabled is
+			Form form = this.FindForm();
+
+			if ( ! this.Enabled && ( null == form || form.Enabled ) )
 				this.ExitEditMode( true, false );
 
 			if ( null != this.root )

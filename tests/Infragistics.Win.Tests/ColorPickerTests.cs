@@ -163,7 +163,8 @@ namespace Infragistics.Win.Tests
 				Color chosen = ChooseThroughMoreColors( palette, first, 0 );
 				Assert.Equal( chosen.ToArgb(), first.Color.ToArgb() );
 
-				// (Mono disables the form under a modal dialog, which ends the edit)
+				// the drop-down stays open under the dialog
+				Assert.True( editor.IsDroppedDown );
 				host.ExitEditMode( true );
 				palette = (CustomColorBox)SelectTab( DropDown( host ), 0 );
 				Color other = ChooseThroughMoreColors( palette, second, 1 );
