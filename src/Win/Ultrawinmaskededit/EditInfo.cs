@@ -904,14 +904,7 @@ namespace Infragistics.Win.UltraWinMaskedEdit
 			if ( position >= chars.Length || ! chars[ position ].IsEditable )
 				return false;
 
-			SectionBase section = chars[ position ].Section;
-			int start = section.StartIndex;
-
-			this.caret = start + section.DeleteRange( position - start, 1 );
-			this.pivot = this.caret;
-
-			this.OnContentChanged();
-			return true;
+			return this.DeleteCharAt( chars, position );
 		}
 
 		/// <summary>
@@ -944,10 +937,18 @@ namespace Infragistics.Win.UltraWinMaskedEdit
 				return false;
 			}
 
-			SectionBase section = chars[ k ].Section;
+			return this.DeleteCharAt( chars, k );
+		}
+
+		// Deletes the editable character at the index within its section, and puts the caret
+		// where the section says.
+		//
+		private bool DeleteCharAt( DisplayCharBase[] chars, int index )
+		{
+			SectionBase section = chars[ index ].Section;
 			int start = section.StartIndex;
 
-			this.caret = start + section.DeleteRange( k - start, 1 );
+			this.caret = start + section.DeleteRange( index - start, 1 );
 			this.pivot = this.caret;
 
 			this.OnContentChanged();
