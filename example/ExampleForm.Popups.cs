@@ -74,6 +74,7 @@ namespace Example
 			this.DropDownButton.Text = "&Drop down";
 			this.DropDownButton.SetBounds( 10, 10, 120, 24 );
 			this.DropDownButton.Click += new EventHandler( this.OnDropDownButtonClick );
+			this.DropDownButton.KeyDown += new KeyEventHandler( this.OnDropDownButtonKeyDown );
 
 			this.ShadowCheckBox = new IGCheckBox();
 			this.ShadowCheckBox.Text = "&Shadow";
@@ -188,6 +189,13 @@ namespace Example
 				new ShadowManager( this.DropDownList.FindForm(), buttonRect ).Show();
 
 			this.PopupsStatus.Text = "Dropped down";
+		}
+
+		// the drop down takes no keys: its owner, which keeps the keyboard, closes it on Escape
+		private void OnDropDownButtonKeyDown( object sender, KeyEventArgs e )
+		{
+			if ( Keys.Escape == e.KeyData && DropDownManager.IsDroppedDown( this.DropDownButton ) )
+				DropDownManager.CloseDropDown( this.DropDownButton );
 		}
 
 		private void OnDropDownClosedUp( object sender, EventArgs e )

@@ -84,9 +84,11 @@ namespace Infragistics.Win
 		internal const int SW_SHOWNORMAL				= 1;
 		internal const int SW_SHOWMINIMIZED				= 2;
 		internal const int SW_SHOWMAXIMIZED				= 3;
+		internal const int SW_SHOWNOACTIVATE			= 4;
 		internal const int SW_SHOW						= 5;
 		internal const int SW_MINIMIZE					= 6;
 		internal const int SW_SHOWMINNOACTIVE			= 7;
+		internal const int SW_SHOWNA					= 8;
 		internal const int SW_RESTORE					= 9;
 		internal const int SW_FORCEMINIMIZE				= 11;
 
@@ -585,7 +587,7 @@ namespace Infragistics.Win
 					NativeWindowMethods.SetZOrderManaged( control, hwndInsertAfter );
 
 				if ( 0 != ( flags & SWP_SHOWWINDOW ) )
-					control.Visible = true;
+					NativeWindowMethods.ShowManaged( control, 0 != ( flags & SWP_NOACTIVATE ) );
 				else if ( 0 != ( flags & SWP_HIDEWINDOW ) )
 					control.Visible = false;
 
@@ -656,7 +658,7 @@ namespace Infragistics.Win
 						break;
 				}
 
-				control.Visible = true;
+				NativeWindowMethods.ShowManaged( control, SW_SHOWNOACTIVATE == cmdShow || SW_SHOWNA == cmdShow || SW_SHOWMINNOACTIVE == cmdShow );
 
 				switch ( cmdShow )
 				{
@@ -678,6 +680,44 @@ namespace Infragistics.Win
 		}
 
 		#endregion // ShowWindow
+
+		#region ShowManaged
+
+		/// <summary>
+		/// Makes the control visible off Windows. Mono gives a form the keyboard focus when it
+		/// shows it; a window shown without activation gives the focus back at once to the
+		/// control that had it.
+		/// </summary>
+		/// <param name="control">The control to show.</param>
+		/// <param name="noActivate">True when the window is shown without activation.</param>
+		private static void ShowManaged( Control control, bool noActivate )
+		{
+			Control focused = noActivate && ! control.Visible ? NativeWindowMethods.FocusedControl( Application.OpenForms ) : null;
+
+			control.Visible = true;
+
+			if ( null != focused && ! focused.Focused && focused.CanFocus )
+				focused.Focus( );
+		}
+
+		/// <summary>
+		/// Returns the control among the given ones or their descendants that has the keyboard focus, or null.
+		/// </summary>
+		private static Control FocusedControl( System.Collections.IEnumerable controls )
+		{
+			foreach ( Control control in controls )
+			{
+				if ( control.Focused )
+					return control;
+
+				if ( control.ContainsFocus )
+					return NativeWindowMethods.FocusedControl( control.Controls );
+			}
+
+			return null;
+		}
+
+		#endregion // ShowManaged
 
 		#region MakeTopMost
 

@@ -221,16 +221,16 @@ namespace Infragistics.Win.Tests
 				Assert.NotNull( calendar );
 				Assert.Equal( new DateTime( 2025, 6, 10 ), calendar.SelectionStart );
 
+				// the real pointer and keyboard: the editor keeps the keyboard and Enter commits
 				Point day = PointOfDate( calendar, new DateTime( 2025, 6, 18 ) );
-				Input.MouseDown( calendar, day, MouseButtons.Left );
-				Input.MouseUp( calendar, day, MouseButtons.Left );
-				Application.DoEvents();
+				Input.LeftButton( calendar, day, true );
+				Input.LeftButton( calendar, day, false );
 				Assert.False( editor.IsDroppedDown );
 				Assert.Null( ShownCalendar() );
 				Assert.Equal( new DateTime( 2025, 6, 18 ), editor.Value );
 
-				Input.Key( host, Keys.Enter );
-				Assert.Equal( new DateTime( 2025, 6, 18 ), host.Value );
+				Input.Press( Keys.Enter );
+				Assert.True( Input.WaitUntil( delegate { return null != host.Value && new DateTime( 2025, 6, 18 ) == (DateTime)host.Value; }, 1000 ) );
 			}
 		}
 
@@ -252,6 +252,8 @@ namespace Infragistics.Win.Tests
 				Assert.True( editor.IsInEditMode );
 				Assert.Equal( new DateTime( 2025, 6, 10 ), editor.Value );
 
+				// the keyboard, with the host focused: the open calendar takes the keys that the
+				// editor forwards, and a second Enter commits the day picked
 				Input.Key( host, Keys.F4 );
 				Application.DoEvents();
 				Assert.True( editor.IsDroppedDown );
@@ -260,6 +262,16 @@ namespace Infragistics.Win.Tests
 				Input.Key( host, Keys.Enter );
 				Assert.False( editor.IsDroppedDown );
 				Assert.Equal( new DateTime( 2025, 6, 18 ), editor.Value );
+
+				Input.Activate( form );
+				Input.Press( Keys.F4 );
+				Assert.True( Input.WaitUntil( delegate { return editor.IsDroppedDown; }, 1000 ) );
+				Input.Press( Keys.Right );
+				Input.Press( Keys.Enter );
+				Assert.True( Input.WaitUntil( delegate { return ! editor.IsDroppedDown; }, 1000 ) );
+				Assert.Equal( new DateTime( 2025, 6, 19 ), editor.Value );
+				Input.Press( Keys.Enter );
+				Assert.True( Input.WaitUntil( delegate { return null != host.Value && new DateTime( 2025, 6, 19 ) == (DateTime)host.Value; }, 1000 ) );
 			}
 		}
 

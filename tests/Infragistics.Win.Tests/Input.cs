@@ -186,11 +186,22 @@ namespace Infragistics.Win.Tests
 			}
 		}
 
-		// the Escape key pressed and released on the keyboard: the X server sends it to the window
-		// that has the keyboard, which may be one the library's code shows in a loop of its own
-		internal static void Escape()
+		// a key pressed and released on the keyboard (Escape, Enter, Space, F4, Right or Down): the X
+		// server sends it to the window that has the keyboard, which may be one the library's code
+		// shows in a loop of its own
+		internal static void Press( Keys key )
 		{
-			byte keycode = XKeysymToKeycode( Display, (IntPtr)0xff1b );
+			int keysym = (int)key;
+			switch ( key )
+			{
+				case Keys.Escape: keysym = 0xff1b; break;
+				case Keys.Enter: keysym = 0xff0d; break;
+				case Keys.F4: keysym = 0xffc1; break;
+				case Keys.Right: keysym = 0xff53; break;
+				case Keys.Down: keysym = 0xff54; break;
+			}
+
+			byte keycode = XKeysymToKeycode( Display, (IntPtr)keysym );
 			XTestFakeKeyEvent( Display, keycode, true, IntPtr.Zero );
 			XTestFakeKeyEvent( Display, keycode, false, IntPtr.Zero );
 			XSync( Display, false );

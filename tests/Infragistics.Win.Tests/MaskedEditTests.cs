@@ -480,7 +480,7 @@ namespace Infragistics.Win.Tests
 					}
 				}
 
-				Input.Escape();
+				Input.Press( Keys.Escape );
 			};
 
 			System.Threading.Thread poster = new System.Threading.Thread( delegate()

@@ -135,6 +135,26 @@ namespace Infragistics.Win.Tests
 		}
 
 		[Fact]
+		public void ToolTipLeavesTheKeyboardWithTheFocusedControl()
+		{
+			using ( Example.ExampleForm form = Input.ShowExample( "Popups" ) )
+			using ( ToolTip toolTip = new ToolTip( form.PopupsPanel ) )
+			{
+				Input.Activate( form );
+				IGCheckBox check = form.ShadowCheckBox;
+				check.Focus();
+				toolTip.ToolTipText = "A tip";
+				Cursor.Position = form.PopupsPanel.PointToScreen( new Point( 180, 20 ) );
+				toolTip.Show();
+				Assert.True( toolTip.Control.Visible );
+				Assert.True( check.Focused );
+
+				Input.Press( Keys.Space );
+				Assert.True( Input.WaitUntil( delegate { return ! check.Checked; }, 1000 ) );
+			}
+		}
+
+		[Fact]
 		public void DropDownShowsBelowTheButtonAndAClickOutsideClosesIt()
 		{
 			using ( Example.ExampleForm form = Input.ShowExample( "Popups" ) )
@@ -161,6 +181,26 @@ namespace Infragistics.Win.Tests
 				Assert.False( DropDownManager.IsDroppedDown( button ) );
 				Assert.False( form.DropDownList.Visible );
 				Assert.True( dropDown.IsDisposed );
+				Assert.Equal( "Closed up", form.PopupsStatus.Text );
+			}
+		}
+
+		[Fact]
+		public void DropDownLeavesTheKeyboardWithItsOwnerWhichClosesItOnEscape()
+		{
+			using ( Example.ExampleForm form = Input.ShowExample( "Popups" ) )
+			{
+				Input.Activate( form );
+				IGButton button = form.DropDownButton;
+				button.Focus();
+				Input.Click( button, new Point( 10, 10 ) );
+				Application.DoEvents();
+				Assert.True( DropDownManager.IsDroppedDown( button ) );
+				Assert.True( button.Focused );
+
+				Input.Press( Keys.Escape );
+				Assert.True( Input.WaitUntil( delegate { return ! DropDownManager.IsDroppedDown( button ); }, 1000 ) );
+				Assert.True( button.Focused );
 				Assert.Equal( "Closed up", form.PopupsStatus.Text );
 			}
 		}
