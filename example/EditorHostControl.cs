@@ -457,6 +457,20 @@ namespace Example
 				return this.host.Value;
 			}
 
+			// the host has one owner context: the editor's context of it, in which the combo
+			// keeps the index of its value's item
+			private object editorContext;
+
+			public override object GetEditorContext( object ownerContext )
+			{
+				return this.editorContext;
+			}
+
+			public override void SetEditorContext( object ownerContext, object editorContext )
+			{
+				this.editorContext = editorContext;
+			}
+
 			public override bool GetNullText( object ownerContext, out string nullText )
 			{
 				if ( null != this.NullText )

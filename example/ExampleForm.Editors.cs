@@ -132,7 +132,8 @@ namespace Example
 
 		private void OnEditorSpinButtonClick( object sender, SpinButtonClickEventArgs e )
 		{
-			int index = this.WordList.Items.IndexOf( this.TextEditor.Value );
+			// a null value (after the Clear button) spins from the list's start
+			int index = null != this.TextEditor.Value ? this.WordList.Items.IndexOf( this.TextEditor.Value ) : -1;
 
 			if ( e.ButtonType == SpinButtonItem.NextItem )
 				index = Math.Min( index + 1, this.WordList.Items.Count - 1 );

@@ -325,6 +325,10 @@ namespace Infragistics.Win.Tests
 
 				UIElement up = ScrollBarTests.Find( host, typeof( SpinScrollButtonUIElement ), delegate( UIElement e ) { return ( (SpinScrollButtonUIElement)e ).Direction == ScrollButton.Up; } );
 				UIElement down = ScrollBarTests.Find( host, typeof( SpinScrollButtonUIElement ), delegate( UIElement e ) { return ( (SpinScrollButtonUIElement)e ).Direction == ScrollButton.Down; } );
+
+				// after the Clear button, the example spins from the list's start
+				Input.Click( host, Input.Center( ButtonElement( host, form.ClearButton ).Rect ) );
+				Assert.Null( host.Value );
 				Input.Click( host, Input.Center( up.Rect ) );
 				Input.Click( host, Input.Center( up.Rect ) );
 				Input.Click( host, Input.Center( down.Rect ) );

@@ -144,9 +144,15 @@ namespace Infragistics.Win.Tests
 				Input.Key( host, Keys.Enter );
 				Assert.Equal( 5, host.Value );
 
-				// Alt+Down drops it down; Escape closes it, and again leaves the host's value as it was
+				// Ctrl+Down drops it down and Ctrl+Up closes it; Escape closes it, and again leaves
+				// the host's value as it was
 				host.EnterEditMode();
-				Input.Key( host, Keys.Alt | Keys.Down );
+				Input.Key( host, Keys.Control | Keys.Down );
+				Assert.True( host.Editor.IsDroppedDown );
+				Input.Key( host, Keys.Control | Keys.Up );
+				WaitForCloseUp( host );
+				Assert.False( host.Editor.IsDroppedDown );
+				Input.Key( host, Keys.Control | Keys.Down );
 				Assert.True( host.Editor.IsDroppedDown );
 				Input.Key( host, Keys.Down );
 				Input.Key( host, Keys.Escape );
@@ -156,6 +162,38 @@ namespace Infragistics.Win.Tests
 				Assert.False( host.Editor.IsInEditMode );
 				Assert.Equal( 5, host.Value );
 				Assert.Equal( "Black", ShownText( host ) );
+			}
+		}
+
+		[Fact]
+		public void SelectedIndexIsTheItemOfTheValueInEditModeAndFollowsTheKeys()
+		{
+			using ( ExampleForm form = Input.ShowExample( "List editors" ) )
+			{
+				EditorHostControl host = form.ComboEditor;
+				EditorWithCombo editor = (EditorWithCombo)host.Editor;
+				host.Value = 3;
+				host.Focus();
+				Assert.Equal( 1, editor.SelectedIndex );
+
+				Input.Key( EditBox( host ), Keys.Down );
+				Assert.Equal( 2, editor.Value );
+				Assert.Equal( 2, editor.SelectedIndex );
+			}
+		}
+
+		[Fact]
+		public void AddingAndRemovingAnItemRaisesListChangedOnceEach()
+		{
+			using ( ExampleForm form = Input.ShowExample( "List editors" ) )
+			{
+				int changes = 0;
+				form.ColourList.ListChanged += delegate { changes++; };
+
+				ValueListItem white = form.ColourList.ValueListItems.Add( 6, "White" );
+				Assert.Equal( 1, changes );
+				form.ColourList.ValueListItems.Remove( white );
+				Assert.Equal( 2, changes );
 			}
 		}
 
@@ -226,6 +264,26 @@ namespace Infragistics.Win.Tests
 				Assert.Equal( second, listed[0] );
 				Assert.Equal( first, listed[1] );
 				Assert.Equal( families.Count + 2, listed.Length );
+			}
+		}
+
+		[Fact]
+		public void FontNameEditorEscapeInTheListPutsBackTheFontOfBeforeTheDropDown()
+		{
+			using ( ExampleForm form = Input.ShowExample( "List editors" ) )
+			{
+				EditorHostControl host = form.FontNameEditor;
+				object before = host.Value;
+				host.Focus();
+				TextBox box = EditBox( host );
+
+				Input.Key( box, Keys.F4 );
+				Input.Key( box, Keys.Down );
+				Assert.NotEqual( before, host.Editor.Value );
+				Input.Key( box, Keys.Escape );
+				WaitForCloseUp( host );
+				Assert.Equal( before, host.Editor.Value );
+				Assert.Equal( before, box.Text );
 			}
 		}
 

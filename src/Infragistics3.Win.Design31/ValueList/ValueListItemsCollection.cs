@@ -209,7 +209,7 @@ namespace Infragistics.Win
 
 			this.InternalAddItem( item );
 
-			this.NotifyPropChange( ValueListPropIds.Add );
+			this.NotifyItemsChanged( ValueListPropIds.Add );
 
 			return item;
 		}
@@ -228,7 +228,7 @@ namespace Infragistics.Win
 
 			this.InternalAddItem( item );
 
-			this.NotifyPropChange( ValueListPropIds.Add );
+			this.NotifyItemsChanged( ValueListPropIds.Add );
 
 			return item;
 		}
@@ -263,7 +263,7 @@ namespace Infragistics.Win
 			this.InternalRemove( item );
 			this.hasNullDataValuesDirty = true;
 
-			this.NotifyPropChange( ValueListPropIds.Remove );
+			this.NotifyItemsChanged( ValueListPropIds.Remove );
 		}
 
 		/// <summary>
@@ -306,10 +306,26 @@ namespace Infragistics.Win
 			this.InternalClear();
 			this.hasNullDataValuesDirty = true;
 
-			this.NotifyPropChange( ValueListPropIds.Clear );
+			this.NotifyItemsChanged( ValueListPropIds.Clear );
 		}
 
 		#endregion Clear
+
+		#region NotifyItemsChanged
+
+		/// <summary>
+		/// Notifies the listeners of the collection that items were added or removed, and raises
+		/// the <see cref="ValueList.ListChanged"/> event of the value list.
+		/// </summary>
+		private void NotifyItemsChanged( ValueListPropIds propId )
+		{
+			this.NotifyPropChange( propId );
+
+			if ( null != this.valueList )
+				this.valueList.OnListChanged( new ValueListChangedEventArgs() );
+		}
+
+		#endregion NotifyItemsChanged
 
 		#region Sorting
 
@@ -567,7 +583,7 @@ namespace Infragistics.Win
 			if ( source.ShouldSerializeTag() )
 				this.tagValue = source.Tag;
 
-			this.NotifyPropChange( ValueListPropIds.Add );
+			this.NotifyItemsChanged( ValueListPropIds.Add );
 		}
 
 		#endregion InitValueList, InitAppearanceHolders, InitializeFrom

@@ -586,7 +586,7 @@ namespace Infragistics.Win
 				{
 					object val = this.ValueList.GetValue( this.ValueList.SelectedItemIndex );
 
-					if ( this.EditorValue != val )
+					if ( !Object.Equals( this.EditorValue, val ) )
 						return -1;
 				}
 				
@@ -1500,13 +1500,13 @@ namespace Infragistics.Win
 		/// 
 		/// The base implementation calls the ProcessKeyDown method of ValueList if the editor in edit mode 
 		/// and the current element has the keyboard focus. In addition to the processing done in the base. 
-		/// this overloaded method handles the ESC key if the dropdown is showing the the ALT+ down/ALT+up 
+		/// this overloaded method handles the ESC key if the dropdown is showing the the CTRL+ down/CTRL+up 
 		/// key if the editor has a dropdown.
 		/// </summary>
 		/// <param name="e"></param>
 		protected internal virtual void InternalOnEmbeddableTextBoxListenerKeyDown( System.Windows.Forms.KeyEventArgs e )
 		{
-			if ( ( e.Modifiers & System.Windows.Forms.Keys.Alt ) == System.Windows.Forms.Keys.Alt )
+			if ( ( e.Modifiers & System.Windows.Forms.Keys.Control ) == System.Windows.Forms.Keys.Control )
 			{
 				if ( ( ( e.KeyData & System.Windows.Forms.Keys.Down ) == System.Windows.Forms.Keys.Down ) ||
 					( ( e.KeyData & System.Windows.Forms.Keys.Up ) == System.Windows.Forms.Keys.Up ) )
@@ -2674,7 +2674,7 @@ namespace Infragistics.Win
 					return true;
 			}
 
-			if ( keyData == ( Keys.Alt | Keys.Down ) || keyData == ( Keys.Alt | Keys.Up ) )			
+			if ( keyData == ( Keys.Control | Keys.Down ) || keyData == ( Keys.Control | Keys.Up ) )			
 				return true;
 
 			if ( keyData == Keys.PageUp || keyData == Keys.PageDown )
