@@ -278,7 +278,10 @@ namespace Infragistics.Win.Tests
 					DropDownListBox list = (DropDownListBox)control;
 					Assert.Equal( new object[] { red, blue }, new ArrayList( list.Items ).ToArray() );
 					Assert.Same( red, list.SelectedItem );
-					Input.Click( list, Input.Center( list.GetItemRectangle( 1 ) ) );
+
+					// the real pointer: the last item shows, where it is clicked
+					Input.LeftButton( list, Input.Center( list.GetItemRectangle( 1 ) ), true );
+					Input.LeftButton( list, Input.Center( list.GetItemRectangle( 1 ) ), false );
 				} );
 				Assert.IsType<AppearanceUITypeEditor>( editing.Editor );
 				Assert.Equal( UITypeEditorEditStyle.DropDown, editing.Editor.GetEditStyle( editing ) );

@@ -184,7 +184,7 @@ namespace Infragistics.Win.IGControls
 				if ( value == this.imageSize )
 					return;
 
-				if (this.imageSize.Width < 0 || this.imageSize.Height < 0)
+				if (value.Width < 0 || value.Height < 0)
 					throw new ArgumentOutOfRangeException("Width and Height must be at least 0.");
 
 				this.imageSize = value;

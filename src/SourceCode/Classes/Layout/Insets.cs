@@ -58,7 +58,7 @@ namespace Infragistics.Win.Layout
 			{
 				if ( value != this.left )
 				{	
-					if (left < 0)
+					if (value < 0)
 						throw new ArgumentOutOfRangeException("Left", this.left, "Left can not be less than 0.");
 					
 					this.left = value;

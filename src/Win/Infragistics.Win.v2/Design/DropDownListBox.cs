@@ -59,6 +59,19 @@ namespace Infragistics.Win
 
 		#endregion // WasItemClicked
 
+		#region PreferredHeight
+
+		/// <summary>
+		/// The height that shows every item: the type editors size the list to it. (Mono's own
+		/// counts the font's height for an item, less than the height it draws an item with.)
+		/// </summary>
+		public new int PreferredHeight
+		{
+			get { return this.ItemHeight * this.Items.Count; }
+		}
+
+		#endregion // PreferredHeight
+
 		#region Overrides
 
 		/// <summary>
