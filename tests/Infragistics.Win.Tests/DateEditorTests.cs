@@ -252,8 +252,6 @@ namespace Infragistics.Win.Tests
 				Assert.True( editor.IsInEditMode );
 				Assert.Equal( new DateTime( 2025, 6, 10 ), editor.Value );
 
-				// the keyboard, with the host focused: the open calendar takes the keys that the
-				// editor forwards, and a second Enter commits the day picked
 				Input.Key( host, Keys.F4 );
 				Application.DoEvents();
 				Assert.True( editor.IsDroppedDown );
@@ -263,6 +261,8 @@ namespace Infragistics.Win.Tests
 				Assert.False( editor.IsDroppedDown );
 				Assert.Equal( new DateTime( 2025, 6, 18 ), editor.Value );
 
+				// the real keyboard, with the host focused: the open calendar takes the keys that
+				// the editor forwards, and a second Enter commits the day picked
 				Input.Activate( form );
 				Input.Press( Keys.F4 );
 				Assert.True( Input.WaitUntil( delegate { return editor.IsDroppedDown; }, 1000 ) );
