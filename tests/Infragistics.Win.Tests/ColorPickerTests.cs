@@ -32,7 +32,12 @@ namespace Infragistics.Win.Tests
 			Input.Click( host, Input.Center( button.Rect ) );
 			Application.DoEvents();
 			Assert.True( host.Editor.IsDroppedDown );
+			return Picker();
+		}
 
+		// the picker that is dropped down
+		private static TabbedColorPicker Picker()
+		{
 			foreach ( Form form in Application.OpenForms )
 			{
 				if ( form.Visible && form.Controls.Count > 0 && form.Controls[ 0 ] is TabbedColorPicker )
@@ -163,9 +168,10 @@ namespace Infragistics.Win.Tests
 				Color chosen = ChooseThroughMoreColors( palette, first, 0 );
 				Assert.Equal( chosen.ToArgb(), first.Color.ToArgb() );
 
-				// the drop-down stays open under the dialog
+				// the drop-down stays open under the dialog, and the colour becomes the value on closing up
 				Assert.True( editor.IsDroppedDown );
 				host.ExitEditMode( true );
+				Assert.Equal( chosen.ToArgb(), ( (Color)host.Value ).ToArgb() );
 				palette = (CustomColorBox)SelectTab( DropDown( host ), 0 );
 				Color other = ChooseThroughMoreColors( palette, second, 1 );
 				Assert.NotEqual( chosen.ToArgb(), other.ToArgb() );
@@ -219,14 +225,19 @@ namespace Infragistics.Win.Tests
 							ok = (Button)control;
 					}
 
+					// with the real mouse, whose clicks pass the drop-down's message filter
 					foreach ( Control swatch in baseColors.Controls )
 					{
 						if ( swatch.Bounds.Contains( 12 + 25 * baseColor, 50 ) )
-							Input.Click( swatch, new Point( 5, 5 ) );
+						{
+							Input.LeftButton( swatch, new Point( 5, 5 ), true );
+							Input.LeftButton( swatch, new Point( 5, 5 ), false );
+						}
 					}
 
 					chosen = preview.BackColor;
-					ok.PerformClick();
+					Input.LeftButton( ok, new Point( 5, 5 ), true );
+					Input.LeftButton( ok, new Point( 5, 5 ), false );
 				}
 				catch ( Exception e )
 				{
@@ -249,40 +260,65 @@ namespace Infragistics.Win.Tests
 			return chosen;
 		}
 
+		// a key on the real keyboard, once the form's messages have run
+		private static void Press( Keys key )
+		{
+			Input.Press( key );
+			Input.Wait( 50 );
+		}
+
 		[Fact]
-		public void ArrowKeysMoveThroughThePaletteAndEnterChoosesTheFocusedColour()
+		public void KeysDropThePickerMoveInItsTabAndChooseOrLeaveTheColour()
 		{
 			using ( Example.ExampleForm form = Input.ShowExample( "Choice editors" ) )
 			{
 				Example.EditorHostControl host = form.ColorPickerHost;
 				ColorPickerEditor editor = (ColorPickerEditor)host.Editor;
-				host.Value = Color.Red;
+				host.Value = Color.FromArgb( 255, 128, 0 );
+				host.Focus();
+				Input.Activate( form );
 
-				// the focus starts on the value's colour (the 18th, in the third row of eight)
-				CustomColorBox palette = (CustomColorBox)SelectTab( DropDown( host ), 0 );
-				palette.Focus();
+				// F4 drops the palette, the tab of a colour with no name, its focus on the value's colour
+				// (the 19th, in the third row of eight)
+				Press( Keys.F4 );
+				Assert.True( editor.IsDroppedDown );
+				CustomColorBox palette = Picker().CustomColorBox;
 				CustomColorBoxUIElement element = palette.CustomColorBoxUIElement;
-				Assert.Same( palette.ColorBoxes[ 17 ], element.FocusedColorBox );
-
-				Input.Key( palette, Keys.Right );
 				Assert.Same( palette.ColorBoxes[ 18 ], element.FocusedColorBox );
-				Input.Key( palette, Keys.Down );
-				Assert.Same( palette.ColorBoxes[ 26 ], element.FocusedColorBox );
-				Input.Key( palette, Keys.Left );
-				Input.Key( palette, Keys.Up );
-				Input.Key( palette, Keys.Up );
-				Assert.Same( palette.ColorBoxes[ 9 ], element.FocusedColorBox );
 
-				// on the first row Up stays; Enter chooses, and the value follows on closing up
-				Input.Key( palette, Keys.Up );
-				Input.Key( palette, Keys.Up );
-				Assert.Same( palette.ColorBoxes[ 1 ], element.FocusedColorBox );
-				Input.Key( palette, Keys.Enter );
-				Assert.Equal( palette.ColorBoxes[ 1 ].Color, palette.Color );
+				Press( Keys.Right );
+				Assert.Same( palette.ColorBoxes[ 19 ], element.FocusedColorBox );
+				Press( Keys.Down );
+				Assert.Same( palette.ColorBoxes[ 27 ], element.FocusedColorBox );
+				Press( Keys.Left );
+				Press( Keys.Up );
+				Press( Keys.Up );
+				Assert.Same( palette.ColorBoxes[ 10 ], element.FocusedColorBox );
 
-				host.ExitEditMode( true );
+				// on the first row Up stays; Enter chooses the box and closes up
+				Press( Keys.Up );
+				Press( Keys.Up );
+				Assert.Same( palette.ColorBoxes[ 2 ], element.FocusedColorBox );
+				Press( Keys.Enter );
 				Assert.False( editor.IsDroppedDown );
-				Assert.Equal( palette.ColorBoxes[ 1 ].Color, host.Value );
+				Assert.Equal( palette.ColorBoxes[ 2 ].Color, editor.Value );
+
+				// on the web list, a web colour's tab, Down moves the selection; Escape leaves the value
+				editor.Value = Color.SteelBlue;
+				Input.Key( editor.TextBox, Keys.Alt | Keys.Down );
+				Assert.True( editor.IsDroppedDown );
+				ColorListBox web = (ColorListBox)( (TabControl)Picker().Controls[ 0 ] ).SelectedTab.Controls[ 0 ];
+				Press( Keys.Down );
+				Assert.Equal( web.Items.IndexOf( Color.SteelBlue ) + 1, web.SelectedIndex );
+				Press( Keys.Escape );
+				Assert.False( editor.IsDroppedDown );
+				Assert.Equal( Color.SteelBlue, editor.Value );
+
+				Press( Keys.F4 );
+				Press( Keys.Down );
+				Press( Keys.Enter );
+				Assert.False( editor.IsDroppedDown );
+				Assert.Equal( web.Items[ web.Items.IndexOf( Color.SteelBlue ) + 1 ], editor.Value );
 			}
 		}
 

@@ -186,7 +186,7 @@ namespace Infragistics.Win.Tests
 			}
 		}
 
-		// a key pressed and released on the keyboard (Escape, Enter, Space, F4, Right or Down): the X
+		// a key pressed and released on the keyboard (Escape, Enter, Space, F4 or an arrow): the X
 		// server sends it to the window that has the keyboard, which may be one the library's code
 		// shows in a loop of its own
 		internal static void Press( Keys key )
@@ -197,6 +197,8 @@ namespace Infragistics.Win.Tests
 				case Keys.Escape: keysym = 0xff1b; break;
 				case Keys.Enter: keysym = 0xff0d; break;
 				case Keys.F4: keysym = 0xffc1; break;
+				case Keys.Left: keysym = 0xff51; break;
+				case Keys.Up: keysym = 0xff52; break;
 				case Keys.Right: keysym = 0xff53; break;
 				case Keys.Down: keysym = 0xff54; break;
 			}

@@ -1105,6 +1105,23 @@ namespace Infragistics.Win
 		/// </summary>
 		public void OnKeyDown( System.Windows.Forms.KeyEventArgs e )
 		{
+			// closed, the picker drops down on the keys of the other drop-down editors
+			if ( !this.IsDroppedDown )
+			{
+				this.OnEmbeddableTextBoxListenerKeyDown( e );
+				return;
+			}
+
+			// dropped down, the keys go to the picker; Escape puts the value back into it before closing up
+			if ( e.KeyData == Keys.Escape )
+				this.TabbedColorPicker.Color = this.Color;
+			else
+				this.TabbedColorPicker.ProcessKeyDown( e.KeyData );
+
+			if ( e.KeyData == Keys.Enter || e.KeyData == Keys.Escape )
+				this.CloseUp();
+
+			e.Handled = true;
 		}
 
 		/// <summary>

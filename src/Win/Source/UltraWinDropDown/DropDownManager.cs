@@ -1525,7 +1525,9 @@ namespace Infragistics.Win
 		// IMessageFilter implementation
 		bool IMessageFilter.PreFilterMessage(ref Message msg)
 		{
-            if (this.ignoreMessageFilterMessages)
+            // A dialog shown from the drop down (a ColorDialog, say) runs its own loop on Windows,
+            // which these messages do not pass; off Windows they come here, and must not close it.
+            if (this.ignoreMessageFilterMessages || DropDownManager.suspendCloseOnDeactivate)
                 return false;
 
             if (null == this.form)

@@ -273,9 +273,15 @@ namespace Infragistics.Win
 			this.OnMouseDown(e);
 		}
 		
+		// The editor keeps the keyboard while this control is dropped down: it hands its keys on
+		// here, and they go to the control on the current tab as if that control had the focus.
 		internal void ProcessKeyDown(Keys keyData)
 		{
+			Control control = this.tabContainer.SelectedTab.Controls[0];
+			NativeWindowMethods.SendMessage(control.Handle, WM_KEYDOWN, (IntPtr)(keyData & Keys.KeyCode), IntPtr.Zero);
 		}
+
+		private const int WM_KEYDOWN = 0x0100;
 
 		internal bool InternalIsInputKey(Keys keyData)
 		{
