@@ -65,7 +65,6 @@ namespace Infragistics.Win
 		#region SetWindowPos
 
 		internal const int HWND_TOP					= 0;
-		internal const int HWND_BOTTOM					= 1;
 		internal const int HWND_TOPMOST					= -1;
 		internal const int HWND_NOTOPMOST				= -2;
 
@@ -74,34 +73,19 @@ namespace Infragistics.Win
 		internal const int SWP_NOZORDER					= 0x0004;
 		internal const int SWP_NOACTIVATE				= 0x0010;
 		internal const int SWP_SHOWWINDOW				= 0x0040;
-		internal const int SWP_HIDEWINDOW				= 0x0080;
 
 		#endregion // SetWindowPos
 
 		#region ShowWindow
 
-		internal const int SW_HIDE						= 0;
-		internal const int SW_SHOWNORMAL				= 1;
-		internal const int SW_SHOWMINIMIZED				= 2;
-		internal const int SW_SHOWMAXIMIZED				= 3;
 		internal const int SW_SHOWNOACTIVATE			= 4;
-		internal const int SW_SHOW						= 5;
-		internal const int SW_MINIMIZE					= 6;
-		internal const int SW_SHOWMINNOACTIVE			= 7;
 		internal const int SW_SHOWNA					= 8;
-		internal const int SW_RESTORE					= 9;
-		internal const int SW_FORCEMINIMIZE				= 11;
 
 		#endregion // ShowWindow
 
 		#region GetWindow and GetWindowLong
 
-		internal const int GW_HWNDFIRST					= 0;
-		internal const int GW_HWNDLAST					= 1;
-		internal const int GW_HWNDNEXT					= 2;
-		internal const int GW_HWNDPREV					= 3;
 		internal const int GW_OWNER						= 4;
-		internal const int GW_CHILD						= 5;
 
 		internal const int GWL_HWNDPARENT				= -8;
 		internal const int GWL_STYLE					= -16;
@@ -116,15 +100,6 @@ namespace Infragistics.Win
 		internal const int DCX_INTERSECTRGN				= 0x00000080;
 
 		#endregion // GetDCEx
-
-		#region RedrawWindow
-
-		internal const uint RDW_INVALIDATE				= 0x0001;
-		internal const uint RDW_INTERNALPAINT			= 0x0002;
-		internal const uint RDW_ALLCHILDREN				= 0x0080;
-		internal const uint RDW_UPDATENOW				= 0x0100;
-
-		#endregion // RedrawWindow
 
 		#region GDI
 
@@ -162,17 +137,6 @@ namespace Infragistics.Win
 			public int top;
 			public int right;
 			public int bottom;
-
-			/// <summary>
-			/// Creates a RECT with the edges of the specified rectangle.
-			/// </summary>
-			internal RECT( Rectangle rectangle )
-			{
-				this.left = rectangle.Left;
-				this.top = rectangle.Top;
-				this.right = rectangle.Right;
-				this.bottom = rectangle.Bottom;
-			}
 
 			/// <summary>
 			/// Returns the RECT as a <see cref="Rectangle"/>.
@@ -360,24 +324,11 @@ namespace Infragistics.Win
 			public string lfFaceName;
 
 			/// <summary>
-			/// Creates a LOGFONT.
+			/// Creates a LOGFONT with every field zero (the only use its caller makes of it).
 			/// </summary>
-			/// <param name="fromDefaultFont">True to fill the LOGFONT with the description of
-			/// <see cref="Control.DefaultFont"/>; false to leave every field zero.</param>
 			internal LOGFONT( bool fromDefaultFont )
 			{
 				this.lfFaceName = string.Empty;
-
-				if ( fromDefaultFont )
-				{
-					try
-					{
-						Control.DefaultFont.ToLogFont( this );
-					}
-					catch ( Exception )
-					{
-					}
-				}
 			}
 		}
 
@@ -554,7 +505,7 @@ namespace Infragistics.Win
 		/// Changes the size, position, z-order and visibility of a window.
 		/// </summary>
 		/// <param name="hwnd">Handle of the window.</param>
-		/// <param name="hwndInsertAfter">Window to place this window after in the z-order, or HWND_TOP, HWND_BOTTOM, HWND_TOPMOST or HWND_NOTOPMOST.</param>
+		/// <param name="hwndInsertAfter">Window to place this window after in the z-order, or HWND_TOP or HWND_TOPMOST.</param>
 		/// <param name="x">New left edge.</param>
 		/// <param name="y">New top edge.</param>
 		/// <param name="cx">New width.</param>
@@ -588,16 +539,6 @@ namespace Infragistics.Win
 
 				if ( 0 != ( flags & SWP_SHOWWINDOW ) )
 					NativeWindowMethods.ShowManaged( control, 0 != ( flags & SWP_NOACTIVATE ) );
-				else if ( 0 != ( flags & SWP_HIDEWINDOW ) )
-					control.Visible = false;
-
-				if ( 0 == ( flags & SWP_NOACTIVATE ) )
-				{
-					Form form = control as Form;
-
-					if ( null != form && form.Visible )
-						form.Activate( );
-				}
 
 				return true;
 			}
@@ -630,46 +571,8 @@ namespace Infragistics.Win
 					return false;
 
 				bool wasVisible = control.Visible;
-				Form form = control as Form;
 
-				switch ( cmdShow )
-				{
-					case SW_HIDE:
-						control.Visible = false;
-						return wasVisible;
-
-					case SW_SHOWMINIMIZED:
-					case SW_MINIMIZE:
-					case SW_SHOWMINNOACTIVE:
-					case SW_FORCEMINIMIZE:
-						if ( null != form )
-							form.WindowState = FormWindowState.Minimized;
-						break;
-
-					case SW_SHOWMAXIMIZED:
-						if ( null != form )
-							form.WindowState = FormWindowState.Maximized;
-						break;
-
-					case SW_SHOWNORMAL:
-					case SW_RESTORE:
-						if ( null != form && form.WindowState != FormWindowState.Normal )
-							form.WindowState = FormWindowState.Normal;
-						break;
-				}
-
-				NativeWindowMethods.ShowManaged( control, SW_SHOWNOACTIVATE == cmdShow || SW_SHOWNA == cmdShow || SW_SHOWMINNOACTIVE == cmdShow );
-
-				switch ( cmdShow )
-				{
-					case SW_SHOWNORMAL:
-					case SW_SHOWMAXIMIZED:
-					case SW_SHOW:
-					case SW_RESTORE:
-						if ( null != form )
-							form.Activate( );
-						break;
-				}
+				NativeWindowMethods.ShowManaged( control, SW_SHOWNOACTIVATE == cmdShow || SW_SHOWNA == cmdShow );
 
 				return wasVisible;
 			}
@@ -765,26 +668,13 @@ namespace Infragistics.Win
 		/// </summary>
 		/// <param name="hwnd">Handle of the window.</param>
 		/// <param name="rect">Receives the bounds; left untouched on failure.</param>
-		/// <returns>True on success.</returns>
+		/// <returns>True on success; false off Windows, where only the native context menu's hook calls it.</returns>
 		internal static bool GetWindowRect( IntPtr hwnd, ref RECT rect )
 		{
 			if ( NativeWindowMethods.isWindows )
 				return User32.GetWindowRect( hwnd, ref rect );
 
-			try
-			{
-				Control control = NativeWindowMethods.ControlFromHandle( hwnd );
-
-				if ( null == control )
-					return false;
-
-				rect = new RECT( NativeWindowMethods.GetScreenBounds( control ) );
-				return true;
-			}
-			catch ( Exception )
-			{
-				return false;
-			}
+			return false;
 		}
 
 		#endregion // GetWindowRect
@@ -792,23 +682,15 @@ namespace Infragistics.Win
 		#region IsWindow
 
 		/// <summary>
-		/// Returns true if the handle identifies an existing window.
+		/// Returns true if the handle identifies an existing window; false off Windows, where only
+		/// the native context menu's hook calls it.
 		/// </summary>
 		internal static bool IsWindow( IntPtr hwnd )
 		{
 			if ( NativeWindowMethods.isWindows )
 				return User32.IsWindow( hwnd );
 
-			try
-			{
-				Control control = NativeWindowMethods.ControlFromHandle( hwnd );
-
-				return null != control && control.IsHandleCreated;
-			}
-			catch ( Exception )
-			{
-				return false;
-			}
+			return false;
 		}
 
 		#endregion // IsWindow
@@ -865,37 +747,6 @@ namespace Infragistics.Win
 							related = ( (Form)control ).Owner;
 						break;
 
-					case GW_CHILD:
-						if ( control.Controls.Count > 0 )
-							related = control.Controls[ 0 ];
-						break;
-
-					case GW_HWNDFIRST:
-					case GW_HWNDLAST:
-					case GW_HWNDNEXT:
-					case GW_HWNDPREV:
-					{
-						Control parent = NativeWindowMethods.IsTopLevel( control ) ? null : control.Parent;
-
-						if ( null == parent )
-							break;
-
-						int count = parent.Controls.Count;
-						int index = parent.Controls.GetChildIndex( control );
-
-						if ( GW_HWNDFIRST == cmd )
-							index = 0;
-						else if ( GW_HWNDLAST == cmd )
-							index = count - 1;
-						else if ( GW_HWNDNEXT == cmd )
-							index++;
-						else
-							index--;
-
-						if ( index >= 0 && index < count )
-							related = parent.Controls[ index ];
-						break;
-					}
 				}
 
 				if ( null != related && !related.IsDisposed && related.IsHandleCreated )
@@ -929,9 +780,6 @@ namespace Infragistics.Win
 
 				switch ( index )
 				{
-					case GWL_STYLE:
-						return (int)NativeWindowMethods.GetWindowStyleManaged( control );
-
 					case GWL_EXSTYLE:
 						return (int)NativeWindowMethods.GetWindowStyleExManaged( control );
 
@@ -1011,53 +859,13 @@ namespace Infragistics.Win
 		/// <param name="style">Window styles.</param>
 		/// <param name="menu">True if the window has a menu bar.</param>
 		/// <param name="styleEx">Extended window styles.</param>
-		/// <returns>True on success.</returns>
+		/// <returns>True on success; false off Windows, where only the native context menu's hook calls it.</returns>
 		internal static bool AdjustWindowRectEx( ref RECT rect, WindowStyle style, bool menu, WindowStyleEx styleEx )
 		{
 			if ( NativeWindowMethods.isWindows )
 				return User32.AdjustWindowRectEx( ref rect, (int)style, menu, (int)styleEx );
 
-			try
-			{
-				Size frame = Size.Empty;
-
-				if ( 0 != ( style & WindowStyle.WS_THICKFRAME ) )
-					frame = SystemInformation.FrameBorderSize;
-				else if ( 0 != ( style & WindowStyle.WS_DLGFRAME ) || 0 != ( styleEx & WindowStyleEx.WS_EX_DLGMODALFRAME ) )
-					frame = SystemInformation.FixedFrameBorderSize;
-				else if ( 0 != ( style & WindowStyle.WS_BORDER ) )
-					frame = SystemInformation.BorderSize;
-
-				if ( 0 != ( styleEx & WindowStyleEx.WS_EX_CLIENTEDGE ) )
-					frame += SystemInformation.Border3DSize;
-
-				if ( 0 != ( styleEx & WindowStyleEx.WS_EX_STATICEDGE ) )
-					frame += SystemInformation.BorderSize;
-
-				RECT adjusted = rect;
-				adjusted.left -= frame.Width;
-				adjusted.right += frame.Width;
-				adjusted.top -= frame.Height;
-				adjusted.bottom += frame.Height;
-
-				if ( WindowStyle.WS_CAPTION == ( style & WindowStyle.WS_CAPTION ) )
-				{
-					if ( 0 != ( styleEx & WindowStyleEx.WS_EX_TOOLWINDOW ) )
-						adjusted.top -= SystemInformation.ToolWindowCaptionHeight;
-					else
-						adjusted.top -= SystemInformation.CaptionHeight;
-				}
-
-				if ( menu )
-					adjusted.top -= SystemInformation.MenuHeight;
-
-				rect = adjusted;
-				return true;
-			}
-			catch ( Exception )
-			{
-				return false;
-			}
+			return false;
 		}
 
 		#endregion // AdjustWindowRectEx
@@ -1152,43 +960,13 @@ namespace Infragistics.Win
 		/// <param name="updateRect">Pointer to a RECT of the area to redraw in client coordinates, or IntPtr.Zero for the whole window.</param>
 		/// <param name="updateRegion">Handle of a region to redraw, or IntPtr.Zero.</param>
 		/// <param name="flags">RDW_* flags.</param>
-		/// <returns>True on success.</returns>
+		/// <returns>True on success; false off Windows, where the panel that calls it subclasses nothing.</returns>
 		internal static bool RedrawWindowApi( IntPtr hwnd, IntPtr updateRect, IntPtr updateRegion, uint flags )
 		{
 			if ( NativeWindowMethods.isWindows )
 				return User32.RedrawWindow( hwnd, updateRect, updateRegion, flags );
 
-			try
-			{
-				Control control = NativeWindowMethods.ControlFromHandle( hwnd );
-
-				if ( null == control )
-					return false;
-
-				bool children = 0 != ( flags & RDW_ALLCHILDREN );
-
-				if ( 0 != ( flags & ( RDW_INVALIDATE | RDW_INTERNALPAINT ) ) )
-				{
-					// A region handle can't be read off Windows, so a region redraws the whole window.
-					//
-					if ( IntPtr.Zero != updateRect )
-					{
-						RECT rect = (RECT)Marshal.PtrToStructure( updateRect, typeof( RECT ) );
-						control.Invalidate( rect.Rect, children );
-					}
-					else
-						control.Invalidate( children );
-				}
-
-				if ( 0 != ( flags & RDW_UPDATENOW ) )
-					NativeWindowMethods.UpdateManaged( control, children );
-
-				return true;
-			}
-			catch ( Exception )
-			{
-				return false;
-			}
+			return false;
 		}
 
 		#endregion // RedrawWindowApi
@@ -1664,20 +1442,6 @@ namespace Infragistics.Win
 
 		#endregion // IsTopLevel
 
-		#region GetScreenBounds
-
-		private static Rectangle GetScreenBounds( Control control )
-		{
-			Control parent = NativeWindowMethods.IsTopLevel( control ) ? null : control.Parent;
-
-			if ( null == parent )
-				return control.Bounds;
-
-			return parent.RectangleToScreen( control.Bounds );
-		}
-
-		#endregion // GetScreenBounds
-
 		#region SetZOrderManaged
 
 		private static void SetZOrderManaged( Control control, int hwndInsertAfter )
@@ -1696,18 +1460,10 @@ namespace Infragistics.Win
 						control.BringToFront( );
 					return;
 
-				case HWND_NOTOPMOST:
-					if ( null != form && form.TopLevel && form.TopMost )
-						form.TopMost = false;
-					return;
-
 				case HWND_TOP:
 					control.BringToFront( );
 					return;
 
-				case HWND_BOTTOM:
-					control.SendToBack( );
-					return;
 			}
 
 			// Place the control just below a sibling.
@@ -1726,125 +1482,18 @@ namespace Infragistics.Win
 
 		#endregion // SetZOrderManaged
 
-		#region GetWindowStyleManaged
-
-		private static WindowStyle GetWindowStyleManaged( Control control )
-		{
-			WindowStyle style = WindowStyle.WS_OVERLAPPED;
-			Form form = control as Form;
-
-			if ( !NativeWindowMethods.IsTopLevel( control ) && null != control.Parent )
-				style |= WindowStyle.WS_CHILD | WindowStyle.WS_CLIPSIBLINGS;
-
-			if ( null != form )
-			{
-				switch ( form.FormBorderStyle )
-				{
-					case FormBorderStyle.None:
-						if ( form.TopLevel )
-							style |= WindowStyle.WS_POPUP;
-						break;
-					case FormBorderStyle.Sizable:
-					case FormBorderStyle.SizableToolWindow:
-						style |= WindowStyle.WS_CAPTION | WindowStyle.WS_THICKFRAME;
-						break;
-					default:
-						style |= WindowStyle.WS_CAPTION;
-						break;
-				}
-
-				if ( FormBorderStyle.None != form.FormBorderStyle )
-				{
-					if ( form.ControlBox )
-						style |= WindowStyle.WS_SYSMENU;
-
-					if ( form.MinimizeBox )
-						style |= WindowStyle.WS_MINIMIZEBOX;
-
-					if ( form.MaximizeBox )
-						style |= WindowStyle.WS_MAXIMIZEBOX;
-				}
-
-				if ( FormWindowState.Minimized == form.WindowState )
-					style |= WindowStyle.WS_MINIMIZE;
-				else if ( FormWindowState.Maximized == form.WindowState )
-					style |= WindowStyle.WS_MAXIMIZE;
-			}
-
-			if ( control.Visible )
-				style |= WindowStyle.WS_VISIBLE;
-
-			if ( !control.Enabled )
-				style |= WindowStyle.WS_DISABLED;
-
-			return style;
-		}
-
-		#endregion // GetWindowStyleManaged
-
 		#region GetWindowStyleExManaged
 
+		/// <summary>
+		/// The extended styles of a control off Windows: of them, only WS_EX_TOPMOST is read there
+		/// (DropDownManager.IsTopMost).
+		/// </summary>
 		private static WindowStyleEx GetWindowStyleExManaged( Control control )
 		{
-			WindowStyleEx style = WindowStyleEx.WS_EX_LEFT;
-			Form form = control as Form;
-
-			if ( null != form )
-			{
-				if ( form.TopLevel && form.TopMost )
-					style |= WindowStyleEx.WS_EX_TOPMOST;
-
-				switch ( form.FormBorderStyle )
-				{
-					case FormBorderStyle.FixedToolWindow:
-					case FormBorderStyle.SizableToolWindow:
-						style |= WindowStyleEx.WS_EX_TOOLWINDOW | WindowStyleEx.WS_EX_WINDOWEDGE;
-						break;
-					case FormBorderStyle.FixedDialog:
-						style |= WindowStyleEx.WS_EX_DLGMODALFRAME | WindowStyleEx.WS_EX_WINDOWEDGE;
-						break;
-					case FormBorderStyle.Fixed3D:
-						style |= WindowStyleEx.WS_EX_CLIENTEDGE | WindowStyleEx.WS_EX_WINDOWEDGE;
-						break;
-					case FormBorderStyle.None:
-						break;
-					default:
-						style |= WindowStyleEx.WS_EX_WINDOWEDGE;
-						break;
-				}
-
-				if ( form.TopLevel && form.ShowInTaskbar )
-					style |= WindowStyleEx.WS_EX_APPWINDOW;
-			}
-
-			if ( control is ContainerControl )
-				style |= WindowStyleEx.WS_EX_CONTROLPARENT;
-
-			if ( RightToLeft.Yes == control.RightToLeft )
-				style |= WindowStyleEx.WS_EX_RIGHT | WindowStyleEx.WS_EX_RTLREADING | WindowStyleEx.WS_EX_LEFTSCROLLBAR;
-
-			return style;
+			return NativeWindowMethods.IsTopLevel( control ) && ( (Form)control ).TopMost ? WindowStyleEx.WS_EX_TOPMOST : WindowStyleEx.WS_EX_LEFT;
 		}
 
 		#endregion // GetWindowStyleExManaged
-
-		#region UpdateManaged
-
-		private static void UpdateManaged( Control control, bool children )
-		{
-			control.Update( );
-
-			if ( !children )
-				return;
-
-			foreach ( Control child in control.Controls )
-			{
-				if ( child.IsHandleCreated && child.Visible )
-					NativeWindowMethods.UpdateManaged( child, true );
-			}
-		}
-
-		#endregion // UpdateManaged
 
 		#region SendMessageManaged
 

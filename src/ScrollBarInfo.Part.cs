@@ -17,7 +17,6 @@ namespace Infragistics.Win.UltraWinScrollBar
 		/// <param name="appearances">The collection the scroll bar's appearances come from.</param>
 		public ScrollBarInfo( Control owningControl, Orientation orientation, AppearancesCollection appearances )
 		{
-			this.owningControl		= owningControl;
 			this.orientation		= orientation;
 			this.appearances		= appearances;
 
@@ -33,14 +32,9 @@ namespace Infragistics.Win.UltraWinScrollBar
 			this.buttonStyle		= UIElementButtonStyle.Default;
 			this.visible			= true;
 			this.enabled			= true;
-			this.rightToLeft		= null != owningControl ? owningControl.RightToLeft : ScrollBarInfo.rightToLeftDefault;
+			this.rightToLeft		= ScrollBarInfo.rightToLeftDefault;
 
-			if ( null != owningControl )
-			{
-				owningControl.EnabledChanged		+= this.EnableChangedHandler;
-				owningControl.RightToLeftChanged	+= this.RightToLeftChangedHandler;
-			}
-
+			this.Activate( owningControl );
 			this.InitUserPreferenceChanged();
 		}
 

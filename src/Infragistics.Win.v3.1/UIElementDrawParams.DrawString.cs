@@ -106,42 +106,24 @@ namespace Infragistics.Win
 
 			actualSizeRendered = new Size( (int)Math.Ceiling( measured.Width ), (int)Math.Ceiling( measured.Height ) );
 
-			// the area the text takes, placed in the rectangle as the alignment says
+			// the area the text takes, placed in the rectangle as the appearance's alignment says:
+			// GetStringFormatAlignment turns the format's alignment for vertical and rotated text
+			// so that the text lands there
 			//
 			int width = Math.Min( destRect.Width, actualSizeRendered.Width );
 			int height = Math.Min( destRect.Height, actualSizeRendered.Height );
 			int x = destRect.X;
 			int y = destRect.Y;
 
-			if ( format.Alignment == StringAlignment.Center )
+			if ( this.AppearanceData.TextHAlign == HAlign.Center )
 				x += ( destRect.Width - width ) / 2;
-			else if ( format.Alignment == StringAlignment.Far )
+			else if ( this.AppearanceData.TextHAlign == HAlign.Right )
 				x = destRect.Right - width;
 
-			if ( format.LineAlignment == StringAlignment.Center )
+			if ( this.AppearanceData.TextVAlign == VAlign.Middle )
 				y += ( destRect.Height - height ) / 2;
-			else if ( format.LineAlignment == StringAlignment.Far )
+			else if ( this.AppearanceData.TextVAlign == VAlign.Bottom )
 				y = destRect.Bottom - height;
-
-			if ( vertical )
-			{
-				// in vertical text the alignment runs down and the line alignment across
-				//
-				x = destRect.X;
-				y = destRect.Y;
-				width = Math.Min( destRect.Width, actualSizeRendered.Width );
-				height = Math.Min( destRect.Height, actualSizeRendered.Height );
-
-				if ( format.LineAlignment == StringAlignment.Center )
-					x += ( destRect.Width - width ) / 2;
-				else if ( format.LineAlignment == StringAlignment.Far )
-					x = destRect.Right - width;
-
-				if ( format.Alignment == StringAlignment.Center )
-					y += ( destRect.Height - height ) / 2;
-				else if ( format.Alignment == StringAlignment.Far )
-					y = destRect.Bottom - height;
-			}
 
 			clippingRectangle = new Rectangle( x, y, width, height );
 

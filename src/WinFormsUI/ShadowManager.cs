@@ -499,9 +499,9 @@ namespace Infragistics.Win
 
 			protected static bool IsLayeredWindowSupported
 			{
-				get { return !layeredWindowUpdateFailed && OSFeature.Feature.IsPresent( OSFeature.LayeredWindows ); }
+				// UpdateLayeredWindow does nothing off Windows
+				get { return NativeWindowMethods.IsWindows && OSFeature.Feature.IsPresent( OSFeature.LayeredWindows ); }
 			}
-			protected static bool layeredWindowUpdateFailed = false; // set where UpdateLayeredWindow fails (it does nothing off Windows)
 
 			// Constant.
 			internal int SHADOW_DEPTH { get { return this.IsFullTrust && IsLayeredWindowSupported ? 4 : 2; } }
@@ -639,7 +639,7 @@ namespace Infragistics.Win
 
 					// Update the layered window.
 					//
-					if ( !NativeWindowMethods.UpdateLayeredWindow ( 
+					NativeWindowMethods.UpdateLayeredWindow ( 
 						hWnd, 
 						winDC, 
 						ref windowPositonInScreen,
@@ -648,8 +648,7 @@ namespace Infragistics.Win
 						ref dibCoordinatesOfOriginOfImage,
 						0, 
 						ref blendFunction, 
-						NativeWindowMethods.ULW_ALPHA ) )
-						layeredWindowUpdateFailed = true;
+						NativeWindowMethods.ULW_ALPHA );
 				}
 				finally
 				{

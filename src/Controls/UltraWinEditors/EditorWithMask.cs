@@ -1047,29 +1047,7 @@ namespace Infragistics.Win
 			// An editor whose element holds this editor's element adds its own borders.
 			//
 			if ( includeBorders && typeof( EditorWithMaskEmbeddableUIElement ) == this.GetEmbeddableElementType() )
-			{
-				EmbeddableElementDisplayStyle displayStyle = owner.GetDisplayStyle( ownerContext );
-
-				if ( EmbeddableElementDisplayStyle.Office2000 == displayStyle )
-				{
-					size.Width += 4;
-					size.Height += 4;
-				}
-				else if ( EmbeddableElementDisplayStyle.OfficeXP == displayStyle || EmbeddableElementDisplayStyle.Office2003 == displayStyle )
-				{
-					size.Width += 2;
-					size.Height += 2;
-				}
-				else
-				{
-					UIElementBorderStyle borderStyle = UIElementBorderStyle.None;
-					owner.GetBorderStyle( ownerContext, out borderStyle );
-
-					UIElementBorderWidths widths = DrawUtility.CalculateBorderWidths( borderStyle, Border3DSide.All );
-					size.Width += widths.Left + widths.Right;
-					size.Height += widths.Top + widths.Bottom;
-				}
-			}
+				this.AdjustSizeForOwnerBorders( owner, ownerContext, ref size );
 
 			if ( ! valueOnly )
 			{
@@ -1081,6 +1059,39 @@ namespace Infragistics.Win
 
 			return size;
 		}
+
+		#region AdjustSizeForOwnerBorders
+
+		protected void AdjustSizeForOwnerBorders(EmbeddableEditorOwnerBase owner, object ownerContext, ref Size size)
+		{
+
+			EmbeddableElementDisplayStyle appearanceStyle = owner.GetDisplayStyle( ownerContext );
+
+			if ( appearanceStyle == EmbeddableElementDisplayStyle.Office2000 )
+			{
+				size.Height += 4;
+				size.Width  += 4;
+			}
+			else if ( appearanceStyle == EmbeddableElementDisplayStyle.OfficeXP ||
+				appearanceStyle == EmbeddableElementDisplayStyle.Office2003 )
+			{
+				size.Height += 2;
+				size.Width  += 2;
+			}
+			else
+			{
+				UIElementBorderStyle borderStyle = UIElementBorderStyle.None;
+				owner.GetBorderStyle( ownerContext, out borderStyle );
+
+				UIElementBorderWidths widths = Infragistics.Win.DrawUtility.CalculateBorderWidths( borderStyle, 
+					System.Windows.Forms.Border3DSide.All );
+
+				size.Width += widths.Left + widths.Right;
+				size.Height += widths.Top + widths.Bottom;
+			}
+		}
+
+		#endregion // AdjustSizeForOwnerBorders
 
 		#endregion // Elements and size
 

@@ -124,39 +124,6 @@ namespace Infragistics.Win
 
 		#endregion // IsDateInRange
 
-		#region AdjustSizeForOwnerBorders
-
-		protected void AdjustSizeForOwnerBorders(EmbeddableEditorOwnerBase owner, object ownerContext, ref Size size)
-		{
-
-			EmbeddableElementDisplayStyle appearanceStyle = owner.GetDisplayStyle( ownerContext );
-
-			if ( appearanceStyle == EmbeddableElementDisplayStyle.Office2000 )
-			{
-				size.Height += 4;
-				size.Width  += 4;
-			}
-			else if ( appearanceStyle == EmbeddableElementDisplayStyle.OfficeXP ||
-				appearanceStyle == EmbeddableElementDisplayStyle.Office2003 )
-			{
-				size.Height += 2;
-				size.Width  += 2;
-			}
-			else
-			{
-				UIElementBorderStyle borderStyle = UIElementBorderStyle.None;
-				owner.GetBorderStyle( ownerContext, out borderStyle );
-
-				UIElementBorderWidths widths = Infragistics.Win.DrawUtility.CalculateBorderWidths( borderStyle, 
-					System.Windows.Forms.Border3DSide.All );
-
-				size.Width += widths.Left + widths.Right;
-				size.Height += widths.Top + widths.Bottom;
-			}
-		}
-
-		#endregion // AdjustSizeForOwnerBorders
-
 		#region ApplyDefaultButtonAppearance
 
 		internal void ApplyDefaultButtonAppearance( ref AppearanceData appData, 

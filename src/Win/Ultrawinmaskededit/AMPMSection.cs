@@ -25,12 +25,6 @@ namespace Infragistics.Win.UltraWinMaskedEdit
 		/// <param name="pmDesignator">The PM designator.</param>
 		internal AMPMSection( string amDesignator, string pmDesignator )
 		{
-			if ( null == amDesignator || 0 == amDesignator.Length )
-				amDesignator = "AM";
-
-			if ( null == pmDesignator || 0 == pmDesignator.Length )
-				pmDesignator = "PM";
-
 			int length = Math.Max( amDesignator.Length, pmDesignator.Length );
 
 			this.amDesignator = amDesignator.PadRight( length );
@@ -43,16 +37,6 @@ namespace Infragistics.Win.UltraWinMaskedEdit
 		#endregion // Constructor
 
 		#region Properties
-
-		internal string AMDesignator
-		{
-			get { return this.amDesignator; }
-		}
-
-		internal string PMDesignator
-		{
-			get { return this.pmDesignator; }
-		}
 
 		/// <summary>
 		/// True if the section holds the PM designator.

@@ -127,12 +127,7 @@ namespace Infragistics.Win.UltraWinMaskedEdit
 
 		#region Properties
 
-		#region MaskedEdit / MaskInfo
-
-		internal EditorWithMask MaskedEdit
-		{
-			get { return this.maskedEdit; }
-		}
+		#region MaskInfo
 
 		/// <summary>
 		/// The mask info of the element being edited, or null when the editor is not in edit mode.
@@ -159,7 +154,7 @@ namespace Infragistics.Win.UltraWinMaskedEdit
 			}
 		}
 
-		#endregion // MaskedEdit / MaskInfo
+		#endregion // MaskInfo
 
 		#region IsInitialized
 
@@ -355,14 +350,13 @@ namespace Infragistics.Win.UltraWinMaskedEdit
 				if ( position >= total )
 					state |= MaskedEditState.AfterLastCharacter;
 
+				// the caret's section is an edit section, or null
 				SectionBase section = this.CaretSection;
-				SectionBase first = this.FirstEditSection;
-				SectionBase last = this.LastEditSection;
 
-				if ( null == section || section == first )
+				if ( null == section || null == section.PrevEditSection )
 					state |= MaskedEditState.FirstSection;
 
-				if ( null == section || section == last )
+				if ( null == section || null == section.NextEditSection )
 					state |= MaskedEditState.LastSection;
 
 				if ( this.SelectionLength > 0 )
@@ -377,44 +371,6 @@ namespace Infragistics.Win.UltraWinMaskedEdit
 		#endregion // Properties
 
 		#region Sections
-
-		private SectionBase FirstEditSection
-		{
-			get
-			{
-				MaskInfo maskInfo = this.MaskInfo;
-
-				if ( null == maskInfo )
-					return null;
-
-				for ( int i = 0; i < maskInfo.Sections.Count; i++ )
-				{
-					if ( maskInfo.Sections[ i ].IsEditSection )
-						return maskInfo.Sections[ i ];
-				}
-
-				return null;
-			}
-		}
-
-		private SectionBase LastEditSection
-		{
-			get
-			{
-				MaskInfo maskInfo = this.MaskInfo;
-
-				if ( null == maskInfo )
-					return null;
-
-				for ( int i = maskInfo.Sections.Count - 1; i >= 0; i-- )
-				{
-					if ( maskInfo.Sections[ i ].IsEditSection )
-						return maskInfo.Sections[ i ];
-				}
-
-				return null;
-			}
-		}
 
 		/// <summary>
 		/// The edit section the caret is in: the section of the first selected character, else

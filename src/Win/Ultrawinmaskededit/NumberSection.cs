@@ -227,14 +227,6 @@ namespace Infragistics.Win.UltraWinMaskedEdit
 		}
 
 		/// <summary>
-		/// True for the fixed-width sections whose typed digits always overwrite.
-		/// </summary>
-		internal virtual bool AlwaysOverwrites
-		{
-			get { return this.isDateTime; }
-		}
-
-		/// <summary>
 		/// True for the date and time sections.
 		/// </summary>
 		internal virtual bool IsDateTimeSection
@@ -465,7 +457,7 @@ namespace Infragistics.Win.UltraWinMaskedEdit
 			int i = Math.Max( 0, Math.Min( d.Length, position ) );
 
 			string nd;
-			if ( ( this.AlwaysOverwrites || ! insertMode ) && i < d.Length )
+			if ( ( this.IsDateTimeSection || ! insertMode ) && i < d.Length )
 				nd = d.Substring( 0, i ) + c + d.Substring( i + 1 );
 			else
 				nd = d.Insert( i, c.ToString() );
@@ -753,24 +745,14 @@ namespace Infragistics.Win.UltraWinMaskedEdit
 			if ( this.IsDateTimeSection )
 				return this.SpinWrapped( up );
 
-			decimal value;
+			// 0 lies in the range of every plain number section
+			decimal value = 0m;
 
-			if ( ! this.HasValue )
-			{
-				value = 0m;
-
-				if ( value < this.minValue )
-					value = this.minValue;
-
-				if ( value > this.maxValue )
-					value = this.maxValue;
-			}
-			else
+			if ( this.HasValue )
 			{
 				value = this.GetNumber() + ( up ? 1m : -1m );
 
-				if ( value > this.maxValue + 1m || value < this.minValue - 1m
-					|| decimal.Truncate( value ) > this.maxValue || decimal.Truncate( value ) < this.minValue )
+				if ( decimal.Truncate( value ) > this.maxValue || decimal.Truncate( value ) < this.minValue )
 					return false;
 			}
 

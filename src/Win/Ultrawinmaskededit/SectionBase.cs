@@ -99,10 +99,7 @@ namespace Infragistics.Win.UltraWinMaskedEdit
 			{
 				MaskInfo maskInfo = this.MaskInfo;
 
-				if ( null != maskInfo && null != maskInfo.FormatProvider )
-					return maskInfo.FormatProvider;
-
-				return System.Globalization.CultureInfo.CurrentCulture;
+				return null != maskInfo ? maskInfo.ResolvedFormatProvider : System.Globalization.CultureInfo.CurrentCulture;
 			}
 		}
 

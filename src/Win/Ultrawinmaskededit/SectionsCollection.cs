@@ -84,29 +84,6 @@ namespace Infragistics.Win.UltraWinMaskedEdit
 			return null;
 		}
 
-		/// <summary>
-		/// Copies the sections to an array.
-		/// </summary>
-		/// <param name="array">The array that receives the sections.</param>
-		/// <param name="arrayIndex">The index in the array where copying starts.</param>
-		public void CopyTo( SectionBase[] array, int arrayIndex )
-		{
-			base.CopyTo( array, arrayIndex );
-		}
-
-		/// <summary>
-		/// Disposes of the sections.
-		/// </summary>
-		protected override void OnDispose()
-		{
-			for ( int i = 0; i < this.Count; i++ )
-				this[ i ].Dispose();
-
-			this.InternalClear();
-
-			base.OnDispose();
-		}
-
 		#endregion // Methods
 	}
 }
