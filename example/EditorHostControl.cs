@@ -52,7 +52,12 @@ namespace Example
 		{
 			this.owner = new EditorHostOwner( this );
 			this.SetStyle( ControlStyles.Selectable, true );
-			this.Editor = null != editor ? editor : new EditorWithText( this.owner );
+			this.editor = null != editor ? editor : new EditorWithText( this.owner );
+			this.editor.BeforeExitEditMode += new BeforeExitEditModeEventHandler( this.OnEditorBeforeExitEditMode );
+			this.editor.AfterEnterEditMode += new EventHandler( this.OnEditorAfterEnterEditMode );
+			this.editor.AfterExitEditMode += new EventHandler( this.OnEditorAfterExitEditMode );
+			this.editor.KeyDown += new KeyEventHandler( this.OnEditorKeyDown );
+			this.OnEditorCreated( this.editor, true );
 		}
 
 		#endregion Constructors
@@ -65,33 +70,6 @@ namespace Example
 		public EmbeddableEditorBase Editor
 		{
 			get { return this.editor; }
-			set
-			{
-				if ( null == value )
-					throw new ArgumentNullException( "value" );
-
-				if ( value == this.editor )
-					return;
-
-				if ( null != this.editor )
-				{
-					this.editor.ExitEditMode( true, false );
-					this.editor.BeforeExitEditMode -= new BeforeExitEditModeEventHandler( this.OnEditorBeforeExitEditMode );
-					this.editor.AfterEnterEditMode -= new EventHandler( this.OnEditorAfterEnterEditMode );
-					this.editor.AfterExitEditMode -= new EventHandler( this.OnEditorAfterExitEditMode );
-					this.editor.KeyDown -= new KeyEventHandler( this.OnEditorKeyDown );
-				}
-
-				this.editor = value;
-				this.editor.BeforeExitEditMode += new BeforeExitEditModeEventHandler( this.OnEditorBeforeExitEditMode );
-				this.editor.AfterEnterEditMode += new EventHandler( this.OnEditorAfterEnterEditMode );
-				this.editor.AfterExitEditMode += new EventHandler( this.OnEditorAfterExitEditMode );
-				this.editor.KeyDown += new KeyEventHandler( this.OnEditorKeyDown );
-				this.OnEditorCreated( this.editor, true );
-
-				if ( null != this.root )
-					this.root.DirtyChildElements();
-			}
 		}
 
 		/// <summary>

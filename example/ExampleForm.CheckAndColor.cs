@@ -10,11 +10,6 @@ namespace Example
 		#region Choice editors page
 
 		/// <summary>
-		/// The page of the choice editors.
-		/// </summary>
-		public TabPage ChoiceEditorsPage;
-
-		/// <summary>
 		/// A three-state check editor in the example's editor host.
 		/// </summary>
 		public EditorHostControl CheckEditorHost;
@@ -31,7 +26,7 @@ namespace Example
 
 		partial void AddChoiceEditorsPage()
 		{
-			this.ChoiceEditorsPage = this.AddPage( "Choice editors" );
+			TabPage page = this.AddPage( "Choice editors" );
 
 			CheckEditor checkEditor = new CheckEditor();
 			checkEditor.ThreeState = true;
@@ -58,9 +53,9 @@ namespace Example
 			this.ColorPickerHost.Owner.DataType = typeof( Color );
 			this.ColorPickerHost.Value = Color.SteelBlue;
 
-			this.ChoiceEditorsPage.Controls.Add( this.CheckEditorHost );
-			this.ChoiceEditorsPage.Controls.Add( this.OptionSetHost );
-			this.ChoiceEditorsPage.Controls.Add( this.ColorPickerHost );
+			page.Controls.Add( this.CheckEditorHost );
+			page.Controls.Add( this.OptionSetHost );
+			page.Controls.Add( this.ColorPickerHost );
 		}
 
 		#endregion // Choice editors page

@@ -62,7 +62,7 @@ namespace Example
 			page.Controls.Add( this.TimeZoneEditor );
 		}
 
-		// a small square of the colour, the image of a value list item
+		// a small square of the colour, the image of a value list item or a menu item
 		private static Bitmap CreateSwatch( Color color )
 		{
 			Bitmap swatch = new Bitmap( 16, 16 );

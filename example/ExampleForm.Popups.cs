@@ -107,9 +107,9 @@ namespace Example
 			// the context menu of the panel: items with images and shortcuts
 			ImageList images = new ImageList();
 			images.ImageSize = new Size( 16, 16 );
-			images.Images.Add( SquareImage( Color.Red ) );
-			images.Images.Add( SquareImage( Color.Green ) );
-			images.Images.Add( SquareImage( Color.Blue ) );
+			images.Images.Add( ExampleForm.CreateSwatch( Color.Red ) );
+			images.Images.Add( ExampleForm.CreateSwatch( Color.Green ) );
+			images.Images.Add( ExampleForm.CreateSwatch( Color.Blue ) );
 
 			this.PopupsMenu = new IGContextMenu();
 			this.PopupsMenu.ImageList = images;
@@ -150,18 +150,6 @@ namespace Example
 			IGMenuItem item = new IGMenuItem( text, new EventHandler( this.OnMenuItemClick ), shortcut );
 			item.Image = image;
 			return item;
-		}
-
-		private static Bitmap SquareImage( Color color )
-		{
-			Bitmap bitmap = new Bitmap( 16, 16 );
-			using ( Graphics g = Graphics.FromImage( bitmap ) )
-			{
-				g.Clear( Color.White );
-				using ( Brush brush = new SolidBrush( color ) )
-					g.FillRectangle( brush, 2, 2, 12, 12 );
-			}
-			return bitmap;
 		}
 
 		private void OnMenuStyleChanged( object sender, EventArgs e )

@@ -22,7 +22,7 @@ namespace Example
 			strip.TabInfo.Settings.HotTrackTabAppearance.ForeColor = Color.Blue;
 
 			strip.AddTab( "General", null );
-			strip.AddTab( "Pictures", TabImage() ).ToolTipText = "The tab with an image";
+			strip.AddTab( "Pictures", ExampleForm.CreateImage( 16 ) ).ToolTipText = "The tab with an image";
 			strip.AddTab( "Layout", null );
 			strip.AddTab( "Colors and fonts", null );
 			strip.AddTab( "Advanced", null );
@@ -41,21 +41,6 @@ namespace Example
 		private void OnSelectedTabItemChanged( object sender, TabManager.SelectedTabItemChangedEventArgs e )
 		{
 			this.SelectedTabLabel.Text = null != e.TabItem ? "Selected: " + e.TabItem.Text : "No tab selected";
-		}
-
-		// a small picture for the tab with an image
-		private static Image TabImage()
-		{
-			Bitmap bitmap = new Bitmap( 16, 16 );
-
-			using ( Graphics g = Graphics.FromImage( bitmap ) )
-			{
-				g.Clear( Color.Transparent );
-				g.FillEllipse( Brushes.SeaGreen, 1, 1, 14, 14 );
-				g.FillRectangle( Brushes.Gold, 5, 5, 6, 6 );
-			}
-
-			return bitmap;
 		}
 	}
 }

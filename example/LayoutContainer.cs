@@ -30,7 +30,7 @@ namespace Example
 		/// Adds a child control that is laid out by the constraint; its size now is the size it
 		/// prefers, its MinimumSize the smallest it can have.
 		/// </summary>
-		public ILayoutItem Add( Control control, GridBagConstraint constraint )
+		public void Add( Control control, GridBagConstraint constraint )
 		{
 			ControlLayoutItem item = new ControlLayoutItem( control );
 
@@ -39,8 +39,6 @@ namespace Example
 			this.items[ control ] = item;
 			this.Controls.Add( control );
 			this.PerformLayout();
-
-			return item;
 		}
 
 		/// <summary>

@@ -330,14 +330,8 @@ namespace Infragistics.Win.Tests
 		// (the tooltip's form carries its text as its accessible name)
 		private static string ToolTipShown( Control control )
 		{
-			foreach ( Form form in Application.OpenForms )
-			{
-				ToolTipForm tipForm = form as ToolTipForm;
-				if ( null != tipForm && tipForm.Visible && tipForm.OwningControl == control )
-					return tipForm.AccessibleName;
-			}
-
-			return null;
+			ToolTipForm tipForm = PopupTests.TipWindow();
+			return null != tipForm && tipForm.OwningControl == control ? tipForm.AccessibleName : null;
 		}
 
 		// lets the timers run until a tooltip shows for the control, for at most two seconds

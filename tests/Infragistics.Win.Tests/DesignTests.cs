@@ -401,9 +401,8 @@ namespace Infragistics.Win.Tests
 
 				// the preview shows the highlight color blended at that level over the control color
 				Label preview = Find<Label>( control, null );
-				using ( Bitmap bitmap = new Bitmap( preview.Width, preview.Height ) )
+				using ( Bitmap bitmap = Input.Paint( preview ) )
 				{
-					preview.DrawToBitmap( bitmap, new Rectangle( 0, 0, preview.Width, preview.Height ) );
 					Color blended = bitmap.GetPixel( 12, 12 );
 					Assert.InRange( blended.R, Math.Min( SystemColors.Control.R, SystemColors.Highlight.R ) + 20, Math.Max( SystemColors.Control.R, SystemColors.Highlight.R ) - 20 );
 				}
@@ -644,9 +643,8 @@ namespace Infragistics.Win.Tests
 
 				// each pixel of the image is a 10 by 10 square; the grid marks the squares' corners
 				Assert.Equal( new Size( 40, 40 ), preview.Size );
-				using ( Bitmap shown = new Bitmap( 40, 40 ) )
+				using ( Bitmap shown = Input.Paint( preview ) )
 				{
-					preview.DrawToBitmap( shown, new Rectangle( 0, 0, 40, 40 ) );
 					Assert.Equal( Color.Yellow.ToArgb(), shown.GetPixel( 15, 25 ).ToArgb() );
 					Assert.Equal( Color.Navy.ToArgb(), shown.GetPixel( 25, 15 ).ToArgb() );
 					Assert.NotEqual( Color.Navy.ToArgb(), shown.GetPixel( 30, 10 ).ToArgb() );

@@ -145,7 +145,7 @@ namespace Infragistics.Win.Tests
 
 			public Size GetInkEditorPopupButtonSize( Size maximumSize, EmbeddableEditorOwnerBase owner, object ownerContext )
 			{
-				return Infragistics.Win.UltraWinEditors.Utilities.GetInkEditorPopupButtonSize( this, maximumSize, owner, ownerContext );
+				return this.GetInkEditorPopupButtonSize( maximumSize );
 			}
 
 			public void PopupUltraPenInputPanel( InkEditorPopupButtonUIElement inkEditorPopupButtonElement ) { this.PoppedUpFrom = inkEditorPopupButtonElement; }

@@ -14,7 +14,7 @@ namespace Infragistics.Win.Tests
 		#region Helpers
 
 		// the text the editor's element shows when it is not edited
-		private static string DisplayedText( Control host )
+		internal static string DisplayedText( Control host )
 		{
 			UIElement text = ScrollBarTests.Find( host, typeof( EditorWithTextDisplayTextUIElement ), delegate( UIElement e ) { return true; } );
 			return null == text ? null : ( (TextUIElement)text ).Text;

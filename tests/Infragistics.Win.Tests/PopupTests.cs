@@ -21,7 +21,7 @@ namespace Infragistics.Win.Tests
 		}
 
 		// the visible tooltip window, or null
-		private static ToolTipForm TipWindow()
+		internal static ToolTipForm TipWindow()
 		{
 			foreach ( Form form in Application.OpenForms )
 			{
@@ -58,7 +58,7 @@ namespace Infragistics.Win.Tests
 
 		private static bool HasInk( Bitmap bitmap, Rectangle rect )
 		{
-			return HasColor( bitmap, rect, delegate( Color c ) { return c.GetBrightness() < 0.4f; } );
+			return Input.Darkest( bitmap, rect ) < 102;
 		}
 
 		private static bool HasColor( Bitmap bitmap, Rectangle rect, Predicate<Color> match )
@@ -127,10 +127,7 @@ namespace Infragistics.Win.Tests
 				using ( Bitmap bitmap = Input.Paint( toolTip.Control ) )
 					Assert.Equal( 2, TextLines( bitmap ) );
 
-				DateTime end = DateTime.Now.AddSeconds( 2 );
-				while ( toolTip.Control.Visible && DateTime.Now < end )
-					Application.DoEvents();
-				Assert.False( toolTip.Control.Visible );
+				Assert.True( Input.WaitUntil( delegate { return ! toolTip.Control.Visible; }, 2000 ) );
 			}
 		}
 
@@ -217,11 +214,7 @@ namespace Infragistics.Win.Tests
 				Assert.True( DropDownManager.IsDroppedDown( form.DropDownButton ) );
 
 				Input.Activate( other );
-				DateTime end = DateTime.Now.AddSeconds( 2 );
-				while ( DropDownManager.IsDroppedDown( form.DropDownButton ) && DateTime.Now < end )
-					Application.DoEvents();
-
-				Assert.False( DropDownManager.IsDroppedDown( form.DropDownButton ) );
+				Assert.True( Input.WaitUntil( delegate { return ! DropDownManager.IsDroppedDown( form.DropDownButton ); }, 2000 ) );
 				Assert.Equal( "Closed up", form.PopupsStatus.Text );
 			}
 		}

@@ -149,17 +149,6 @@ namespace Infragistics.Win.Tests
 			}
 		}
 
-		private static Control FindIndicator( Form form, Type type )
-		{
-			foreach ( Control control in form.Controls )
-			{
-				if ( type.IsInstanceOfType( control ) )
-					return control;
-			}
-
-			return null;
-		}
-
 		[Fact]
 		public void DraggingATabShowsTheIndicatorsAndMovesIt()
 		{
@@ -181,8 +170,8 @@ namespace Infragistics.Win.Tests
 				Input.MouseMove( strip, drop, MouseButtons.Left );
 
 				// under Mono the indicators are child controls of the form
-				Control dragIndicator = FindIndicator( form, typeof( DragIndicatorControl ) );
-				Control dropIndicator = FindIndicator( form, typeof( DropIndicatorControl ) );
+				Control dragIndicator = DesignTests.Find<DragIndicatorControl>( form, null );
+				Control dropIndicator = DesignTests.Find<DropIndicatorControl>( form, null );
 				Assert.True( dragIndicator.Visible );
 				Assert.True( dropIndicator.Visible );
 				Point dropPoint = form.PointToClient( strip.PointToScreen( new Point( layout.Right, layout.Top ) ) );
@@ -398,7 +387,7 @@ namespace Infragistics.Win.Tests
 
 				Assert.Equal( 1, moving );
 				Assert.Equal( order, TabTexts( info ) );
-				Assert.Null( FindIndicator( form, typeof( DragIndicatorControl ) ) );
+				Assert.Null( DesignTests.Find<DragIndicatorControl>( form, null ) );
 			}
 		}
 

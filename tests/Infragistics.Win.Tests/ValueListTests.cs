@@ -23,7 +23,7 @@ namespace Infragistics.Win.Tests
 		private static string ShownText( EditorHostControl host )
 		{
 			host.Refresh();
-			return ( (TextUIElementBase)ScrollBarTests.Find( host, typeof( EditorWithTextDisplayTextUIElement ), delegate( UIElement e ) { return true; } ) ).Text;
+			return EditorTests.DisplayedText( host );
 		}
 
 		private static Image ShownImage( EditorHostControl host )

@@ -186,16 +186,10 @@ namespace Infragistics.Win
 		}
 
 		/// <summary>
-		/// True if the value lies within the owner's minimum and maximum; a date edited by a
-		/// <see cref="DateTimeEditor"/> lies within its MinDate and MaxDate.
+		/// True if the value lies within the owner's minimum and maximum.
 		/// </summary>
-		internal bool IsValueInRange( object value, EmbeddableEditorOwnerBase owner, object ownerContext )
+		internal virtual bool IsValueInRange( object value, EmbeddableEditorOwnerBase owner, object ownerContext )
 		{
-			DateTimeEditor dateTimeEditor = this as DateTimeEditor;
-
-			if ( null != dateTimeEditor && value is DateTime && this.IsInEditMode )
-				return dateTimeEditor.IsDateInRange( (DateTime)value );
-
 			return EditorWithMask.IsWithinRange( value, owner.GetMinValue( ownerContext ), owner.GetMaxValue( ownerContext ) );
 		}
 

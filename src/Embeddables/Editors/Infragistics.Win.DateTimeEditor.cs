@@ -122,6 +122,15 @@ namespace Infragistics.Win
 			return dateValue >= this.MinDate && dateValue <= this.MaxDate;
 		}
 
+		// a date being edited lies within MinDate and MaxDate
+		internal override bool IsValueInRange( object value, EmbeddableEditorOwnerBase owner, object ownerContext )
+		{
+			if ( value is System.DateTime && this.IsInEditMode )
+				return this.IsDateInRange( (System.DateTime)value );
+
+			return base.IsValueInRange( value, owner, ownerContext );
+		}
+
 		#endregion // IsDateInRange
 
 		#region ApplyDefaultButtonAppearance

@@ -266,15 +266,6 @@ namespace Infragistics.Win
 			this.NotifyItemsChanged( ValueListPropIds.Remove );
 		}
 
-		/// <summary>
-		/// Removes the item at the specified index.
-		/// </summary>
-		/// <param name="index">The index of the item to remove.</param>
-		public void RemoveAt( int index )
-		{
-			this.Remove( this[index] );
-		}
-
 		#endregion Remove
 
 		#region IndexOf
@@ -357,9 +348,7 @@ namespace Infragistics.Win
 
 			if ( ValueListSortStyle.None != sortStyle && items.Count > 1 )
 			{
-				bool byValue = ValueListSortStyle.AscendingByValue == sortStyle ||
-					ValueListSortStyle.DescendingByValue == sortStyle ||
-					( (IValueList)this.valueList ).SortByValue;
+				bool byValue = ( (IValueList)this.valueList ).SortByValue;
 
 				bool descending = ValueListSortStyle.Descending == sortStyle ||
 					ValueListSortStyle.DescendingByValue == sortStyle;

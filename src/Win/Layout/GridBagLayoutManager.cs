@@ -990,8 +990,6 @@ namespace Infragistics.Win.Layout
 
 			cache.colCoordinates		= this.GetCoordinates( colWidths );
 			cache.rowCoordinates		= this.GetCoordinates( rowHeights );
-			cache.lastContainerWidth	= bounds.Width;
-			cache.lastContainerHeight	= bounds.Height;
 
 			GridBagLayoutItemDimensionsCollection dimensions = null;
 

@@ -188,44 +188,6 @@ namespace Infragistics.Win.UltraWinEditors
 		}
 
 		#endregion ResolveShowInkButton
-
-		#region GetInkEditorPopupButtonSize
-
-		/// <summary>
-		/// Returns the size of the ink button of an editor element: the size the ink provider asks for, no larger than the space available.
-		/// </summary>
-		/// <param name="inkProvider">The ink provider, or null.</param>
-		/// <param name="maximumSize">The space available to the button.</param>
-		/// <param name="owner">The owner of the editor, or null.</param>
-		/// <param name="ownerContext">The owner context.</param>
-		/// <returns>The size of the button; empty without an ink provider.</returns>
-		/// <remarks>
-		/// <p class="body">If the owner specifies a size for its images, the button is made at least wide and high enough
-		/// to show an image of that size within its borders, within the space available.</p>
-		/// </remarks>
-		public static Size GetInkEditorPopupButtonSize( IInkProvider inkProvider, Size maximumSize, EmbeddableEditorOwnerBase owner, object ownerContext )
-		{
-			if ( null == inkProvider )
-				return Size.Empty;
-
-			Size size = inkProvider.GetInkEditorPopupButtonSize( maximumSize );
-
-			Size sizeOfImages;
-			if ( null != owner && owner.GetSizeOfImages( ownerContext, out sizeOfImages ) )
-			{
-				// two pixels of button border on each side
-				//
-				size.Width = Math.Max( size.Width, sizeOfImages.Width + 4 );
-				size.Height = Math.Max( size.Height, sizeOfImages.Height + 4 );
-			}
-
-			size.Width = Math.Max( 0, Math.Min( size.Width, maximumSize.Width ) );
-			size.Height = Math.Max( 0, Math.Min( size.Height, maximumSize.Height ) );
-
-			return size;
-		}
-
-		#endregion GetInkEditorPopupButtonSize
 	}
 
 	#endregion Utilities

@@ -5139,8 +5139,6 @@ namespace Infragistics.Win.UltraWinTabs
                     g = Graphics.FromImage( bitmap );
                 }
 
-                int textThickness = 0;
-
                 foreach ( ITabItem tab in visibleTabs )
                 {
                     TabItemMetrics metrics = this.GetTabItemMetrics( tab );
@@ -5173,24 +5171,18 @@ namespace Infragistics.Win.UltraWinTabs
                     {
                         AppearanceData appearance = new AppearanceData();
                         AppearancePropFlags flags = AppearancePropFlags.Image | 
-                            AppearancePropFlags.ImageHAlign | AppearancePropFlags.ImageVAlign |
-                            AppearancePropFlags.TextHAlign | AppearancePropFlags.TextVAlign;
+                            AppearancePropFlags.ImageHAlign | AppearancePropFlags.ImageVAlign;
 
                         tab.ResolveAppearance( TabState.Normal, ref appearance, ref flags );
 
                         // the alignments as the tab element translates them for the text orientation
                         HAlign imageHAlign = appearance.ImageHAlign;
                         VAlign imageVAlign = appearance.ImageVAlign;
-                        HAlign textHAlign = appearance.TextHAlign;
-                        VAlign textVAlign = appearance.TextVAlign;
 
                         TabManager.TranslateAlignment( ref imageHAlign, ref imageVAlign, verticalText, rotatedText );
-                        TabManager.TranslateAlignment( ref textHAlign, ref textVAlign, verticalText, rotatedText );
 
                         metrics.ImageHAlign = imageHAlign;
                         metrics.ImageVAlign = imageVAlign;
-                        metrics.TextHAlign = textHAlign;
-                        metrics.TextVAlign = textVAlign;
 
                         Image image = appearance.GetImage( this.GetImageList( tab ) );
 
@@ -5198,9 +5190,6 @@ namespace Infragistics.Win.UltraWinTabs
                         metrics.HasImage = metrics.ImageSize.Width > 0 && metrics.ImageSize.Height > 0 ? 
                             DefaultableBoolean.True : DefaultableBoolean.False;
                     }
-
-                    if ( metrics.HasText == DefaultableBoolean.True )
-                        textThickness = Math.Max( textThickness, vertical ? metrics.TextSize.Width : metrics.TextSize.Height );
                 }
 
                 // a tab with one line of text and no image
@@ -5211,8 +5200,6 @@ namespace Infragistics.Win.UltraWinTabs
                     lineTabSize = this.GetTabButtonSize( null, Size.Empty, lineSize, ContentAlignment.MiddleLeft );
                 else
                     lineTabSize = this.GetTabItemSize( null, Size.Empty, lineSize, ContentAlignment.MiddleLeft );
-
-                this.cachedTextHeight = Math.Max( textThickness, vertical ? lineSize.Width : lineSize.Height );
 
                 return vertical ? lineTabSize.Width : lineTabSize.Height;
             }
@@ -5323,7 +5310,6 @@ namespace Infragistics.Win.UltraWinTabs
                 TabItemMetrics metrics = this.GetTabItemMetrics( tab );
 
                 metrics.DisplaySize = metrics.OriginalDisplaySize;
-                metrics.FixedWidth = 0;
 
                 maxNaturalExtent = Math.Max( maxNaturalExtent, vertical ? metrics.DisplaySize.Height : metrics.DisplaySize.Width );
             }
@@ -5358,7 +5344,6 @@ namespace Infragistics.Win.UltraWinTabs
                     break;
             }
 
-            this.cachedIsFixedSize = fixedExtent > 0;
             this.cachedFixedSize = fixedExtent > 0 ? this.GetOrientedSize( fixedExtent, this.cachedTabRowHeight, vertical ) : Size.Empty;
 
             if ( fixedExtent > 0 )
@@ -5368,7 +5353,6 @@ namespace Infragistics.Win.UltraWinTabs
                     TabItemMetrics metrics = this.GetTabItemMetrics( tab );
 
                     metrics.DisplaySize = this.cachedFixedSize;
-                    metrics.FixedWidth = fixedExtent;
                 }
             }
 
@@ -5472,13 +5456,11 @@ namespace Infragistics.Win.UltraWinTabs
                 }
             }
 
-            // the extent of the longest row and the most tabs in a row
+            // the extent of the longest row
             int longestRow = 0;
-            int mostTabsInRow = 0;
             int currentRow = 0;
 
             rowExtent = 0;
-            tabsInRow = 0;
 
             foreach ( ITabItem tab in visibleTabs )
             {
@@ -5488,22 +5470,16 @@ namespace Infragistics.Win.UltraWinTabs
                 {
                     currentRow = metrics.TabRowNumber;
                     rowExtent = 0;
-                    tabsInRow = 0;
                 }
                 else
                     rowExtent += spacing;
 
                 rowExtent += vertical ? metrics.DisplaySize.Height : metrics.DisplaySize.Width;
-                tabsInRow++;
 
                 longestRow = Math.Max( longestRow, rowExtent );
-                mostTabsInRow = Math.Max( mostTabsInRow, tabsInRow );
             }
 
             this.cachedTabRowsTotal = row;
-            this.cachedTabsPerRow = tabsPerRow > 0 ? tabsPerRow : mostTabsInRow;
-            this.cachedLastMetricsRowFirstTab = row > 0 ? firstTabsOnRows[row - 1] as ITabItem : null;
-            this.cachedLastMetricsRowLastTab = visibleTabs.Count > 0 ? visibleTabs[visibleTabs.Count - 1] as ITabItem : null;
 
             return Math.Max( 0, longestRow );
         }

@@ -56,21 +56,6 @@ namespace Infragistics.Win
 
 		#region Public Properties
 
-		#region Provider
-
-		/// <summary>
-		/// Returns the object that supplies the image, the text and their layout.
-		/// </summary>
-		public IUIElementImageAndTextProvider Provider
-		{
-			get
-			{
-				return this.provider;
-			}
-		}
-
-		#endregion // Provider
-
 		#region ImageElement
 
 		/// <summary>
