@@ -227,6 +227,16 @@ namespace Infragistics.Win.Tests
 				Assert.False( editor.IsValid );
 				Input.Key( editor.TextBox, Keys.Enter );
 				Assert.Equal( 375, host.Value );
+
+				// without a filter, the editor's own conversion to a non-nullable int refuses it too
+				host.DataFilter = null;
+				host.Owner.Nullable = DefaultableBoolean.False;
+				host.EnterEditMode();
+				editor.TextBox.SelectAll();
+				Input.Type( editor.TextBox, "abc" );
+				Assert.False( editor.IsValid );
+				Input.Key( editor.TextBox, Keys.Enter );
+				Assert.Equal( 375, host.Value );
 			}
 		}
 

@@ -3664,11 +3664,12 @@ namespace Infragistics.Win
 
 				// Call the auto convert function to do the conversion for us, but only if one hasn't been specified.
 				if (doAutoConv)
-					outVal = this.GetAutoConvertedDestinationValue(direction, sourceVal, destType, out isValidConversion, owner, ownerContext);
+					outVal = this.GetAutoConvertedDestinationValue(direction, sourceVal, destType, out valIsValid, owner, ownerContext);
 				else
+				{
 					outVal = sourceVal;
-
-				valIsValid = true;
+					valIsValid = true;
+				}
 			}
 
 			// The convert must succeed for us to check the validity of it.
