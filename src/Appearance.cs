@@ -1366,9 +1366,11 @@ namespace Infragistics.Win
 				{
 					string strValue = ((string)value).Trim();
 
-					// if string is empty, return null.
+					// if string is empty or the none literal, return null.
 					//
-					if ( strValue.Length == 0 )
+					if ( strValue.Length == 0
+						|| String.Compare( strValue, "(None)", true, CultureInfo.InvariantCulture ) == 0
+						|| String.Compare( strValue, SR.GetString("AppearanceImageConverter_None"), true, CultureInfo.CurrentCulture ) == 0 )
 						return null;
 				}
 
