@@ -433,8 +433,10 @@ namespace Infragistics.Win.UltraWinDock
 						return 1;
 					else if (this.originalOrder > dockOrder.originalOrder)
 						return 1;
-					else
+					else if (this.originalOrder < dockOrder.originalOrder)
 						return -1;
+					else
+						return 0;
 				}
 
 				private IDockingArea dockingArea;
