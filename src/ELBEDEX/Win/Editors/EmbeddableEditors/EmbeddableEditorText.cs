@@ -1904,7 +1904,7 @@ namespace Infragistics.Win
             if ( null != image && appData.ImageHAlign != HAlign.Center )
                 imageWidth = Math.Max( imageWidth, image.Width );
 
-            imageWidth = Math.Max( imageWidth, constrainingWidth );
+            imageWidth = Math.Min( imageWidth, constrainingWidth );
 
 			return ++imageWidth;
 		}
