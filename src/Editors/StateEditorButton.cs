@@ -268,6 +268,8 @@ namespace Infragistics.Win.UltraWinEditors
 				throw new System.ComponentModel.InvalidEnumArgumentException("newState", (int)newState, typeof(System.Windows.Forms.CheckState));
 			
 			this.checkState = newState;
+
+			this.NotifyPropChange(EditorButtonPropertyId.CheckState);
 		}
 
 		/// <summary>

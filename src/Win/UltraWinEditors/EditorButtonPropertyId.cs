@@ -112,6 +112,11 @@ namespace Infragistics.Win.UltraWinEditors
 		SpinButtonType,
 
 		/// <summary>
+		/// The CheckState property of a state button.
+		/// </summary>
+		CheckState,
+
+		/// <summary>
 		/// The DisplayStyle property of a state button.
 		/// </summary>
 		DisplayStyle,
