@@ -299,8 +299,8 @@ namespace Infragistics.Win
 			if ( !this.Enabled )
 				return base.OnMouseDown( e, adjustableArea, ref captureMouseForElement );
 
-			// If left button is pressed, bail
-			if ( MouseButtons.Left == e.Button )
+			// If no button is pressed, bail
+			if ( MouseButtons.None == e.Button )
 			{
 				return base.OnMouseDown( e, adjustableArea, ref captureMouseForElement );
 			}
