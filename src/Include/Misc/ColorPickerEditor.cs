@@ -758,6 +758,8 @@ namespace Infragistics.Win
 					Color color;
 					if ( GetColorFromString( editValue as string, out color ) )
 						this.Color = color;
+					else
+						this.SetEditorValueInternal( editValue );
                 }
 				else
 				{
@@ -977,6 +979,7 @@ namespace Infragistics.Win
 				return;
 			
             this.defaultColor = sourceEditor.defaultColor;
+            this.allowEmpty = sourceEditor.allowEmpty;
 		}
 
 		#endregion // Clone
