@@ -182,7 +182,7 @@ namespace Infragistics.Win
 
 
 			float sizeInPoints = baseFont.SizeInPoints;
-			if (this.sizeinpoints > 0f && this.sizeinpoints != baseFont.SizeInPoints)
+			if (this.sizeinpoints * scalingFactor > 0f && this.sizeinpoints * scalingFactor != baseFont.SizeInPoints)
 			{
 				sizeInPoints = this.sizeinpoints * scalingFactor;
 			}
