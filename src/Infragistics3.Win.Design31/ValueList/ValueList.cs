@@ -675,7 +675,7 @@ namespace Infragistics.Win
 					vli = this.ValueListItems.GetItemFromDataValue( ref indx, value );
 					if ( null != vli )
 					{
-						this.DropDown.AddOwnerDrawItem( vli, gr, this.owner.SizeOfImages, ref appData, ref itemWidth );
+						this.DropDown.AddOwnerDrawItem( vli, gr, this.owner != null ? this.owner.SizeOfImages : System.Drawing.Size.Empty, ref appData, ref itemWidth );
 					}
 
 					if ( this.longestItemWidth < itemWidth )
@@ -2170,7 +2170,8 @@ namespace Infragistics.Win
 				vli = this.ValueListItems[ i ];
 				vliDisplayString = vli.DisplayString;
 
-                if (0 == string.Compare( s, vliDisplayString, ! exact, CultureInfo.CurrentCulture ))
+                if (exact ? 0 == string.Compare( s, vliDisplayString, false, CultureInfo.CurrentCulture )
+                          : null != s && 0 == string.Compare( s, 0, vliDisplayString, 0, s.Length, true, CultureInfo.CurrentCulture ))
                                                                     
                     return i;
 			}
