@@ -180,6 +180,17 @@ namespace Infragistics.Win.Tests
 				Assert.Equal( 2, editor.Value );
 				Assert.Equal( 2, editor.SelectedIndex );
 			}
+
+			// with no list from its owner, the combo has no selected index and the keys leave the text
+			EditorHostControl plain = new EditorHostControl( new EditorWithCombo() );
+			using ( Form form = Input.ShowHost( plain, "text" ) )
+			{
+				plain.Focus();
+				Assert.Equal( -1, ( (EditorWithCombo)plain.Editor ).SelectedIndex );
+				Input.Key( EditBox( plain ), Keys.Down );
+				Input.Key( EditBox( plain ), Keys.PageUp );
+				Assert.Equal( "text", EditBox( plain ).Text );
+			}
 		}
 
 		[Fact]

@@ -582,7 +582,7 @@ namespace Infragistics.Win
 				if ( this.IsInEditMode == false )
 					throw new InvalidOperationException( SR.GetString("LE_InvalidOperationException_23") );
 
-				if ( this.DropDownStyle == DropDownStyle.DropDown && this.ValueList.SelectedItemIndex > -1 )
+				if ( this.DropDownStyle == DropDownStyle.DropDown && this.ValueList != null && this.ValueList.SelectedItemIndex > -1 )
 				{
 					object val = this.ValueList.GetValue( this.ValueList.SelectedItemIndex );
 
@@ -1547,6 +1547,8 @@ namespace Infragistics.Win
 					// item in the list
 					// 
 				case System.Windows.Forms.Keys.Down:
+					if ( null == this.ValueList )
+						break;
 					int itemIndexDown = this.ValueList.SelectedItemIndex;
 
 					this.ValueList.MoveNextItemPreviousItem( false );
@@ -1565,6 +1567,8 @@ namespace Infragistics.Win
 					// move to the previous item in the list
 					// 
 				case System.Windows.Forms.Keys.Up:
+					if ( null == this.ValueList )
+						break;
 					int itemIndexUp = this.ValueList.SelectedItemIndex;
 				
 					this.ValueList.MoveNextItemPreviousItem( true );
@@ -1690,25 +1694,29 @@ namespace Infragistics.Win
 					break;
 
                 case System.Windows.Forms.Keys.PageUp:
+                    if ( null == this.ValueList )
+                        break;
                     this.ValueList.ScrollPageUpPageDown(true);
                     e.Handled = true;
 
                     break;
 
                 case System.Windows.Forms.Keys.PageDown:
+                    if ( null == this.ValueList )
+                        break;
                     this.ValueList.ScrollPageUpPageDown(false);
                     e.Handled = true;
 
                     break;
 
 				case System.Windows.Forms.Keys.Home:
-					if ( this.DropDownStyle == Infragistics.Win.DropDownStyle.DropDownList )
+					if ( this.DropDownStyle == Infragistics.Win.DropDownStyle.DropDownList && null != this.ValueList )
 						this.ValueList.MoveFirstItemLastItem( false );
 
 					break;
 
 				case System.Windows.Forms.Keys.End:
-					if ( this.DropDownStyle == Infragistics.Win.DropDownStyle.DropDownList )
+					if ( this.DropDownStyle == Infragistics.Win.DropDownStyle.DropDownList && null != this.ValueList )
 						this.ValueList.MoveFirstItemLastItem( true );
 
 					break;
