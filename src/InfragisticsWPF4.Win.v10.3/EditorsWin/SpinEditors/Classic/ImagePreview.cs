@@ -337,7 +337,7 @@ namespace Infragistics.Win
 		/// </summary>
 		public void PerformAutoSize()
 		{
-			if ( this.IsInitializing && this.AutoSize )
+			if ( this.IsInitializing || !this.AutoSize )
 				return;
 
 			this.Size = this.CalculatePreferredSize(
