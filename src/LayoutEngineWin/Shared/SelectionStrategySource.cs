@@ -567,6 +567,7 @@ namespace Infragistics.Win
                     this.SetState(SelectState.PotentialPreDrag);
                     this.dragTimer = new System.Timers.Timer();
                     this.dragTimer.Elapsed += new System.Timers.ElapsedEventHandler(this.DragTimerFired);
+                    this.dragTimer.SynchronizingObject = this.SelectionManager.GetControl();
                     this.dragTimer.Interval = 750;
                     this.selectionDragEventCancelled = false;
                     this.dragTimer.Start();
