@@ -850,7 +850,7 @@ namespace Infragistics.Win
 
 				IEmbeddableTextBoxListener listener = this.OwningElement.Editor as IEmbeddableTextBoxListener;
 				if ( null != listener )
-					listener.OnMouseDown( e );
+					listener.OnMouseUp( e );
 			}
 
 			base.OnMouseUp( e );
