@@ -341,6 +341,7 @@ namespace Infragistics.Win.UltraWinProgressBar
 				this.label = editor.label;
 				this.labelVisible = editor.labelVisible;
 				this.segmentWidth = editor.segmentWidth;
+				this.percentSettings = editor.percentSettings;
 
 				if (editor.FillAppearance != null)
 					this.fillAppearance = editor.FillAppearance.Clone() as AppearanceBase;
