@@ -186,6 +186,9 @@ namespace Infragistics.Win.Tests
 				Assert.False( editor.IsDroppedDown );
 				Assert.Equal( chosen.ToArgb(), ( (Color)editor.Value ).ToArgb() );
 				Assert.Equal( chosen.ToArgb(), Swatch( host ).ToArgb() );
+
+				// another colour editor's picker shares the custom colours
+				Assert.Equal( chosen.ToArgb(), new ColorPickerEditor().CustomColors[ 0 ].Color.ToArgb() );
 			}
 		}
 

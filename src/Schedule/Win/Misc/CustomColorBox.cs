@@ -48,7 +48,8 @@ namespace Infragistics.Win
 		/// </summary>
 		public CustomColorBox()
 		{
-			this.InitCustomColors();
+			if (CustomColorBox.sharedCustomColors == null)
+				this.InitCustomColors();
 
 			// This call is required by the Win.Form Designer.
 			InitializeComponent();
