@@ -1135,6 +1135,11 @@ namespace Infragistics.Win.UltraWinScrollBar
 			this.maximum = maximum;
 			this.smallChange = smallChange;
 			this.largeChange = largeChange;
+
+			// We now need to update the scroll thumb size.
+			//
+			if ( minSet || maxSet || largeChangeSet )
+				ScrollThumbVersionChanged( );
 	
 			// Notify.
 			if ( minSet )
@@ -1188,7 +1193,7 @@ namespace Infragistics.Win.UltraWinScrollBar
 			// If the largeChange is 0, then don't reduce the maximum value by 1.
 			//
 			if ( largeChange == 0 )
-				return minimum;
+				return maximum;
 
 			// Largechange can never be greater than the range of the scrollbar.
 			// Just don't want to reduce the maximum because of that.
