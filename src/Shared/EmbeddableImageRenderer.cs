@@ -158,8 +158,8 @@ namespace Infragistics.Win
 				}
 				finally
 				{
-					// always clean up
-					if ( null != memStream )
+					// clean up unless the loaded image still depends on the stream
+					if ( null != memStream && null == image )
 						memStream.Close();
 
 					memStream = null;
