@@ -389,7 +389,6 @@ namespace Infragistics.Win
 				if ( this.lastOwnerVal != newOwnerVal )
 				{
 					this.DirtyChildElements( false );
-					this.lastOwnerVal = newOwnerVal;
 				}
 			}
 
