@@ -726,7 +726,7 @@ namespace Infragistics.Win
 			}
 
 			// reuse if the parent and type are the same
-			if ( previousElement != null && typedPreviousElement.Parent == parentElement && ( previousElement is EmbeddableCheckUIElement ) )
+			if ( typedPreviousElement != null && typedPreviousElement.Parent == parentElement && ( previousElement is EmbeddableCheckUIElement ) )
 			{
 				previousElement.Initialize(
 					owner, 
@@ -952,7 +952,8 @@ namespace Infragistics.Win
 				this.NotifyPropChange( CheckEditorPropertyIds.Appearance );
 
 				// force a redraw
-				this.ElementBeingEdited.Invalidate();
+				if ( null != this.ElementBeingEdited )
+					this.ElementBeingEdited.Invalidate();
 			}
 		}
 
@@ -969,7 +970,8 @@ namespace Infragistics.Win
 				this.NotifyPropChange( CheckEditorPropertyIds.Appearance );
 
 				// force a redraw
-				this.ElementBeingEdited.Invalidate();
+				if ( null != this.ElementBeingEdited )
+					this.ElementBeingEdited.Invalidate();
 			}
 		}
 		
@@ -986,7 +988,8 @@ namespace Infragistics.Win
 				this.NotifyPropChange( CheckEditorPropertyIds.Appearance );
 
 				// force a redraw
-				this.ElementBeingEdited.Invalidate();
+				if ( null != this.ElementBeingEdited )
+					this.ElementBeingEdited.Invalidate();
 			}
 		}
 
