@@ -799,7 +799,7 @@ namespace Infragistics.Win
                     e.Handled = true;
 				}
 			}
-			else if (e.KeyData == Keys.F4 || e.KeyData == Keys.Escape)
+			else if (e.KeyData == Keys.F4 || (e.KeyData == Keys.Escape && this.IsDroppedDown))
 			{
 				this.ToggleDropDownStateByKeyboard();
 				// Handle the message to prevent it from being passed to the grid.
