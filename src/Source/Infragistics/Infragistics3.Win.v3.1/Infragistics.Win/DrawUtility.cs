@@ -1679,6 +1679,8 @@ namespace Infragistics.Win
 				{
 					if ( null == imgAttributes )
 						localImgAttributes = new ImageAttributes();
+					else
+						localImgAttributes = (ImageAttributes)imgAttributes.Clone();
 
 					disposeImgAttributes = true;
 				}
