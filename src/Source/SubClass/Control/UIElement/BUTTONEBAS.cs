@@ -250,7 +250,9 @@ namespace Infragistics.Win
 					this.ToggleCheckState();
 
 				this.ButtonClick();
-				this.FireClickEvent();
+
+				if ( this.ButtonType != UIElementButtonType.Toggle)
+					this.FireClickEvent();
 			}
 		}
 
