@@ -258,6 +258,7 @@ namespace Infragistics.Win.Layout
             ILayoutItem item = this.GetItem( index );
             this.LayoutItems.RemoveAt( index );
             this.LayoutItemsConstraints.Remove( item );
+            this.OnLayoutChanged( );
         }
         #endregion
         #region IndexOf
