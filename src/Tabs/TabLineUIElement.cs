@@ -715,6 +715,9 @@ namespace Infragistics.Win.UltraWinTabs
 									 && tabManager.TabProvider.ShowButtonSeparators 
 									 && interTabSpacing > 0;
 
+			if (this.FirstDisplayedTabItem == null)
+				return;
+
 			int rowNumber = tabManager.GetTabItemRowNumber(this.FirstDisplayedTabItem);
 			int start = this.FirstDisplayedTabItem.Index;
 
