@@ -114,7 +114,7 @@ namespace Infragistics.Win
 					{
 						string imageName;
 
-						if (buttonType == ExplorerButtonType.NormalGroupCollapse)
+						if (buttonType == ExplorerButtonType.NormalGroupCollapse || buttonType == ExplorerButtonType.SpecialGroupCollapse)
 							imageName = buttonState == ExplorerButtonState.Normal ? "Collapse" : "CollapseHot";
 						else
 							imageName = buttonState == ExplorerButtonState.Normal ? "Expand" : "ExpandHot";
