@@ -102,6 +102,9 @@ namespace Infragistics.Win
 			if ( e.Button != System.Windows.Forms.MouseButtons.Left )
 				return base.OnMouseDown( e, adjustableArea, ref captureMouseForElement );
 
+			if ( !this.IsOpen && !this.CanExpand )
+				return false;
+
 			this.isOpen = !this.isOpen;
 			this.Toggle();
 
