@@ -487,10 +487,10 @@ namespace Infragistics.Win.UltraWinTabs
                     SelectedTabItem = GetLastVisibleTab(true);
                     return;
                 case SelectTabDirection.NextVisibleTab:
-                    SelectedTabItem = GetNextVisibleTab(selected, true);
+                    SelectedTabItem = GetNextVisibleTab(selected, true) ?? selected;
                     return;
                 case SelectTabDirection.PreviousVisibleTab:
-                    SelectedTabItem = GetPreviousVisibleTab(selected, true);
+                    SelectedTabItem = GetPreviousVisibleTab(selected, true) ?? selected;
                     return;
                 default:
                     return;
