@@ -187,7 +187,7 @@ namespace Infragistics.Win.UltraWinTabs
         protected override void OnDispose()
         {
             StopTimer();
-            base.Dispose();
+            base.OnDispose();
         }
 
         protected internal override void OnMouseHover()
