@@ -315,7 +315,15 @@ namespace Infragistics.Win
 		/// </summary>
 		~DrawCache()
 		{
-			this.FreeState();
+			// Only the native memory DCs are released here. Flushing and the shared
+			// graphics caching state are handled by Dispose.
+			//
+			if ( ! this.disposed )
+			{
+				this.disposed = true;
+				this.DisposeNativeWindowMethods( ref this.consolidatedDC );
+				this.DisposeNativeWindowMethods( ref this.stagingDC );
+			}
 		}
 
 		#endregion Destructor
@@ -684,14 +692,14 @@ namespace Infragistics.Win
 			{
 				this.doubleBufferBitmap = new Bitmap( invalidArea.Right - overallArea.Left, invalidArea.Bottom - overallArea.Top, graphics );
 				this.doubleBufferGraphics = Gdip.FromImage( this.doubleBufferBitmap );
-				
-				// Draw the back ground of the control here.
-				//
-				this.InitializeGraphicsBackground( ref drawParams, this.doubleBufferGraphics );
 
 				GdipMatrix matrix = new GdipMatrix( 1, 0, 0, 1, -( overallArea.Left ), -( overallArea.Top ) );
 				this.doubleBufferGraphics.Transform			= matrix;
 				matrix.Dispose( );
+
+				// Draw the back ground of the control here.
+				//
+				this.InitializeGraphicsBackground( ref drawParams, this.doubleBufferGraphics );
 				// Make sure to set the clip region so we don't paint on top of the elements outside
 				// the clip rect.
 				// 
