@@ -468,9 +468,16 @@ namespace Infragistics.Win.UltraWinEditors
 
 			Size imageSize = hasImage ? buttonInfo.ImageSize : Size.Empty;
 
+			AppearanceData appearance = new AppearanceData( );
+			AppearancePropFlags flags = AppearancePropFlags.AllRender;
+
+			this.ResolveAppearance( 0, ref appearance, ref flags );
+
+			buttonInfo.MergeData( ref appearance );
+
 			contentAlign = AppearanceData.ContentAlignmentFromHVAlign(
-				this.cachedAppearance.ImageHAlign,
-				this.cachedAppearance.ImageVAlign );
+				appearance.ImageHAlign,
+				appearance.ImageVAlign );
 			UIElementButtonStyle buttonStyle = this.ButtonStyle;
 
 			if ( buttonStyle == UIElementButtonStyle.Default)
