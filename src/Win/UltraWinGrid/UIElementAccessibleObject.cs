@@ -235,9 +235,12 @@ namespace Infragistics.Win
 
                 if (item != null)
                 {
+                    if ( item.IsSelectable )
+                        state |= AccessibleStates.Selectable;
+
                     // if there is no parent or the parent doesn't reference the same
-                    // item, then consider the element as the selected item
-                    if ( null == this.element.Parent || this.element.Parent.SelectableItem != item )
+                    // item, then report the item's selection state on this element
+                    if ( ( null == this.element.Parent || this.element.Parent.SelectableItem != item ) && item.IsSelected )
                         state |= AccessibleStates.Selected;
                 }
 
