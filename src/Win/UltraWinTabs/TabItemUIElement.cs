@@ -851,7 +851,7 @@ namespace Infragistics.Win.UltraWinTabs
 		protected override void OnDispose()
 		{
 			this.StopTimer();
-			base.Dispose();
+			base.OnDispose();
 		}
 		#endregion // OnDispose
              
