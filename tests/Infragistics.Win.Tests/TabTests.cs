@@ -146,6 +146,9 @@ namespace Infragistics.Win.Tests
 				Input.MouseMove( strip, new Point( track.Rect.Left, start.Y ), MouseButtons.Left );
 				Input.MouseUp( strip, new Point( track.Rect.Left, start.Y ), MouseButtons.Left );
 				Assert.Equal( "General", info.FirstDisplayedTabItem.Text );
+
+				// back a page from the first tab scrolls nothing
+				Assert.False( info.ScrollTabs( ScrollType.PreviousPage, 1 ) );
 			}
 		}
 

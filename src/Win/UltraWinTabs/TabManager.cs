@@ -5927,7 +5927,7 @@ namespace Infragistics.Win.UltraWinTabs
                 bool isVertical = this.IsVerticalTab;
         
                 // keep subtracting until we fill the visible area width
-                TabItemMetrics metrics = this.GetTabItemMetrics(previousFirstTab);
+                TabItemMetrics metrics = previousFirstTab != null ? this.GetTabItemMetrics(previousFirstTab) : null;
                 TabItemMetrics metricsBefore;
                 ITabItem tempPrevFirstTab;
 
