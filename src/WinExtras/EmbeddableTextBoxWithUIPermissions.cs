@@ -329,9 +329,9 @@ namespace Infragistics.Win
                 case WM_LBUTTONDOWN:
                     // Make double-click behaviour work correctly...
                     int click = Environment.TickCount;
-                    int doubleClick = mouseMessageTicks + SystemInformation.DoubleClickTime;
+                    int elapsed = unchecked( click - mouseMessageTicks );
 
-					if (click <= doubleClick) 
+					if (mouseMessageTicks != 0 && elapsed >= 0 && elapsed <= SystemInformation.DoubleClickTime) 
 					{
 						// Within the double-click time of the simulated mouse down, so turn
 						// this into a double-click.
