@@ -657,7 +657,7 @@ namespace Infragistics.Win
 					if ( memDC != IntPtr.Zero )
 					{
 						NativeWindowMethods.SelectObject( memDC, oldBmp );
-						NativeWindowMethods.DeleteObject( memDC );
+						NativeWindowMethods.DeleteDC( memDC );
 					}
 					
 					if ( hBmp != IntPtr.Zero )
