@@ -420,7 +420,7 @@ namespace Infragistics.Win
 				if (value == angle)
 					return;
 
-				this.angle = System.Math.Abs(value % 360);
+				this.angle = ((value % 360) + 360) % 360;
 
 				if (!this.IsDrawing)
 					this.DirtyChildElements(true);
