@@ -96,7 +96,7 @@ namespace Infragistics.Shared
 				res = sys.resources.GetString(name, culture);
 			}
 
-			if (args != null && args.Length > 0) 
+			if (res != null && args != null && args.Length > 0) 
 			{
 				// Format the string appropriately
 				//
