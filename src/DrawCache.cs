@@ -321,8 +321,8 @@ namespace Infragistics.Win
 			if ( ! this.disposed )
 			{
 				this.disposed = true;
-				this.DisposeNativeWindowMethods( ref this.consolidatedDC );
-				this.DisposeNativeWindowMethods( ref this.stagingDC );
+				this.DisposeNativeMemoryDC( ref this.consolidatedDC );
+				this.DisposeNativeMemoryDC( ref this.stagingDC );
 			}
 		}
 
@@ -378,8 +378,8 @@ namespace Infragistics.Win
 				// 
 				new SecurityPermission( SecurityPermissionFlag.UnmanagedCode ).Assert();
 
-				this.DisposeNativeWindowMethods( ref this.consolidatedDC );
-				this.DisposeNativeWindowMethods( ref this.stagingDC );
+				this.DisposeNativeMemoryDC( ref this.consolidatedDC );
+				this.DisposeNativeMemoryDC( ref this.stagingDC );
 			}
 
 			if ( null != this.font )
@@ -600,7 +600,7 @@ namespace Infragistics.Win
 			}
 		}
 
-		private void CreateNativeWindowMethodsHelper( IntPtr hdcGraphics, ref NativeMemoryDCData data )
+		private void CreateNativeMemoryDC( IntPtr hdcGraphics, ref NativeMemoryDCData data )
 		{
 			// Create staging DC for alpha blending
 			//
@@ -672,7 +672,7 @@ namespace Infragistics.Win
 				catch { }
 
 				if ( null != this.consolidatedDC.graphics && ! this.InitializeGraphicsBackground( ref drawParams, this.consolidatedDC.graphics ) )
-					this.DisposeNativeWindowMethods( ref this.consolidatedDC );
+					this.DisposeNativeMemoryDC( ref this.consolidatedDC );
 				
 				if ( null != this.consolidatedDC.graphics )
 					return;
@@ -792,25 +792,25 @@ namespace Infragistics.Win
 				{
 					// Create main staging DC for alpha blending
 					//
-					this.CreateNativeWindowMethodsHelper( hdcGraphics, ref this.consolidatedDC );
+					this.CreateNativeMemoryDC( hdcGraphics, ref this.consolidatedDC );
 
-					// Could not create graphics, dispose off the native window methods as well.
+					// Could not create graphics, dispose off the native memory DC as well.
 					//
 					if ( null == this.consolidatedDC.graphics )
-						this.DisposeNativeWindowMethods( ref this.consolidatedDC );
+						this.DisposeNativeMemoryDC( ref this.consolidatedDC );
 					// If the color depth is too low for alpha blending then we have
 					// to fall back to double buffering. Check the graphics
-					// bit depth and dispose off native window methods.
+					// bit depth and dispose off the native memory DC.
 					//
 					else if ( NativeWindowMethods.GetDeviceCaps(this.consolidatedDC.hdc, 12) <= 8 )
-						this.DisposeNativeWindowMethods( ref this.consolidatedDC );
+						this.DisposeNativeMemoryDC( ref this.consolidatedDC );
 				}
 			}
 			catch ( Exception )
 			{
-				// No success in creating graphics, dispose off the native window methods.
+				// No success in creating graphics, dispose off the native memory DC.
 				//
-				this.DisposeNativeWindowMethods( ref this.consolidatedDC );
+				this.DisposeNativeMemoryDC( ref this.consolidatedDC );
 			}
 
             // Release the main HDC
@@ -844,14 +844,14 @@ namespace Infragistics.Win
 				{
 					// Create temp staging DC for alpha blending
 					//
-					this.CreateNativeWindowMethodsHelper( hdcGraphics, ref this.stagingDC );
+					this.CreateNativeMemoryDC( hdcGraphics, ref this.stagingDC );
 				}
 			}
 			catch ( Exception )
 			{
-				// No success in creating graphics, dispose off the native window methods.
+				// No success in creating graphics, dispose off the native memory DC.
 				//
-				this.DisposeNativeWindowMethods( ref this.stagingDC );
+				this.DisposeNativeMemoryDC( ref this.stagingDC );
 			}
 
 			// Release the main HDC
@@ -877,7 +877,7 @@ namespace Infragistics.Win
 					// Set the static flag to false in order to prevent all other DrawCache
 					// objects from attempting to alpha blend.
 					//
-					this.DisposeNativeWindowMethods( ref this.stagingDC );
+					this.DisposeNativeMemoryDC( ref this.stagingDC );
 					DrawCache.isAlphaBlendingPossible = false;
 				}
 			}
@@ -887,7 +887,7 @@ namespace Infragistics.Win
 			if ( null == stagingDC.graphics )
 			{
 				this.isAlphaBlendingSupported = false;
-				this.DisposeNativeWindowMethods( ref this.stagingDC );
+				this.DisposeNativeMemoryDC( ref this.stagingDC );
 			}
 		}
 
@@ -1127,7 +1127,7 @@ namespace Infragistics.Win
 		/// Disposes off the native memory dc data and resets its handles.
 		/// </summary>
 		/// <param name="data"></param>
-		private void DisposeNativeWindowMethods( ref NativeMemoryDCData data )
+		private void DisposeNativeMemoryDC( ref NativeMemoryDCData data )
 		{
 			if ( null != data.graphics )
 			{
