@@ -2,7 +2,7 @@ using System;
 
 namespace Infragistics.Win
 {
-	//	The constructors of EditorWithText; the rest of the class is in EmbeddableEditorText.cs.
+	//	The constructors of EditorWithText; the rest of the class is in EditorWithText.cs.
 	//
 	public partial class EditorWithText
 	{
