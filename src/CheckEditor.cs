@@ -29,9 +29,9 @@ namespace Infragistics.Win
 		private AppearanceHolder indeterminateAppearanceHolder = null;
 		private AppearanceHolder hotTrackingAppearanceHolder = null;
 
-		private string text = ""; // SSP 7/30/03 UWG2432
-		private EditCheckStyle style = EditCheckStyle.Check; // SSP 8/24/03 UWG2320
-		private ContentAlignment checkAlign = ContentAlignment.MiddleLeft; // SSP 8/24/03 UWG2320
+		private string text = "";
+		private EditCheckStyle style = EditCheckStyle.Check;
+		private ContentAlignment checkAlign = ContentAlignment.MiddleLeft;
 		internal static readonly int checkBoxWidth = 14;
 
 		private CheckState checkState = CheckState.Unchecked;
@@ -294,7 +294,6 @@ namespace Infragistics.Win
 		/// </summary>
 		protected override void OnAfterEnterEditMode()
 		{
-			// SSP 7/30/03 UWG2324
 			// Get the check state from the element before entering the edit mode so
 			// we are in sync.
 			//
@@ -327,7 +326,6 @@ namespace Infragistics.Win
 			if (typeof(string) == type)
 				return true;
 
-			// SSP 7/30/03 UWG2414
 			// Added CheckState as the supported data type.
 			//
 			if ( typeof( CheckState ) == type )
@@ -359,7 +357,6 @@ namespace Infragistics.Win
 		{
 			base.OnOwnerKeyUp (sender, e);
 
-			// SSP 7/29/03 UWG2324
 			// Moved the code that toggles the check state in response to the space key
 			// from this class to SetNextState method and made EmbeddableCheckUIElement 
 			// call that method.
@@ -517,7 +514,6 @@ namespace Infragistics.Win
 		{
 			get
 			{
-				// SSP 9/30/03 UWG2691
 				// Call the Owner's ShouldDrawFocus method to determine
 				// whether we should draw focus.
 				//
@@ -565,7 +561,6 @@ namespace Infragistics.Win
 			owner.ResolveAppearance( ownerContext, ref appearance, ref requestedProps, EmbeddableEditorArea.Text );
 			
 
-			// SSP 7/21/03 UWG2324
 			//
 			//Different font is applicable to the edit element portion of the 
 			// embeddable element. 
@@ -588,7 +583,6 @@ namespace Infragistics.Win
 				size.Width = Math.Min(maxTextWidth, size.Width);
 			// ------------------------------------------------------------------------------
 
-			// SSP 7/21/03 UWG2324
 			//
 			if ( null != embeddableTextAppFont )
 				embeddableTextAppFont.Dispose( );
@@ -620,7 +614,6 @@ namespace Infragistics.Win
 			}
 			// ------------------------------------------------------------------------------			
 
-			// SSP 7/21/03 UWG2324
 			// Increment the width and height of the editor using its Appearance. We currently
 			// don't know what font the edit element will end up choosing. But we need it
 			// to be as same as what we calculated.
@@ -635,7 +628,6 @@ namespace Infragistics.Win
 
 		#region CanFocus
 
-		// SSP 7/31/03 UWG2324
 		// Checkbox editor's don't get focus. Embedded elements do.
 		//
 		/// <summary>
@@ -1158,7 +1150,6 @@ namespace Infragistics.Win
 
 						CheckState originalValue = this.checkState;
 
-						// SSP 7/30/03 UWG2414
 						// Added a mechanism to be able to validate the check state being set. Created
 						// and raised a ValidateCheckState event.
 						//
@@ -1176,7 +1167,6 @@ namespace Infragistics.Win
 						if ( this.checkStateShouldFireValueChanged && this.checkState != originalValue )
 							this.RaiseValueChangedEvent( );
 
-						// SSP 11/6/03 UWG2665
 						// Pass in !this.ElementBeingEdited.IsDrawing instead of false.
 						//
 						// -------------------------------------------------------------
@@ -1254,7 +1244,6 @@ namespace Infragistics.Win
 				shouldSetNextState = false;
 			}
 
-			// SSP 7/30/03 UWG2414
 			// If we are in edit mode then get the check state from
 			// the element being edited.
 			//
@@ -1262,7 +1251,6 @@ namespace Infragistics.Win
 				newcheckState = ((EmbeddableCheckUIElement)this.ElementBeingEdited).GetOwnerCheckState();
 			else
 				newcheckState = this.CheckState;
-			// SSP 7/31/03 UWG2320
 			// Using the CalculateNextState instead of assuming threestate as true.
 			//
 			if ( shouldSetNextState )
@@ -1274,7 +1262,6 @@ namespace Infragistics.Win
 			{
 				this.SetNextState( newcheckState );
 
-				// SSP 11/6/03 UWG2665
 				// Pass in !this.ElementBeingEdited.IsDrawing instead of false.
 				//
 				// ---------------------------------------------------------------
@@ -1365,7 +1352,6 @@ namespace Infragistics.Win
 		/// <returns>New instance of the CheckEditor</returns>
 		public override EmbeddableEditorBase Clone(EmbeddableEditorOwnerBase defaultOwner)
 		{
-			// SSP 11/6/03 UWG2690
 			// Create a new CheckEditor instance and just copy this one's properties
 			// over.
 			//
@@ -1378,7 +1364,6 @@ namespace Infragistics.Win
 
 		#region InitializeFrom
 
-		// SSP 11/6/03 UWG2690
 		// Added InitializeFrom method.
 		//
 		/// <summary>
@@ -1503,7 +1488,6 @@ namespace Infragistics.Win
             }
         }
 
-        // SSP 7/30/03 UWG2414
         // Added a way so the owner/user of the check box editor to be
         // able to disallow toggling of the check state on click by returning
         // true from the OnMouseDown call.
@@ -1517,7 +1501,6 @@ namespace Infragistics.Win
         /// <returns>True to indicate that the event was handled. This will prevent the underlying editor from processing the mouse down event.</returns>
         protected internal override bool OnMouseDown(MouseEventArgs e, bool adjustableArea, ref UIElement captureMouseForElement)
         {
-            // MD 4/7/07 - BR22409
             // When we are in design-mode, we should always process this mouse-down. There are cases where this event has
             // to be raised so the designer can set the designer instace.
             if ( this.CheckUIElement != null && 
@@ -1546,7 +1529,6 @@ namespace Infragistics.Win
             }
             else
             {
-                // SSP 8/30/06 BR15272
                 // Pass the row's collection's mouse down up events such as right click and middle
                 // mouse down to their children so they get propagated to the row when the mouse down
                 // happens on this child element. There can be other elements that need to handle
@@ -1566,7 +1548,6 @@ namespace Infragistics.Win
             CheckUIElement.CheckEditor.SetNextState();
         }
 
-        // SSP 9/11/03 UWG2626
         // Added a PositionChildElements override to set the hotkey prefix if the owner
         // of the parent element wants it to be processed.
         //

@@ -807,7 +807,7 @@ namespace Infragistics.Win
 		// so it could invoke what user has assigned to those actions. Otherwise
 		// this control will swallow them and won't notify the grid.
 		// 
-		#region UWG1760
+		#region Mouse forwarding
 
 		/// <summary>
 		/// Indicates whether a mouse down is being simulated.
@@ -896,7 +896,7 @@ namespace Infragistics.Win
 			base.OnMouseWheel( e );
 		}
 
-		#endregion // UWG1760
+		#endregion // Mouse forwarding
 
 		/// <summary>
 		/// Called when the <see cref="EmbeddableTextBox.ReadOnly"/> property is modified.

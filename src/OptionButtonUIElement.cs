@@ -238,7 +238,6 @@ namespace Infragistics.Win
 				{
 					checkState = value;
 					
-					// JJD 9/18/02 UWE110
 					// Dont call invalidate while painting this element
 					// because we will get into an infinite loop with
 					// some themes
@@ -271,7 +270,6 @@ namespace Infragistics.Win
 				{
 					checkAlign = value;
 
-					// JJD 9/18/02 UWE110
 					// Dont call invalidate while painting this element
 					// because we will get into an infinite loop with
 					// some themes

@@ -72,9 +72,9 @@ namespace Infragistics.Win.UltraWinScrollBar
 			if ( ( requestedProps & AppearancePropFlags.BorderColor3DBase ) == AppearancePropFlags.BorderColor3DBase &&
 				appearanceData.HasPropertyBeenSet( AppearancePropFlags.BorderColor3DBase ) == false )
 			{
-				#region TFS6150 - Syste Colors changes
+				#region System colors
 				appearanceData.BorderColor3DBase = SystemColors.Control;
-				#endregion // TFS6150 - Syste Colors changes
+				#endregion // System colors
 				requestedProps = requestedProps & ~AppearancePropFlags.BorderColor3DBase;
 			}
 
@@ -324,7 +324,7 @@ namespace Infragistics.Win.UltraWinScrollBar
 
 		#endregion // Private Properties
 
-		#region Frocus Hatching Code
+		#region Focus Hatching Code
 
 		#region FocusTimer
 
@@ -416,7 +416,7 @@ namespace Infragistics.Win.UltraWinScrollBar
 
 		#endregion StopTimer
 
-		#endregion // Frocus Hatching Code
+		#endregion // Focus Hatching Code
 	}
 
 	#endregion // ScrollThumbUIElement class
