@@ -393,7 +393,7 @@ namespace Infragistics.Win
 				{
 					actionBordersElement.ResolveButtonAppearance( ref appearance, ref requestedPropFlags );
 
-					// if forkcolor was requested and nothing was returned then use the 
+					// if backcolor was requested and nothing was returned then use the 
 					// system control for the backcolor and control or control dark for the foreground
 					//
 					if ( (requestedPropFlags & AppearancePropFlags.BackColor) != 0 && 

@@ -3715,7 +3715,7 @@ namespace Infragistics.Win
 		}
 
 		/// <summary>
-		/// Returns the destination type which we be caered by GetAutoconverted function.
+		/// Returns the destination type which will be converted to by GetAutoconverted function.
 		/// </summary>
 		/// <param name="direction"></param>
 		/// <param name="owner"></param>
@@ -3741,7 +3741,7 @@ namespace Infragistics.Win
 		}
 
 		/// <summary>
-		/// Rputhe function updates the internal cache of data filter convertion behaviour 
+		/// The function updates the internal cache of data filter convertion behaviour 
 		/// variables. Returns true if the conversion was successful, false otherwise.
 		/// </summary>
 		/// <param name="direction">Direction in which to perform the conversion</param>

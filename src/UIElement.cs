@@ -704,7 +704,7 @@ namespace Infragistics.Win
 		/// search of a match. This is also true for a GridBag looking for a context of type RowScrollRegion.
 		/// </summary>
 		/// <param name="type">Type of element on which to base the context determination.</param>
-        /// <param name="checkParentElementContexts">Set to true to check fallup contexts.</param>
+        /// <param name="checkParentElementContexts">Set to true to check parent element contexts.</param>
 		/// <returns>The context for this element or an ancestor matching a specified type.</returns>
         public virtual object GetContext(System.Type type, bool checkParentElementContexts)
 		{
