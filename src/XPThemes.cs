@@ -879,13 +879,8 @@ namespace Infragistics.Win
 			[DllImport("uxTheme")]
 			internal static extern void DrawThemeParentBackground(IntPtr hwnd, IntPtr hdc, IntPtr rect);
 
-			[DllImport("uxTheme", EntryPoint = "DrawThemeParentBackground")]
-			private static extern void DrawThemeParentBackgroundRef(IntPtr hwnd, IntPtr hdc, ref RECT rect);
-
-			internal static void DrawThemeParentBackground(IntPtr hwnd, IntPtr hdc, RECT rect)
-			{
-				DrawThemeParentBackgroundRef(hwnd, hdc, ref rect);
-			}
+			[DllImport("uxTheme")]
+			internal static extern void DrawThemeParentBackground(IntPtr hwnd, IntPtr hdc, ref RECT rect);
 			#endregion DrawThemeParentBackground
 
 			#endregion // Static Methods
