@@ -27,7 +27,7 @@ namespace Infragistics.Win
 		// Used to store the cached theme handle.  This handle is released
 		// in ResetThemeHandle.
 		//
-		private int	hTheme = 0;
+		private IntPtr	hTheme = IntPtr.Zero;
 
 		internal ThemeItemBase( string classList )
 		{
@@ -36,7 +36,7 @@ namespace Infragistics.Win
 
 		internal void ResetThemeHandle() 
 		{
-			if ( hTheme == 0 )
+			if ( hTheme == IntPtr.Zero )
 				return;
 
 			try
@@ -52,12 +52,12 @@ namespace Infragistics.Win
 			{
 			}	
 
-			hTheme = 0;
+			hTheme = IntPtr.Zero;
 
 			this.ThemeHandleReset();
 		}
 
-		private int ThemeHandle
+		private IntPtr ThemeHandle
 		{
 			get
 			{
@@ -65,18 +65,18 @@ namespace Infragistics.Win
 				// each DrawBackground call
 				//
 				if ( XPThemes.ThemesSupported == false )
-					return 0;
+					return IntPtr.Zero;
 
 				// Retreive the theme handle if it doesn't already exist.
 				//
-				if ( hTheme == 0 )
+				if ( hTheme == IntPtr.Zero )
 				{
 					try
 					{
 						SecurityPermission sp = new SecurityPermission( SecurityPermissionFlag.UnmanagedCode );
 						sp.Assert();
 
-						hTheme = XPThemes.NativeWindowMethods.OpenThemeData( 0, this.className );
+						hTheme = XPThemes.NativeWindowMethods.OpenThemeData( IntPtr.Zero, this.className );
 					}
 					catch
 					{
@@ -113,9 +113,9 @@ namespace Infragistics.Win
 			if ( XPThemes.ThemesSupported == false )
 				return Rectangle.Empty;
 
-			int hTheme = this.ThemeHandle;
+			IntPtr hTheme = this.ThemeHandle;
 
-			if ( hTheme == 0 )
+			if ( hTheme == IntPtr.Zero )
 				return Rectangle.Empty;
 
 			IntPtr hdc = IntPtr.Zero;
@@ -199,9 +199,9 @@ namespace Infragistics.Win
 			if ( XPThemes.ThemesSupported == false )
 				return Rectangle.Empty;
 
-			int hTheme = this.ThemeHandle;
+			IntPtr hTheme = this.ThemeHandle;
 
-			if ( hTheme == 0 )
+			if ( hTheme == IntPtr.Zero )
 				return Rectangle.Empty;
 
 			IntPtr hdc = IntPtr.Zero;
@@ -314,9 +314,9 @@ namespace Infragistics.Win
 			if ( XPThemes.ThemesSupported == false )
 				return false;
 
-			int hTheme = this.ThemeHandle;
+			IntPtr hTheme = this.ThemeHandle;
 
-			if ( hTheme == 0 )
+			if ( hTheme == IntPtr.Zero )
 				return false;
 
 			if ( rect.Width == 0 || rect.Height == 0 )
@@ -470,9 +470,9 @@ namespace Infragistics.Win
 			if ( XPThemes.ThemesSupported == false )
 				return false;
 
-			int hTheme = this.ThemeHandle;
+			IntPtr hTheme = this.ThemeHandle;
 
-			if ( hTheme == 0 )
+			if ( hTheme == IntPtr.Zero )
 				return false;
 
 			IntPtr hdc = IntPtr.Zero;
@@ -546,9 +546,9 @@ namespace Infragistics.Win
 			if ( XPThemes.ThemesSupported == false )
 				return false;
 
-			int hTheme = this.ThemeHandle;
+			IntPtr hTheme = this.ThemeHandle;
 
-			if ( hTheme == 0 )
+			if ( hTheme == IntPtr.Zero )
 				return false;
 
 			if ( text.Length == 0 )
@@ -754,9 +754,9 @@ namespace Infragistics.Win
 			if ( XPThemes.ThemesSupported == false )
 				return false;
 
-			int hTheme = this.ThemeHandle;
+			IntPtr hTheme = this.ThemeHandle;
 
-			if ( hTheme == 0 )
+			if ( hTheme == IntPtr.Zero )
 				return false;
 
 			IntPtr hdc = IntPtr.Zero;
@@ -827,9 +827,9 @@ namespace Infragistics.Win
 			if ( XPThemes.ThemesSupported == false )
 				return Size.Empty;
 			
-			int hTheme = this.ThemeHandle;
+			IntPtr hTheme = this.ThemeHandle;
 
-			if ( hTheme == 0 )
+			if ( hTheme == IntPtr.Zero )
 				return Size.Empty;
 
 			IntPtr hdc = IntPtr.Zero;
@@ -885,9 +885,9 @@ namespace Infragistics.Win
 			if ( XPThemes.ThemesSupported == false )
 				return Size.Empty;
 			
-			int hTheme = this.ThemeHandle;
+			IntPtr hTheme = this.ThemeHandle;
 
-			if ( hTheme == 0 )
+			if ( hTheme == IntPtr.Zero )
 				return Size.Empty;
 
 			IntPtr hdc = IntPtr.Zero;
@@ -1003,10 +1003,10 @@ namespace Infragistics.Win
 			if ( XPThemes.IsThemeActive == false )
 				return Color.Empty;
 
-			int hTheme = this.ThemeHandle;
+			IntPtr hTheme = this.ThemeHandle;
 			int color = 0;
 
-			if ( hTheme == 0 )
+			if ( hTheme == IntPtr.Zero )
 				return Color.Empty;
 
 			try

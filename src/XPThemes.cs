@@ -785,24 +785,24 @@ namespace Infragistics.Win
 
 			#region OpenThemeData
 			[DllImport( "uxtheme.dll", SetLastError = true )]
-			internal static extern int OpenThemeData( int handle, [In, MarshalAs( UnmanagedType.LPWStr )] String psxClassList );
+			internal static extern IntPtr OpenThemeData( IntPtr handle, [In, MarshalAs( UnmanagedType.LPWStr )] String psxClassList );
 			#endregion // OpenThemeData
 
 			#region CloseThemeData
 			[DllImport( "uxtheme.dll", SetLastError = false )]
-			internal static extern void CloseThemeData( int hTheme );
+			internal static extern void CloseThemeData( IntPtr hTheme );
 			#endregion // CloseThemeData
 
 			#region DrawThemeBackground
 			[DllImport( "uxtheme.dll", SetLastError = false )]
-			internal static extern void DrawThemeBackground( int hTheme, IntPtr hdc, int partId, int stateId, ref RECT rect, ref RECT clipRect );
+			internal static extern void DrawThemeBackground( IntPtr hTheme, IntPtr hdc, int partId, int stateId, ref RECT rect, ref RECT clipRect );
 			[DllImport( "uxtheme.dll", SetLastError = false )]
-			internal static extern int DrawThemeBackground( int hTheme, IntPtr hdc, int partId, int stateId, ref RECT rect, IntPtr pClipRef );
+			internal static extern int DrawThemeBackground( IntPtr hTheme, IntPtr hdc, int partId, int stateId, ref RECT rect, IntPtr pClipRef );
 			#endregion // DrawThemeBackground
 
 			#region IsThemePartDefined
 			[DllImport( "uxtheme.dll", SetLastError = true )]
-			internal static extern int IsThemePartDefined( int hTheme,int partId, int stateId );
+			internal static extern int IsThemePartDefined( IntPtr hTheme,int partId, int stateId );
 			#endregion // IsThemePartDefined
 
 			#region GetThemeAppProperties
@@ -817,32 +817,32 @@ namespace Infragistics.Win
 
 			#region GetThemeBackgroundContentRect
 			[DllImport( "uxtheme.dll", SetLastError = false )]
-			internal static extern void GetThemeBackgroundContentRect( int hTheme, IntPtr hdc,int partId, int stateId, ref RECT pBoundingRect, ref RECT pContentRect );
+			internal static extern void GetThemeBackgroundContentRect( IntPtr hTheme, IntPtr hdc,int partId, int stateId, ref RECT pBoundingRect, ref RECT pContentRect );
 			#endregion // GetThemeBackgroundContentRect
 
 			#region GetThemeBackgroundExtent
 			[DllImport( "uxtheme.dll", SetLastError = false )]
-			internal static extern void GetThemeBackgroundExtent( int hTheme, IntPtr hdc, int partId, int stateId, ref RECT pBoundingRect, ref RECT pContentRect );
+			internal static extern void GetThemeBackgroundExtent( IntPtr hTheme, IntPtr hdc, int partId, int stateId, ref RECT pBoundingRect, ref RECT pContentRect );
 			#endregion // GetThemeBackgroundExtent
 
 			#region DrawThemeText
 			[DllImport( "uxtheme.dll", SetLastError = false )]
-			internal static extern void DrawThemeText( int hTheme, IntPtr hdc, int partId, int stateId, [MarshalAs( UnmanagedType.LPWStr )] String pszText, int characterCount, int dwTextFlags, int dwTextFlags2, ref RECT pRect );
+			internal static extern void DrawThemeText( IntPtr hTheme, IntPtr hdc, int partId, int stateId, [MarshalAs( UnmanagedType.LPWStr )] String pszText, int characterCount, int dwTextFlags, int dwTextFlags2, ref RECT pRect );
 			#endregion // DrawThemeText
 
 			#region DrawThemeEdge
 			[DllImport( "uxtheme.dll", SetLastError = false )]
-			internal static extern void DrawThemeEdge( int hTheme, IntPtr hdc, int partId, int stateId, ref RECT pDestRect, uint uEdge, uint uFlags, ref RECT pContentRect );
+			internal static extern void DrawThemeEdge( IntPtr hTheme, IntPtr hdc, int partId, int stateId, ref RECT pDestRect, uint uEdge, uint uFlags, ref RECT pContentRect );
 			#endregion // DrawThemeEdge
 
 			#region GetThemePartSize
 			[DllImport( "uxtheme.dll", SetLastError = false )]
-			internal static extern void GetThemePartSize( int hTheme, IntPtr hdc, int partId, int stateId, IntPtr pRect, ThemeSize eSize, ref SIZE pSize );
+			internal static extern void GetThemePartSize( IntPtr hTheme, IntPtr hdc, int partId, int stateId, IntPtr pRect, ThemeSize eSize, ref SIZE pSize );
 			#endregion // GetThemePartSize
 
 			#region GetThemeColor
 			[DllImport( "uxtheme.dll", SetLastError = false )]
-			internal static extern void GetThemeColor( int hTheme, int partId, int stateId, int propertyType, ref int colorRef );
+			internal static extern void GetThemeColor( IntPtr hTheme, int partId, int stateId, int propertyType, ref int colorRef );
 			#endregion // GetThemeColor
 
 			#region ShowWindow
@@ -852,7 +852,7 @@ namespace Infragistics.Win
 
 			#region GetThemeSysColor
 			[DllImport( "uxtheme.dll", SetLastError = false )]
-			internal static extern int GetThemeSysColor( int hTheme, int iColorID );
+			internal static extern int GetThemeSysColor( IntPtr hTheme, int iColorID );
 			#endregion // GetThemeSysColor
 
 			#region GetCurrentThemeName
